@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Connectivity.WebServices;
+using Common.NumberingScheme;
+using Common.Vault;
+using log4net;
+
+namespace CreateObject.WPF
+{
+    /// <summary>
+    /// Builds a document number from the values already entered in the numbering scheme control.
+    /// </summary>
+    public class VaultNumberGenerator
+    {
+        private readonly DSNumSchemeCtrlViewModel _dsNumSchemeCtrlViewModel;
+
+        public VaultNumberGenerator(DSNumSchemeCtrlViewModel numSchemeCtrlViewModel)
+        {
+            _dsNumSchemeCtrlViewModel = numSchemeCtrlViewModel;
+        }
+
+        public string GenerateFileNumber()
+        {
+            return Generate();
+        }
+
+        private string Generate()
+        {
+            var fields = new List<string>();
+            // Only CALCULATED and NUMSCHEMA fields with a non-empty value are passed, in their
+            // order in NumSchmFields; blank ones are dropped, not sent as empty strings.
+            foreach (var field in _dsNumSchemeCtrlViewModel.NumSchmFields)
+                if (field.FieldTyp == FieldType.CALCULATED || field.FieldTyp == FieldType.NUMSCHEMA)
+                {
+                    if (!string.IsNullOrEmpty(field.Value))
+                    {
+                        fields.Add(field.Value);
+                    }
+                }
+
+            return VaultServices.Instance.TryGenerateFileNumber(_dsNumSchemeCtrlViewModel.NumberingSchemeId, fields.ToArray(), out var exception);
+        }
+
+        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+    }
+}
