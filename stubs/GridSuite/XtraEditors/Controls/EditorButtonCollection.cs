@@ -1,0 +1,16 @@
+// Stand-in for the buttons of a grid-suite editor.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class EditorButtonCollection : Collection<EditorButton>
+    {
+        public void AddRange(EditorButton[] buttons)
+        {
+            foreach (EditorButton button in buttons)
+            {
+                Add(button);
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the grid suite's arguments of a move of the focused column.
+using System;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public class FocusedColumnChangedEventArgs : EventArgs
+    {
+        public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn)
+        {
+            PrevFocusedColumn = prevFocusedColumn;
+            FocusedColumn = focusedColumn;
+        }
+
+        public GridColumn PrevFocusedColumn { get; private set; }
+
+        public GridColumn FocusedColumn { get; private set; }
+    }
+}

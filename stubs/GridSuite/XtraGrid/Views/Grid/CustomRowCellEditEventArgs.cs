@@ -1,0 +1,23 @@
+// Stand-in for the grid suite's arguments of choosing the editor of one cell.
+using System;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class CustomRowCellEditEventArgs : EventArgs
+    {
+        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem)
+        {
+            RowHandle = rowHandle;
+            Column = column;
+            RepositoryItem = repositoryItem;
+        }
+
+        public int RowHandle { get; private set; }
+
+        public GridColumn Column { get; private set; }
+
+        public RepositoryItem RepositoryItem { get; set; }
+    }
+}
