@@ -17,7 +17,7 @@ namespace Common.Vault
         /// The caller needs to convert the method to a lambda</param>
         /// <param name="outException">The caught exception or null.</param>
         public static void TryException<TException>(
-            Action action,
+            this Action action,
             out TException outException)
             where TException : Exception
         {
@@ -28,7 +28,7 @@ namespace Common.Vault
         }
 
         public static void TryException2<TException1, TException2>(
-            Action action,
+            this Action action,
             out TException1 outException1,
             out TException2 outException2)
             where TException1 : Exception

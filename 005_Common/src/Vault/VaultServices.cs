@@ -10,7 +10,6 @@ using Autodesk.Connectivity.Explorer.ExtensibilityTools;
 using Autodesk.Connectivity.WebServices;
 using Autodesk.Connectivity.WebServicesTools;
 using Autodesk.DataManagement.Client.Framework.Currency;
-using Autodesk.DataManagement.Client.Framework.Settings;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 using Autodesk.DataManagement.Client.Framework.Vault.Results;

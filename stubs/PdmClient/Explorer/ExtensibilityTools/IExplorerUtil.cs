@@ -1,0 +1,10 @@
+// Stand-in for the PDM desktop client's helper object of an application.
+using Autodesk.Connectivity.Explorer.Extensibility;
+
+namespace Autodesk.Connectivity.Explorer.ExtensibilityTools
+{
+    public interface IExplorerUtil
+    {
+        IApplication Application { get; }
+    }
+}

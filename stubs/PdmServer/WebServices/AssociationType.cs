@@ -1,0 +1,8 @@
+// Stand-in for the PDM server's web-service enumeration.
+namespace Autodesk.Connectivity.WebServices
+{
+    public enum AssociationType
+    {
+        Dependency, Attachment
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the PDM server's web-service data type.
+namespace Autodesk.Connectivity.WebServices
+{
+    public class Bhv
+    {
+        public long Id { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the PDM server's web-service data type.
+namespace Autodesk.Connectivity.WebServices
+{
+    public class PropInstParam
+    {
+        public long PropDefId { get; set; }
+        public object Val { get; set; }
+    }
+}
