@@ -50,7 +50,7 @@ namespace Common.Localization
                 if (localization != null)
                 {
                     // Maps each UIString element's ID attribute to its text.
-                    _uiStringDictionary = localization.ToDictionary("UIString", "ID");
+                    _uiStringDictionary = new Dictionary<string, string>(localization.ToDictionary("UIString", "ID"), StringComparer.OrdinalIgnoreCase);
                 }
 
                 return _uiStringDictionary;
@@ -80,7 +80,7 @@ namespace Common.Localization
                 if (localization != null)
                 {
                     // Maps each PropertyTranslation element's Name attribute to its text.
-                    _propertyTranslationsDictionary = localization.ToDictionary("PropertyTranslation", "Name");
+                    _propertyTranslationsDictionary = new Dictionary<string, string>(localization.ToDictionary("PropertyTranslation", "Name"), StringComparer.OrdinalIgnoreCase);
                 }
 
                 return _propertyTranslationsDictionary;

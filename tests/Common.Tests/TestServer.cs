@@ -1,0 +1,27 @@
+using System;
+using Autodesk.Connectivity.Explorer.Extensibility;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Common.Vault;
+using PdmServer.Store;
+
+namespace Common.Tests
+{
+    /// <summary>
+    /// A signed-in connection on a server store of its own, and the facade on its web services
+    /// (the facade's constructor from the application shows a WPF message box on failure, so it is not run here).
+    /// </summary>
+    internal class TestServer : IApplication
+    {
+        public TestServer()
+        {
+            Connection = new Connection("server-" + Guid.NewGuid(), "Vault", 7, "tester");
+            Services = new VaultServices(Connection.WebServiceManager);
+        }
+
+        public Connection Connection { get; }
+
+        public PdmStore Store => Connection.WebServiceManager.Store;
+
+        public VaultServices Services { get; }
+    }
+}
