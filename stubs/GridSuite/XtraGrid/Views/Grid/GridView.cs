@@ -986,6 +986,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             CloseEditor();
             StartSorting?.Invoke(this, EventArgs.Empty);
             object focusedRow = GetRow(m_focusedRowHandle);
+            List<object> selectedRows = GetSelectedRows().Select(GetRow).ToList();
             m_sortDirection = column == m_sortColumn && m_sortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
             m_sortColumn = column;
             RunQuietly(delegate
@@ -1002,6 +1003,15 @@ namespace DevExpress.XtraGrid.Views.Grid
                         : SortOrder.None;
                 }
                 FillGrid();
+                if (m_optionsSelection.MultiSelect && GridControl.ColumnCount > 0)
+                {
+                    // The same rows stay selected at their new places.
+                    GridControl.ClearSelection();
+                    for (int rowHandle = 0; rowHandle < RowCount; rowHandle++)
+                    {
+                        GridControl.Rows[rowHandle].Selected = selectedRows.Contains(GetRow(rowHandle));
+                    }
+                }
             });
             EndSorting?.Invoke(this, EventArgs.Empty);
         }
