@@ -24,6 +24,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public class GridView : BaseView
     {
+        private static readonly Image s_noImage = new Bitmap(1, 1);
+
         private readonly GridColumnCollection m_columns;
         private readonly GridOptionsBehavior m_optionsBehavior;
         private readonly GridOptionsCustomization m_optionsCustomization;
@@ -852,8 +854,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         private object DisplayValue(int rowHandle, GridColumn column)
         {
             object value = GetRowCellValue(rowHandle, column);
+            PropertyDescriptor property = FindProperty(column.FieldName);
+            if (!ShowsImage(column.ColumnEdit, property != null ? property.PropertyType : typeof(object)))
+            {
+                return value;
+            }
             RepositoryItemImageComboBox images = column.ColumnEdit as RepositoryItemImageComboBox;
-            return images != null ? images.GetImage(value) : value;
+            Image image = images != null ? images.GetImage(value) : value as Image;
+            // An image cell without an image stays empty.
+            return image ?? s_noImage;
         }
 
         private void ShowCellValue(int rowHandle, GridColumn column)
@@ -961,7 +970,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             appearance.Font = e.CellStyle.Font;
             appearance.ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor;
             appearance.BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor;
-            e.PaintBackground(e.ClipBounds, selected);
+            using (SolidBrush brush = new SolidBrush(appearance.BackColor))
+            {
+                e.Graphics.FillRectangle(brush, e.CellBounds);
+            }
+            e.Paint(e.ClipBounds, DataGridViewPaintParts.Border);
             string text = e.FormattedValue as string ?? string.Empty;
             RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, appearance, column, e.RowIndex, GetRowCellValue(e.RowIndex, column), text);
             CustomDrawCell(this, args);
