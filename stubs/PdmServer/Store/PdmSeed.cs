@@ -50,5 +50,24 @@ namespace PdmServer.Store
             store.CustEntDefs.Add(def);
             return def;
         }
+
+        public static User AddUser(this PdmStore store, string name, string email)
+        {
+            var user = new User { Id = store.NewId(), Name = name, Email = email };
+            store.Users.Add(user);
+            return user;
+        }
+
+        /// <summary>
+        /// Adds a workgroup; the first one added, or one marked local, is the server's own.
+        /// </summary>
+        public static Wkgrp AddWorkgroup(this PdmStore store, string name, bool isLocal)
+        {
+            var workgroup = new Wkgrp { Id = store.NewId(), Name = name };
+            store.Workgroups.Add(workgroup);
+            if (isLocal || store.LocalWorkgroup == null)
+                store.LocalWorkgroup = workgroup;
+            return workgroup;
+        }
     }
 }

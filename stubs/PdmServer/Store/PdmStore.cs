@@ -39,6 +39,14 @@ namespace PdmServer.Store
         public readonly Dictionary<long, string> NumSchmEntityClasses = new Dictionary<long, string>();
         public readonly Dictionary<long, long> NumSchmCounters = new Dictionary<long, long>();
 
+        // Users, workgroups and the ownership of entities by workgroup.
+        public readonly List<User> Users = new List<User>();
+        public readonly List<Wkgrp> Workgroups = new List<Wkgrp>();
+        public readonly List<EntOwn> EntOwns = new List<EntOwn>();
+
+        // Server options by name (e.g. the change-order e-mail template, lifecycle restrictions).
+        public readonly Dictionary<string, object> Options = new Dictionary<string, object>();
+
         public PdmStore()
         {
             Root = new Folder { Id = NewId(), ParId = -1, Name = "$", FullName = "$", Cat = new CatInfo() };
@@ -46,6 +54,9 @@ namespace PdmServer.Store
         }
 
         public Folder Root { get; }
+
+        /// <summary>The workgroup of this server; entities no workgroup owns belong to it.</summary>
+        public Wkgrp LocalWorkgroup { get; set; }
 
         /// <summary>
         /// The store of the named server; created empty on first use.

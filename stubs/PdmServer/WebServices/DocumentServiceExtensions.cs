@@ -30,5 +30,15 @@ namespace Autodesk.Connectivity.WebServices
             for (var i = 0; i < folderIds.Length; i++)
                 Store.SetProperties(Store.GetFolder(folderIds[i]).Id, propInstParamArrays[i].Items);
         }
+
+        public RestrictLifecycleChange GetRestrictFileLifeCycleStateChangeToChangeOrder()
+        {
+            return Store.Options.TryGetValue("File.RestrictLifecycleChange", out var value) ? (RestrictLifecycleChange)value : RestrictLifecycleChange.Unrestricted;
+        }
+
+        public void SetRestrictFileLifeCycleStateChangeToChangeOrder(RestrictLifecycleChange restrict)
+        {
+            Store.Options["File.RestrictLifecycleChange"] = restrict;
+        }
     }
 }

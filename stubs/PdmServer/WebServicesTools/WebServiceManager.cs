@@ -20,6 +20,8 @@ namespace Autodesk.Connectivity.WebServicesTools
             PropertyService = new PropertyService { Store = Store, UserId = userId };
             JobService = new JobService { Store = Store, UserId = userId };
             ItemService = new ItemService { Store = Store, UserId = userId };
+            ChangeOrderService = new ChangeOrderService { Store = Store, UserId = userId };
+            ReplicationService = new ReplicationService { Store = Store, UserId = userId };
         }
 
         public UserIdTicketCredentials Credentials { get; }
@@ -43,5 +45,9 @@ namespace Autodesk.Connectivity.WebServicesTools
         public JobService JobService { get; }
 
         public ItemService ItemService { get; }
+
+        public ChangeOrderService ChangeOrderService { get; }
+
+        public ReplicationService ReplicationService { get; }
     }
 }

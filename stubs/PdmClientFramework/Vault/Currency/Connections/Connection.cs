@@ -14,6 +14,7 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
             UserID = userId;
             UserName = userName;
             FileManager = new FileManager(this);
+            PropertyManager = new PropertyManager(webServiceManager.Store);
         }
 
         /// <summary>
@@ -36,5 +37,7 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
         public string UserName { get; }
 
         public FileManager FileManager { get; }
+
+        public PropertyManager PropertyManager { get; }
     }
 }
