@@ -27,14 +27,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         private static readonly Image s_noImage = new Bitmap(1, 1);
 
         private readonly GridColumnCollection m_columns;
-        private readonly GridOptionsBehavior m_optionsBehavior;
-        private readonly GridOptionsCustomization m_optionsCustomization;
-        private readonly GridOptionsDetail m_optionsDetail;
-        private readonly GridOptionsFilter m_optionsFilter;
-        private readonly GridOptionsMenu m_optionsMenu;
-        private readonly GridOptionsNavigation m_optionsNavigation;
-        private readonly GridOptionsSelection m_optionsSelection;
-        private readonly GridOptionsView m_optionsView;
+        private readonly GridOptionsBehavior m_optionsBehavior = new GridOptionsBehavior();
+        private readonly GridOptionsCustomization m_optionsCustomization = new GridOptionsCustomization();
+        private readonly GridOptionsDetail m_optionsDetail = new GridOptionsDetail();
+        private readonly GridOptionsFilter m_optionsFilter = new GridOptionsFilter();
+        private readonly GridOptionsMenu m_optionsMenu = new GridOptionsMenu();
+        private readonly GridOptionsNavigation m_optionsNavigation = new GridOptionsNavigation();
+        private readonly GridOptionsSelection m_optionsSelection = new GridOptionsSelection();
+        private readonly GridOptionsView m_optionsView = new GridOptionsView();
         private readonly GridViewAppearances m_appearance = new GridViewAppearances();
 
         private object m_dataSource;
@@ -50,6 +50,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int m_updateCount;
         private int m_selectionCount;
         private bool m_selectionChanged;
+        private int[] m_reportedSelection = new int[0];
         private bool m_clickOnFocusedCell;
 
         private BaseEdit m_activeEditor;
@@ -60,14 +61,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridView()
         {
             m_columns = new GridColumnCollection(this);
-            m_optionsBehavior = new GridOptionsBehavior(ApplyOptions);
-            m_optionsCustomization = new GridOptionsCustomization(ApplyOptions);
-            m_optionsDetail = new GridOptionsDetail(ApplyOptions);
-            m_optionsFilter = new GridOptionsFilter(ApplyOptions);
-            m_optionsMenu = new GridOptionsMenu(ApplyOptions);
-            m_optionsNavigation = new GridOptionsNavigation(ApplyOptions);
-            m_optionsSelection = new GridOptionsSelection(ApplyOptions);
-            m_optionsView = new GridOptionsView(ApplyOptions);
             FocusRectStyle = DrawFocusRectStyle.CellFocus;
         }
 
@@ -650,6 +643,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 m_selectionChanged = true;
                 return;
             }
+            int[] selection = GetSelectedRows();
+            if (selection.SequenceEqual(m_reportedSelection))
+            {
+                return;
+            }
+            m_reportedSelection = selection;
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, m_focusedRowHandle));
         }
 
@@ -824,6 +823,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             }
             HashSet<int> selected = new HashSet<int>(GetSelectedRows());
+            ApplyOptions();
             grid.Rows.Clear();
             if (grid.ColumnCount == 0)
             {
