@@ -24,15 +24,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public class GridView : BaseView
     {
+        private static readonly Image s_noImage = new Bitmap(1, 1);
+
         private readonly GridColumnCollection m_columns;
-        private readonly GridOptionsBehavior m_optionsBehavior;
-        private readonly GridOptionsCustomization m_optionsCustomization;
-        private readonly GridOptionsDetail m_optionsDetail;
-        private readonly GridOptionsFilter m_optionsFilter;
-        private readonly GridOptionsMenu m_optionsMenu;
-        private readonly GridOptionsNavigation m_optionsNavigation;
-        private readonly GridOptionsSelection m_optionsSelection;
-        private readonly GridOptionsView m_optionsView;
+        private readonly GridOptionsBehavior m_optionsBehavior = new GridOptionsBehavior();
+        private readonly GridOptionsCustomization m_optionsCustomization = new GridOptionsCustomization();
+        private readonly GridOptionsDetail m_optionsDetail = new GridOptionsDetail();
+        private readonly GridOptionsFilter m_optionsFilter = new GridOptionsFilter();
+        private readonly GridOptionsMenu m_optionsMenu = new GridOptionsMenu();
+        private readonly GridOptionsNavigation m_optionsNavigation = new GridOptionsNavigation();
+        private readonly GridOptionsSelection m_optionsSelection = new GridOptionsSelection();
+        private readonly GridOptionsView m_optionsView = new GridOptionsView();
         private readonly GridViewAppearances m_appearance = new GridViewAppearances();
 
         private object m_dataSource;
@@ -48,6 +50,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int m_updateCount;
         private int m_selectionCount;
         private bool m_selectionChanged;
+        private int[] m_reportedSelection = new int[0];
         private bool m_clickOnFocusedCell;
 
         private BaseEdit m_activeEditor;
@@ -58,14 +61,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridView()
         {
             m_columns = new GridColumnCollection(this);
-            m_optionsBehavior = new GridOptionsBehavior(ApplyOptions);
-            m_optionsCustomization = new GridOptionsCustomization(ApplyOptions);
-            m_optionsDetail = new GridOptionsDetail(ApplyOptions);
-            m_optionsFilter = new GridOptionsFilter(ApplyOptions);
-            m_optionsMenu = new GridOptionsMenu(ApplyOptions);
-            m_optionsNavigation = new GridOptionsNavigation(ApplyOptions);
-            m_optionsSelection = new GridOptionsSelection(ApplyOptions);
-            m_optionsView = new GridOptionsView(ApplyOptions);
             FocusRectStyle = DrawFocusRectStyle.CellFocus;
         }
 
@@ -648,6 +643,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 m_selectionChanged = true;
                 return;
             }
+            int[] selection = GetSelectedRows();
+            if (selection.SequenceEqual(m_reportedSelection))
+            {
+                return;
+            }
+            m_reportedSelection = selection;
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, m_focusedRowHandle));
         }
 
@@ -822,6 +823,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             }
             HashSet<int> selected = new HashSet<int>(GetSelectedRows());
+            ApplyOptions();
             grid.Rows.Clear();
             if (grid.ColumnCount == 0)
             {
@@ -852,8 +854,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         private object DisplayValue(int rowHandle, GridColumn column)
         {
             object value = GetRowCellValue(rowHandle, column);
+            PropertyDescriptor property = FindProperty(column.FieldName);
+            if (!ShowsImage(column.ColumnEdit, property != null ? property.PropertyType : typeof(object)))
+            {
+                return value;
+            }
             RepositoryItemImageComboBox images = column.ColumnEdit as RepositoryItemImageComboBox;
-            return images != null ? images.GetImage(value) : value;
+            Image image = images != null ? images.GetImage(value) : value as Image;
+            // An image cell without an image stays empty.
+            return image ?? s_noImage;
         }
 
         private void ShowCellValue(int rowHandle, GridColumn column)
@@ -961,7 +970,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             appearance.Font = e.CellStyle.Font;
             appearance.ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor;
             appearance.BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor;
-            e.PaintBackground(e.ClipBounds, selected);
+            using (SolidBrush brush = new SolidBrush(appearance.BackColor))
+            {
+                e.Graphics.FillRectangle(brush, e.CellBounds);
+            }
+            e.Paint(e.ClipBounds, DataGridViewPaintParts.Border);
             string text = e.FormattedValue as string ?? string.Empty;
             RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, appearance, column, e.RowIndex, GetRowCellValue(e.RowIndex, column), text);
             CustomDrawCell(this, args);
@@ -986,6 +999,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             CloseEditor();
             StartSorting?.Invoke(this, EventArgs.Empty);
             object focusedRow = GetRow(m_focusedRowHandle);
+            List<object> selectedRows = GetSelectedRows().Select(GetRow).ToList();
             m_sortDirection = column == m_sortColumn && m_sortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
             m_sortColumn = column;
             RunQuietly(delegate
@@ -1002,6 +1016,15 @@ namespace DevExpress.XtraGrid.Views.Grid
                         : SortOrder.None;
                 }
                 FillGrid();
+                if (m_optionsSelection.MultiSelect && GridControl.ColumnCount > 0)
+                {
+                    // The same rows stay selected at their new places.
+                    GridControl.ClearSelection();
+                    for (int rowHandle = 0; rowHandle < RowCount; rowHandle++)
+                    {
+                        GridControl.Rows[rowHandle].Selected = selectedRows.Contains(GetRow(rowHandle));
+                    }
+                }
             });
             EndSorting?.Invoke(this, EventArgs.Empty);
         }
