@@ -62,7 +62,7 @@ namespace CreateObject.WPF
             get { return true; }
         }
 
-        public static bool IsEditDialog
+        public override bool IsEditDialog
         {
             get { return false; }
         }

@@ -20,7 +20,7 @@ namespace CreateObject.WPF
 		/// <summary>
 		/// The handler receives a property, letting callers react to category changes.
 		/// </summary>
-		void RegisterHandlers(Action<WPF.IProperty> categoryHandler);
+		void RegisterHandlers(Action<WPF.IProperty> categoryHandler = null);
 		/// <summary>
 		/// Returns the existing property for the key, or creates one when absent.
 		/// </summary>

@@ -11,12 +11,13 @@ namespace CreateObject.WPF
         /// Gets the Name of this IXamlFile.
         /// </summary>
         /// <value>The name of this IXamlFile.</value>
-        string Name { get; }
+        string Name { get; set; }
 
         /// <summary>
         /// Gets the name of the Xaml file.
         /// </summary>
         /// <value>The name of the Xaml file.</value>
+        /// <remarks>Read-only, unlike Name.</remarks>
         string FileName { get;  }
 
 

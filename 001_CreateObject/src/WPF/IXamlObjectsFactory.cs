@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace CreateObject.WPF
 {
     /// <summary>
@@ -12,6 +14,7 @@ namespace CreateObject.WPF
         /// <typeparam name="TXamlType">The type of the t xaml type.</typeparam>
         /// <param name="fileName">Name of the file.</param>
         /// <returns>TXamlType.</returns>
+        /// <remarks>The type argument is the expected root type of the parsed markup.</remarks>
         TXamlType CreateXamlObjectFromFile<TXamlType>(string fileName);
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace CreateObject.WPF
             // Only CALCULATED and NUMSCHEMA fields with a non-empty value are passed, in their
             // order in NumSchmFields; blank ones are dropped, not sent as empty strings.
             foreach (var field in _dsNumSchemeCtrlViewModel.NumSchmFields)
-                if (field.FieldTyp == FieldType.CALCULATED || field.FieldTyp == FieldType.NUMSCHEMA)
+                if (field.FieldTyp == FieldType.FREETXT || field.FieldTyp == FieldType.PREDEFLIST)
                 {
                     if (!string.IsNullOrEmpty(field.Value))
                     {

@@ -200,7 +200,7 @@ namespace CreateObject.WPF
         /// Registers the handlers.
         /// </summary>
         /// <param name="categoryHandler">The category handler.</param>
-        public void RegisterHandlers(Action<IProperty> categoryHandler)
+        public void RegisterHandlers(Action<IProperty> categoryHandler = null)
         {
             try
             {

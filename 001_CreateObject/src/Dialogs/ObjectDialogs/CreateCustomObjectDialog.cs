@@ -14,6 +14,8 @@ namespace CreateObject.Dialogs.ObjectDialogs
         {
         }
 
+        protected override bool IsNewEntity => true;
+
         internal override void DoCancelActions()
         {
             CleanupRunspace();
@@ -55,7 +57,7 @@ namespace CreateObject.Dialogs.ObjectDialogs
 
         internal string GetNewCustomObjectNameFromVm(WPF.CreateCustomObjectViewModel vm)
         {
-            var filename = vm.PsVal["GetNewCustomObjectName"].ToString();
+            var filename = vm.PsVal["GetNewCustomObjectName"]?.ToString();
             return filename;
         }
 
