@@ -885,7 +885,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridViewColumn gridColumn = m_focusedColumn != null ? FindGridColumn(m_focusedColumn) : null;
             if (gridColumn == null)
             {
-                gridColumn = grid.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                gridColumn = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
             }
             if (gridColumn == null)
             {
@@ -896,6 +896,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 grid.CurrentCell = grid.Rows[m_focusedRowHandle].Cells[gridColumn.Index];
                 m_focusedColumn = (GridColumn)gridColumn.Tag;
+                if (grid.SelectedRows.Count == 0)
+                {
+                    // As a click would, focusing a row selects it.
+                    grid.Rows[m_focusedRowHandle].Selected = true;
+                }
             }
             catch (InvalidOperationException)
             {
