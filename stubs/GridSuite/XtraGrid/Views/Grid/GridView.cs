@@ -51,7 +51,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int m_selectionCount;
         private bool m_selectionChanged;
         private int[] m_reportedSelection = new int[0];
-        private bool m_clickOnFocusedCell;
+        private Point m_lastClickedCell = new Point(-1, -1);
 
         private BaseEdit m_activeEditor;
         private int m_editorRowHandle;
@@ -551,7 +551,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 oldGridControl.SelectionChanged -= Grid_SelectionChanged;
                 oldGridControl.CellPainting -= Grid_CellPainting;
                 oldGridControl.ColumnHeaderMouseClick -= Grid_ColumnHeaderMouseClick;
-                oldGridControl.CellMouseDown -= Grid_CellMouseDown;
                 oldGridControl.CellClick -= Grid_CellClick;
                 oldGridControl.CellDoubleClick -= Grid_CellDoubleClick;
                 oldGridControl.KeyDown -= Grid_KeyDown;
@@ -564,7 +563,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.SelectionChanged += Grid_SelectionChanged;
                 grid.CellPainting += Grid_CellPainting;
                 grid.ColumnHeaderMouseClick += Grid_ColumnHeaderMouseClick;
-                grid.CellMouseDown += Grid_CellMouseDown;
                 grid.CellClick += Grid_CellClick;
                 grid.CellDoubleClick += Grid_CellDoubleClick;
                 grid.KeyDown += Grid_KeyDown;
@@ -1034,19 +1032,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             EndSorting?.Invoke(this, EventArgs.Empty);
         }
 
-        private void Grid_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
-        {
-            Point current = GridControl.CurrentCellAddress;
-            m_clickOnFocusedCell = e.Button == MouseButtons.Left && current.X == e.ColumnIndex && current.Y == e.RowIndex;
-        }
-
         private void Grid_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (m_clickOnFocusedCell && e.RowIndex >= 0)
+            // A second click on the same cell opens its editor.
+            Point cell = new Point(e.ColumnIndex, e.RowIndex);
+            if (cell == m_lastClickedCell && e.RowIndex >= 0 && GridControl.CurrentCellAddress == cell)
             {
                 ShowEditor();
             }
-            m_clickOnFocusedCell = false;
+            m_lastClickedCell = cell;
         }
 
         private void Grid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
