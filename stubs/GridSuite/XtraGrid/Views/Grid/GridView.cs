@@ -169,7 +169,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 {
                     return;
                 }
-                CloseEditor();
+                EndEditing();
                 RunQuietly(delegate
                 {
                     m_focusedRowHandle = value;
@@ -187,7 +187,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 {
                     return;
                 }
-                CloseEditor();
+                EndEditing();
                 RunQuietly(delegate
                 {
                     m_focusedColumn = value;
@@ -360,7 +360,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public override void RefreshData()
         {
-            CloseEditor();
+            EndEditing();
             RunQuietly(delegate
             {
                 ReadDataSource();
@@ -456,7 +456,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     m_activeEditor.ErrorText = args.ErrorText;
                     return false;
                 }
-                if (!SetRowCellValue(m_editorRowHandle, m_editorColumn, args.Value))
+                if (!Equals(args.Value, GetRowCellValue(m_editorRowHandle, m_editorColumn))
+                    && !SetRowCellValue(m_editorRowHandle, m_editorColumn, args.Value))
                 {
                     m_activeEditor.ErrorText = "Invalid value";
                     return false;
@@ -945,7 +946,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
-            CloseEditor();
+            EndEditing();
             RunQuietly(delegate
             {
                 m_focusedRowHandle = GridControl.CurrentCell.RowIndex;
@@ -999,7 +1000,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
-            CloseEditor();
+            EndEditing();
             StartSorting?.Invoke(this, EventArgs.Empty);
             object focusedRow = GetRow(m_focusedRowHandle);
             List<object> selectedRows = GetSelectedRows().Select(GetRow).ToList();
@@ -1062,7 +1063,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Grid_Scroll(object sender, ScrollEventArgs e)
         {
-            CloseEditor();
+            EndEditing();
         }
 
         private void Editor_EditValueChanged(object sender, EventArgs e)
@@ -1093,7 +1094,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Editor_Leave(object sender, EventArgs e)
         {
-            CloseEditor();
+            EndEditing();
+        }
+
+        /// <summary>Stores the editor's value, or drops it where it is refused, and closes the editor.</summary>
+        private void EndEditing()
+        {
+            if (!CloseEditor())
+            {
+                HideEditor();
+            }
         }
     }
 }
