@@ -27,14 +27,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         private static readonly Image s_noImage = new Bitmap(1, 1);
 
         private readonly GridColumnCollection m_columns;
-        private readonly GridOptionsBehavior m_optionsBehavior;
-        private readonly GridOptionsCustomization m_optionsCustomization;
-        private readonly GridOptionsDetail m_optionsDetail;
-        private readonly GridOptionsFilter m_optionsFilter;
-        private readonly GridOptionsMenu m_optionsMenu;
-        private readonly GridOptionsNavigation m_optionsNavigation;
-        private readonly GridOptionsSelection m_optionsSelection;
-        private readonly GridOptionsView m_optionsView;
+        private readonly GridOptionsBehavior m_optionsBehavior = new GridOptionsBehavior();
+        private readonly GridOptionsCustomization m_optionsCustomization = new GridOptionsCustomization();
+        private readonly GridOptionsDetail m_optionsDetail = new GridOptionsDetail();
+        private readonly GridOptionsFilter m_optionsFilter = new GridOptionsFilter();
+        private readonly GridOptionsMenu m_optionsMenu = new GridOptionsMenu();
+        private readonly GridOptionsNavigation m_optionsNavigation = new GridOptionsNavigation();
+        private readonly GridOptionsSelection m_optionsSelection = new GridOptionsSelection();
+        private readonly GridOptionsView m_optionsView = new GridOptionsView();
         private readonly GridViewAppearances m_appearance = new GridViewAppearances();
 
         private object m_dataSource;
@@ -50,7 +50,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int m_updateCount;
         private int m_selectionCount;
         private bool m_selectionChanged;
-        private bool m_clickOnFocusedCell;
+        private int[] m_reportedSelection = new int[0];
+        private Point m_lastClickedCell = new Point(-1, -1);
 
         private BaseEdit m_activeEditor;
         private int m_editorRowHandle;
@@ -60,14 +61,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridView()
         {
             m_columns = new GridColumnCollection(this);
-            m_optionsBehavior = new GridOptionsBehavior(ApplyOptions);
-            m_optionsCustomization = new GridOptionsCustomization(ApplyOptions);
-            m_optionsDetail = new GridOptionsDetail(ApplyOptions);
-            m_optionsFilter = new GridOptionsFilter(ApplyOptions);
-            m_optionsMenu = new GridOptionsMenu(ApplyOptions);
-            m_optionsNavigation = new GridOptionsNavigation(ApplyOptions);
-            m_optionsSelection = new GridOptionsSelection(ApplyOptions);
-            m_optionsView = new GridOptionsView(ApplyOptions);
             FocusRectStyle = DrawFocusRectStyle.CellFocus;
         }
 
@@ -176,7 +169,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 {
                     return;
                 }
-                CloseEditor();
+                EndEditing();
                 RunQuietly(delegate
                 {
                     m_focusedRowHandle = value;
@@ -194,7 +187,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 {
                     return;
                 }
-                CloseEditor();
+                EndEditing();
                 RunQuietly(delegate
                 {
                     m_focusedColumn = value;
@@ -367,7 +360,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public override void RefreshData()
         {
-            CloseEditor();
+            EndEditing();
             RunQuietly(delegate
             {
                 ReadDataSource();
@@ -463,7 +456,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     m_activeEditor.ErrorText = args.ErrorText;
                     return false;
                 }
-                if (!SetRowCellValue(m_editorRowHandle, m_editorColumn, args.Value))
+                if (!Equals(args.Value, GetRowCellValue(m_editorRowHandle, m_editorColumn))
+                    && !SetRowCellValue(m_editorRowHandle, m_editorColumn, args.Value))
                 {
                     m_activeEditor.ErrorText = "Invalid value";
                     return false;
@@ -558,7 +552,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 oldGridControl.SelectionChanged -= Grid_SelectionChanged;
                 oldGridControl.CellPainting -= Grid_CellPainting;
                 oldGridControl.ColumnHeaderMouseClick -= Grid_ColumnHeaderMouseClick;
-                oldGridControl.CellMouseDown -= Grid_CellMouseDown;
                 oldGridControl.CellClick -= Grid_CellClick;
                 oldGridControl.CellDoubleClick -= Grid_CellDoubleClick;
                 oldGridControl.KeyDown -= Grid_KeyDown;
@@ -571,7 +564,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.SelectionChanged += Grid_SelectionChanged;
                 grid.CellPainting += Grid_CellPainting;
                 grid.ColumnHeaderMouseClick += Grid_ColumnHeaderMouseClick;
-                grid.CellMouseDown += Grid_CellMouseDown;
                 grid.CellClick += Grid_CellClick;
                 grid.CellDoubleClick += Grid_CellDoubleClick;
                 grid.KeyDown += Grid_KeyDown;
@@ -650,6 +642,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 m_selectionChanged = true;
                 return;
             }
+            int[] selection = GetSelectedRows();
+            if (selection.SequenceEqual(m_reportedSelection))
+            {
+                return;
+            }
+            m_reportedSelection = selection;
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, m_focusedRowHandle));
         }
 
@@ -824,6 +822,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             }
             HashSet<int> selected = new HashSet<int>(GetSelectedRows());
+            ApplyOptions();
             grid.Rows.Clear();
             if (grid.ColumnCount == 0)
             {
@@ -885,7 +884,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridViewColumn gridColumn = m_focusedColumn != null ? FindGridColumn(m_focusedColumn) : null;
             if (gridColumn == null)
             {
-                gridColumn = grid.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                gridColumn = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
             }
             if (gridColumn == null)
             {
@@ -896,6 +895,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 grid.CurrentCell = grid.Rows[m_focusedRowHandle].Cells[gridColumn.Index];
                 m_focusedColumn = (GridColumn)gridColumn.Tag;
+                if (grid.SelectedRows.Count == 0)
+                {
+                    // As a click would, focusing a row selects it.
+                    grid.Rows[m_focusedRowHandle].Selected = true;
+                }
             }
             catch (InvalidOperationException)
             {
@@ -942,7 +946,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
-            CloseEditor();
+            EndEditing();
             RunQuietly(delegate
             {
                 m_focusedRowHandle = GridControl.CurrentCell.RowIndex;
@@ -996,7 +1000,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
-            CloseEditor();
+            EndEditing();
             StartSorting?.Invoke(this, EventArgs.Empty);
             object focusedRow = GetRow(m_focusedRowHandle);
             List<object> selectedRows = GetSelectedRows().Select(GetRow).ToList();
@@ -1029,19 +1033,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             EndSorting?.Invoke(this, EventArgs.Empty);
         }
 
-        private void Grid_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
-        {
-            Point current = GridControl.CurrentCellAddress;
-            m_clickOnFocusedCell = e.Button == MouseButtons.Left && current.X == e.ColumnIndex && current.Y == e.RowIndex;
-        }
-
         private void Grid_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (m_clickOnFocusedCell && e.RowIndex >= 0)
+            // A second click on the same cell opens its editor.
+            Point cell = new Point(e.ColumnIndex, e.RowIndex);
+            if (cell == m_lastClickedCell && e.RowIndex >= 0 && GridControl.CurrentCellAddress == cell)
             {
                 ShowEditor();
             }
-            m_clickOnFocusedCell = false;
+            m_lastClickedCell = cell;
         }
 
         private void Grid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
@@ -1063,7 +1063,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Grid_Scroll(object sender, ScrollEventArgs e)
         {
-            CloseEditor();
+            EndEditing();
         }
 
         private void Editor_EditValueChanged(object sender, EventArgs e)
@@ -1094,7 +1094,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Editor_Leave(object sender, EventArgs e)
         {
-            CloseEditor();
+            EndEditing();
+        }
+
+        /// <summary>Stores the editor's value, or drops it where it is refused, and closes the editor.</summary>
+        private void EndEditing()
+        {
+            if (!CloseEditor())
+            {
+                HideEditor();
+            }
         }
     }
 }
