@@ -1,0 +1,12 @@
+// Stand-in for the PDM desktop client's selected object.
+namespace Autodesk.Connectivity.Explorer.Extensibility
+{
+    public interface ISelection
+    {
+        long Id { get; }
+
+        string Label { get; }
+
+        SelectionTypeId TypeId { get; }
+    }
+}
