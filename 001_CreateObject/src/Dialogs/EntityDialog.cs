@@ -66,27 +66,30 @@ namespace CreateObject.Dialogs
         {
             if (!InitializeProperties())
                 return false;
-            var window = CreateWindow();
-            if (window.ShowDialog() == true)
+            if (ShowWindow() == true)
                 return DoPostDialogActions();
             DoCancelActions();
             return false;
         }
 
-        private Window CreateWindow()
+        /// <summary>
+        /// Shows the dialog's window from the configuration folder on the view model, after the
+        /// scripts' InitializeWindow; a window that does not parse is shown as the error.
+        /// </summary>
+        private bool? ShowWindow()
         {
             var xamlFile = new LocalDefaultXamlFile(ServiceLocator.Instance.Get<IVdsConfigurationPath>()) { Name = XamlFileName };
+            Window window;
             try
             {
-                var window = new XamlObjectsFactory().CreateXamlObjectFromString<Window>(xamlFile.Xaml);
+                window = new XamlObjectsFactory().CreateXamlObjectFromString<Window>(xamlFile.Xaml);
                 window.DataContext = ViewModel;
                 ViewModel.Runspace.SessionStateProxy.SetVariable("dsWindow", window);
                 ViewModel.PsCmd["InitializeWindow"].Execute(null);
-                return window;
             }
             catch (XamlParseException ex)
             {
-                return new Window
+                window = new Window
                 {
                     Height = 360,
                     Width = 600,
@@ -95,6 +98,7 @@ namespace CreateObject.Dialogs
                     Content = new ErrorReporter().GetErrorControl(ex, xamlFile.FileName)
                 };
             }
+            return window.ShowDialog();
         }
 
         /// <summary>
