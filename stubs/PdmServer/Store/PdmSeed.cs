@@ -51,9 +51,9 @@ namespace PdmServer.Store
             return def;
         }
 
-        public static User AddUser(this PdmStore store, string name, string email)
+        public static User AddUser(this PdmStore store, string name, string email, params long[] permissionIds)
         {
-            var user = new User { Id = store.NewId(), Name = name, Email = email };
+            var user = new User { Id = store.NewId(), Name = name, Email = email, PermissionIds = permissionIds };
             store.Users.Add(user);
             return user;
         }

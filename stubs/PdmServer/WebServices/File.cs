@@ -23,5 +23,6 @@ namespace Autodesk.Connectivity.WebServices
         public long CkOutUserId { get; set; }
         public string CkOutSpec { get; set; }
         public string CkOutMach { get; set; }
+        public string LfCycStateName { get; set; }
     }
 }

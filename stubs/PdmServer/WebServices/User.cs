@@ -6,5 +6,6 @@ namespace Autodesk.Connectivity.WebServices
         public long Id { get; set; }
         public string Name { get; set; }
         public string Email { get; set; }
+        public long[] PermissionIds { get; set; }
     }
 }

@@ -1,0 +1,7 @@
+// Stand-in for the PDM desktop client's common controls: progress reporting of a background job.
+namespace Connectivity.Common
+{
+    public interface ICommonProgressReporter
+    {
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the PDM desktop client's command base: the host calls OnUpdate and then, when enabled, OnExecute.
+namespace Connectivity.Explorer.Framework
+{
+    public abstract class ExplorerCommand
+    {
+        public struct CommandState
+        {
+            public bool Visible;
+            public bool Enabled;
+        }
+
+        public abstract void OnExecute(ExplorerCommandContext context);
+
+        public virtual void OnUpdate(ExplorerCommandContext context, ref CommandState commandState)
+        {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for the PDM desktop client's command context: the selection, the active control and the change list.
+using System.Collections;
+
+namespace Connectivity.Explorer.Framework
+{
+    public class ExplorerCommandContext
+    {
+        public ExplorerCommandContext(bool isPreview)
+        {
+            IsPreview = isPreview;
+            ChangeList = new ExplorerChangeList();
+            DynamicContext = new Hashtable();
+        }
+
+        public bool IsPreview { get; private set; }
+
+        public ExplorerSelectionSet CurrentSelectionSet { get; set; }
+
+        public ActiveControlObject ActiveControl { get; set; }
+
+        public ExplorerChangeList ChangeList { get; private set; }
+
+        public IDictionary DynamicContext { get; private set; }
+    }
+}

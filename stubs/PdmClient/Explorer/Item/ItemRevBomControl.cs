@@ -1,0 +1,55 @@
+// Stand-in for the PDM desktop client's item explorer part: the bill of materials of the target item revision, with check boxes.
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Connectivity.Explorer.Framework;
+using Connectivity.Services.Item;
+
+namespace Connectivity.Explorer.Item
+{
+    public class ItemRevBomControl : ItemRevTreeControl
+    {
+        public IContextMenuProvider ContextMenuProvider { get; set; }
+
+        public bool CompareMode { get; set; }
+
+        public object Context { get; set; }
+
+        public bool DisplayStatus { get; set; }
+
+        public bool EditError { get; set; }
+
+        public bool IsDirty { get; set; }
+
+        public bool IsReordered { get; set; }
+
+        public bool IsRestoredOrder { get; set; }
+
+        public bool TipBomDisplayed { get; set; }
+
+        public void UpdateDataSourceAfterChangeCheckType(IList<IExplorerObject> updatedExplorerObjects)
+        {
+            Synchronize();
+        }
+
+        public bool QueryItemUIObjectCheckState(IExplorerObject explorerObject)
+        {
+            return QueryCheckState(explorerObject);
+        }
+
+        public void ChangeItemUIObjectCheckState(IExplorerObject explorerObject, bool check)
+        {
+            ChangeCheckState(explorerObject, check);
+        }
+
+        /// <summary>The target revision and, below it, its bill of materials.</summary>
+        protected override void Fill(TreeNodeCollection nodes)
+        {
+            ItemRevision target = ItemServices.Instance.GetItemRevisionByItemIterationId(
+                Application.VaultBase.ConnectionManager.Instance.Connection, ExplorerDataModel.TargetItemIterationId);
+            if (target != null)
+            {
+                AddTree(nodes, ExplorerDataModel.GetTipItemRevisionByMasterID(target.MasterId), ExplorerDataModel.GetChildren, new List<long>());
+            }
+        }
+    }
+}

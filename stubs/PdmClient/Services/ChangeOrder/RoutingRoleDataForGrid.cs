@@ -1,0 +1,7 @@
+// Stand-in for the PDM desktop client's change-order services: a routing role as a grid row.
+namespace Connectivity.Services.ChangeOrder
+{
+    public class RoutingRoleDataForGrid
+    {
+    }
+}
