@@ -51,7 +51,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int m_selectionCount;
         private bool m_selectionChanged;
         private int[] m_reportedSelection = new int[0];
-        private bool m_clickOnFocusedCell;
+        private Point m_lastClickedCell = new Point(-1, -1);
 
         private BaseEdit m_activeEditor;
         private int m_editorRowHandle;
@@ -169,7 +169,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 {
                     return;
                 }
-                CloseEditor();
+                EndEditing();
                 RunQuietly(delegate
                 {
                     m_focusedRowHandle = value;
@@ -187,7 +187,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 {
                     return;
                 }
-                CloseEditor();
+                EndEditing();
                 RunQuietly(delegate
                 {
                     m_focusedColumn = value;
@@ -360,7 +360,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public override void RefreshData()
         {
-            CloseEditor();
+            EndEditing();
             RunQuietly(delegate
             {
                 ReadDataSource();
@@ -456,7 +456,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     m_activeEditor.ErrorText = args.ErrorText;
                     return false;
                 }
-                if (!SetRowCellValue(m_editorRowHandle, m_editorColumn, args.Value))
+                if (!Equals(args.Value, GetRowCellValue(m_editorRowHandle, m_editorColumn))
+                    && !SetRowCellValue(m_editorRowHandle, m_editorColumn, args.Value))
                 {
                     m_activeEditor.ErrorText = "Invalid value";
                     return false;
@@ -551,7 +552,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 oldGridControl.SelectionChanged -= Grid_SelectionChanged;
                 oldGridControl.CellPainting -= Grid_CellPainting;
                 oldGridControl.ColumnHeaderMouseClick -= Grid_ColumnHeaderMouseClick;
-                oldGridControl.CellMouseDown -= Grid_CellMouseDown;
                 oldGridControl.CellClick -= Grid_CellClick;
                 oldGridControl.CellDoubleClick -= Grid_CellDoubleClick;
                 oldGridControl.KeyDown -= Grid_KeyDown;
@@ -564,7 +564,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.SelectionChanged += Grid_SelectionChanged;
                 grid.CellPainting += Grid_CellPainting;
                 grid.ColumnHeaderMouseClick += Grid_ColumnHeaderMouseClick;
-                grid.CellMouseDown += Grid_CellMouseDown;
                 grid.CellClick += Grid_CellClick;
                 grid.CellDoubleClick += Grid_CellDoubleClick;
                 grid.KeyDown += Grid_KeyDown;
@@ -885,7 +884,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridViewColumn gridColumn = m_focusedColumn != null ? FindGridColumn(m_focusedColumn) : null;
             if (gridColumn == null)
             {
-                gridColumn = grid.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                gridColumn = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
             }
             if (gridColumn == null)
             {
@@ -896,6 +895,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 grid.CurrentCell = grid.Rows[m_focusedRowHandle].Cells[gridColumn.Index];
                 m_focusedColumn = (GridColumn)gridColumn.Tag;
+                if (grid.SelectedRows.Count == 0)
+                {
+                    // As a click would, focusing a row selects it.
+                    grid.Rows[m_focusedRowHandle].Selected = true;
+                }
             }
             catch (InvalidOperationException)
             {
@@ -942,7 +946,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
-            CloseEditor();
+            EndEditing();
             RunQuietly(delegate
             {
                 m_focusedRowHandle = GridControl.CurrentCell.RowIndex;
@@ -996,7 +1000,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
-            CloseEditor();
+            EndEditing();
             StartSorting?.Invoke(this, EventArgs.Empty);
             object focusedRow = GetRow(m_focusedRowHandle);
             List<object> selectedRows = GetSelectedRows().Select(GetRow).ToList();
@@ -1029,19 +1033,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             EndSorting?.Invoke(this, EventArgs.Empty);
         }
 
-        private void Grid_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
-        {
-            Point current = GridControl.CurrentCellAddress;
-            m_clickOnFocusedCell = e.Button == MouseButtons.Left && current.X == e.ColumnIndex && current.Y == e.RowIndex;
-        }
-
         private void Grid_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (m_clickOnFocusedCell && e.RowIndex >= 0)
+            // A second click on the same cell opens its editor.
+            Point cell = new Point(e.ColumnIndex, e.RowIndex);
+            if (cell == m_lastClickedCell && e.RowIndex >= 0 && GridControl.CurrentCellAddress == cell)
             {
                 ShowEditor();
             }
-            m_clickOnFocusedCell = false;
+            m_lastClickedCell = cell;
         }
 
         private void Grid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
@@ -1063,7 +1063,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Grid_Scroll(object sender, ScrollEventArgs e)
         {
-            CloseEditor();
+            EndEditing();
         }
 
         private void Editor_EditValueChanged(object sender, EventArgs e)
@@ -1094,7 +1094,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Editor_Leave(object sender, EventArgs e)
         {
-            CloseEditor();
+            EndEditing();
+        }
+
+        /// <summary>Stores the editor's value, or drops it where it is refused, and closes the editor.</summary>
+        private void EndEditing()
+        {
+            if (!CloseEditor())
+            {
+                HideEditor();
+            }
         }
     }
 }
