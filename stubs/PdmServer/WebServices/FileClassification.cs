@@ -3,6 +3,6 @@ namespace Autodesk.Connectivity.WebServices
 {
     public enum FileClassification
     {
-        None, ConfigurationFactory, ConfigurationMember, DesignDocument, DesignVisualization, DesignSubstitute
+        None, ConfigurationFactory, ConfigurationMember, DesignDocument, DesignVisualization, DesignSubstitute, DesignDocumentation, VaultFolderShortCut
     }
 }

@@ -1,7 +1,47 @@
-// Stand-in for the PDM desktop client's application base: the running application with its sign-in and sign-out events.
+// Stand-in for the PDM desktop client's application base: the running client, its sign-in and sign-out, and the workgroup it works in.
+using System;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+
 namespace Connectivity.Application.VaultBase
 {
     public class ApplicationClass
     {
+        private readonly LocalWorkgroup m_localWorkgroup = new LocalWorkgroup();
+
+        public event EventHandler AppSignin;
+
+        public event EventHandler AppSignout;
+
+        public LocalWorkgroup LocalWorkgroup
+        {
+            get { return m_localWorkgroup; }
+        }
+
+        /// <summary>Makes the connection the signed-in one and tells the listeners.</summary>
+        public void SignIn(Connection connection)
+        {
+            ConnectionManager.Instance.Connection = connection;
+            EventHandler handler = AppSignin;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>Tells the listeners, then closes the signed-in connection.</summary>
+        public void SignOut()
+        {
+            EventHandler handler = AppSignout;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+            Connection connection = ConnectionManager.Instance.Connection;
+            if (connection != null)
+            {
+                connection.IsConnected = false;
+            }
+            ConnectionManager.Instance.Connection = null;
+        }
     }
 }

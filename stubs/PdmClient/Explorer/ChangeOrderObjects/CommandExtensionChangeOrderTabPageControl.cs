@@ -1,9 +1,13 @@
-// Stand-in for the PDM desktop client's change-order objects: base of extension tabs of the change-order dialog.
+// Stand-in for the PDM desktop client's change-order objects: base of extension tabs that other add-ins put into the change-order view.
 using System.Windows.Forms;
+using Connectivity.Services.ChangeOrder;
 
 namespace Connectivity.Explorer.ChangeOrderObjects
 {
-    public class CommandExtensionChangeOrderTabPageControl : UserControl
+    public abstract class CommandExtensionChangeOrderTabPageControl : UserControl
     {
+        public abstract string Label { get; }
+
+        public abstract void Populate(ChangeOrder changeOrder);
     }
 }

@@ -9,6 +9,13 @@ namespace Connectivity.Explorer.Framework
             public bool Enabled;
         }
 
+        /// <summary>Runs the command as the host does, on the active control's selection.</summary>
+        public void Execute()
+        {
+            ExplorerApplication application = ExplorerApp.Application;
+            application.RunCommand(this, application.CreateCommandContext());
+        }
+
         public abstract void OnExecute(ExplorerCommandContext context);
 
         public virtual void OnUpdate(ExplorerCommandContext context, ref CommandState commandState)

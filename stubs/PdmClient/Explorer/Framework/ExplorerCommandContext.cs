@@ -1,5 +1,5 @@
 // Stand-in for the PDM desktop client's command context: the selection, the active control and the change list.
-using System.Collections;
+using System.Collections.Generic;
 
 namespace Connectivity.Explorer.Framework
 {
@@ -9,7 +9,7 @@ namespace Connectivity.Explorer.Framework
         {
             IsPreview = isPreview;
             ChangeList = new ExplorerChangeList();
-            DynamicContext = new Hashtable();
+            DynamicContext = new Dictionary<string, object>();
         }
 
         public bool IsPreview { get; private set; }
@@ -20,6 +20,6 @@ namespace Connectivity.Explorer.Framework
 
         public ExplorerChangeList ChangeList { get; private set; }
 
-        public IDictionary DynamicContext { get; private set; }
+        public IDictionary<string, object> DynamicContext { get; private set; }
     }
 }

@@ -25,6 +25,12 @@ namespace Connectivity.Explorer.Framework
             get { return m_objects; }
         }
 
+        /// <summary>The selected objects.</summary>
+        public IEnumerable Selections
+        {
+            get { return m_objects; }
+        }
+
         /// <summary>The explorer object type the selection is made of when it is empty.</summary>
         public Type DefaultType { get; set; }
 

@@ -64,10 +64,7 @@ namespace Connectivity.Services.ChangeOrder
         public Routing Routing { get; set; }
 
         /// <summary>The id of the comment board.</summary>
-        public long ForumId
-        {
-            get { return Id; }
-        }
+        public long ForumId { get; set; }
 
         /// <summary>The workflow activities the current user can take from the current state.</summary>
         public List<string> Activities { get; set; }

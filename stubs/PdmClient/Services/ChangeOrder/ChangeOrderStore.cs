@@ -18,9 +18,8 @@ namespace Connectivity.Services.ChangeOrder
         public readonly Dictionary<long, long> EditLocks = new Dictionary<long, long>();
         public readonly Dictionary<long, List<PropertyItemValue>> ItemPropertyValues = new Dictionary<long, List<PropertyItemValue>>();
         public ChangeOrderMarkupFolderConfig MarkupFolderConfig = ChangeOrderMarkupFolderConfig.SourceFileFolder;
-        public long MarkupFolderId;
+        public long MarkupFolderId = -1;
         public bool MessageEmailEnabled = true;
-        private long m_nextId = 1;
 
         /// <summary>The server's built-in workflows and roles.</summary>
         public ChangeOrderStore(PdmStore server)
@@ -51,9 +50,38 @@ namespace Connectivity.Services.ChangeOrder
             }
         }
 
+        /// <summary>
+        /// A new change order in state "Create" on the default workflow and routing. Used by examples and tests,
+        /// as creating change orders is not part of the client.
+        /// </summary>
+        public ChangeOrder AddChangeOrder(string number, string title, string submittedBy)
+        {
+            ChangeOrder changeOrder = new ChangeOrder { Id = NewId(), Number = number, Title = title, StateName = "Create", StateDisplayName = "Create",
+                                                        SubmittedByUserName = submittedBy, StateEnteredDate = System.DateTime.Now, LastModDate = System.DateTime.Now };
+            changeOrder.ForumId = changeOrder.Id;
+            changeOrder.Workflow = Workflows.Find(w => w.IsDefault);
+            changeOrder.Routing = Routings.Find(r => r.IsDefault && r.WorkflowId == changeOrder.Workflow.Id);
+            List<RoutingMember> members;
+            ChangeOrderMembers[changeOrder.Id] = changeOrder.Routing != null && RoutingMembers.TryGetValue(changeOrder.Routing.Id, out members)
+                ? members.ConvertAll(m => new RoutingMember { UserId = m.UserId, UserName = m.UserName, RoleIds = m.RoleIds })
+                : new List<RoutingMember>();
+            ChangeOrders.Add(changeOrder);
+            return changeOrder;
+        }
+
+        /// <summary>A new routing of the workflow with the given members. Used by examples and tests.</summary>
+        public Routing AddRouting(long workflowId, string name, bool isDefault, List<RoutingMember> members)
+        {
+            Routing routing = new Routing { Id = NewId(), Name = name, WorkflowId = workflowId, IsActive = true, IsDefault = isDefault };
+            Routings.Add(routing);
+            RoutingMembers[routing.Id] = members;
+            return routing;
+        }
+
+        /// <summary>A new id, unique among all entities of the server.</summary>
         public long NewId()
         {
-            return m_nextId++;
+            return Server.NewId();
         }
     }
 }

@@ -26,9 +26,9 @@ namespace Connectivity.Services.ChangeOrder
 
         public string Content { get; set; }
 
-        public string CreateUser { get; private set; }
+        public string CreateUser { get; set; }
 
-        public long CreateUserID { get; private set; }
+        public long CreateUserID { get; set; }
 
         public DateTime CreateDate { get; set; }
 

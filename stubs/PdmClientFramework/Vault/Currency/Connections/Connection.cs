@@ -39,5 +39,8 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
         public FileManager FileManager { get; }
 
         public PropertyManager PropertyManager { get; }
+
+        /// <summary>True until the user signs out of this connection.</summary>
+        public bool IsConnected { get; set; } = true;
     }
 }
