@@ -3,5 +3,8 @@ namespace Connectivity.Common
 {
     public enum BlendStyle
     {
+        Horizontal,
+        Vertical,
+        DiagonalDown
     }
 }

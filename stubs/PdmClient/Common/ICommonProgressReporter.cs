@@ -3,5 +3,6 @@ namespace Connectivity.Common
 {
     public interface ICommonProgressReporter
     {
+        void ReportProgress(int percent, string message);
     }
 }

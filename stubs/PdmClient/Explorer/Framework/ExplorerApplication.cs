@@ -27,6 +27,23 @@ namespace Connectivity.Explorer.Framework
 
         public event EventHandler<DataChangeEventArgs> DataChange;
 
+        /// <summary>The object the explorer went to last.</summary>
+        public IExplorerObject NavigatedObject { get; private set; }
+
+        /// <summary>Selects the object in the view and activates the preview on it.</summary>
+        public void Navigate(IExplorerObject explorerObject)
+        {
+            NavigatedObject = explorerObject;
+            if (ExplorerForm.ViewControl != null)
+            {
+                ExplorerForm.ViewControl.SetSelection(explorerObject, null);
+            }
+            if (ExplorerForm.PreviewControl != null)
+            {
+                ExplorerForm.PreviewControl.Activate(explorerObject);
+            }
+        }
+
         public void RaiseDataChange(ExplorerChangeList changeList)
         {
             EventHandler<DataChangeEventArgs> handler = DataChange;

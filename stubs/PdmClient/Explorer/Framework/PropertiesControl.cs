@@ -1,9 +1,103 @@
-// Stand-in for the PDM desktop client's explorer framework: editor of an entity's user-defined properties.
+// Stand-in for the PDM desktop client's explorer framework: the editor of an entity's user-defined properties, one row per definition.
+using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
+using Connectivity.Request.Foundation.Currency;
 
 namespace Connectivity.Explorer.Framework
 {
     public class PropertiesControl : UserControl
     {
+        private readonly DataGridView m_grid = new DataGridView();
+        private List<PropertyDefinition> m_propertyDefinitions;
+        private List<PropertyItem> m_propertyItems;
+        private bool m_filling;
+
+        public PropertiesControl()
+        {
+            m_grid.Dock = DockStyle.Fill;
+            m_grid.AllowUserToAddRows = false;
+            m_grid.AllowUserToDeleteRows = false;
+            m_grid.RowHeadersVisible = false;
+            m_grid.Columns.Add("Property", "Property");
+            m_grid.Columns.Add("Value", "Value");
+            m_grid.Columns[0].ReadOnly = true;
+            m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            m_grid.CellValueChanged += OnCellValueChanged;
+            Controls.Add(m_grid);
+        }
+
+        public EntityCategory Category { get; set; }
+
+        public object CommandMenu { get; set; }
+
+        public bool EnableContextMenu { get; set; }
+
+        public bool ValidatePolicies { get; set; }
+
+        /// <summary>Whether a value was edited since the items were set.</summary>
+        public bool IsDirty { get; set; }
+
+        public bool ReadOnly
+        {
+            get { return m_grid.ReadOnly; }
+            set { m_grid.ReadOnly = value; }
+        }
+
+        public List<PropertyDefinition> PropertyDefinitions
+        {
+            get { return m_propertyDefinitions; }
+            set { m_propertyDefinitions = value; Fill(); }
+        }
+
+        /// <summary>The values; an edit changes the item of its definition, or adds one.</summary>
+        public List<PropertyItem> PropertyItems
+        {
+            get { return m_propertyItems; }
+            set { m_propertyItems = value; IsDirty = false; Fill(); }
+        }
+
+        private void Fill()
+        {
+            m_filling = true;
+            m_grid.Rows.Clear();
+            foreach (PropertyDefinition definition in m_propertyDefinitions ?? new List<PropertyDefinition>())
+            {
+                PropertyItem item = ItemOf(definition);
+                int row = m_grid.Rows.Add(definition.DisplayName ?? definition.SystemName, item != null ? item.Value : null);
+                m_grid.Rows[row].Tag = definition;
+            }
+            m_filling = false;
+        }
+
+        private PropertyItem ItemOf(PropertyDefinition definition)
+        {
+            return m_propertyItems == null ? null : m_propertyItems.Find(item => item.Id == definition.Id);
+        }
+
+        private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (m_filling || e.RowIndex < 0)
+            {
+                return;
+            }
+            PropertyDefinition definition = (PropertyDefinition)m_grid.Rows[e.RowIndex].Tag;
+            object value = m_grid.Rows[e.RowIndex].Cells[1].Value;
+            if (m_propertyItems == null)
+            {
+                m_propertyItems = new List<PropertyItem>();
+            }
+            PropertyItem item = ItemOf(definition);
+            if (item == null)
+            {
+                m_propertyItems.Add(new PropertyItem(0, definition, value));
+            }
+            else
+            {
+                item.Value = value;
+            }
+            IsDirty = true;
+        }
     }
 }

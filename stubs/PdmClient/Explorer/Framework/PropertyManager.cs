@@ -15,6 +15,14 @@ namespace Connectivity.Explorer.Framework
             return provider;
         }
 
+        public void ReloadAll()
+        {
+            foreach (PropertyProvider provider in m_providers.Values)
+            {
+                provider.ReloadDefinitions();
+            }
+        }
+
         public void RegisterProvider(Type explorerObjectType, PropertyProvider provider)
         {
             m_providers[explorerObjectType] = provider;
