@@ -760,7 +760,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             Type type = property != null ? property.PropertyType : typeof(object);
             RepositoryItem item = column.ColumnEdit;
             DataGridViewColumn gridColumn;
-            if (ShowsImage(item, type))
+            if (ShowsImage(item, type) || (item == null && property != null && type == typeof(object) && HoldsImages(property)))
             {
                 DataGridViewImageColumn imageColumn = new DataGridViewImageColumn();
                 imageColumn.DefaultCellStyle.NullValue = null;
@@ -798,6 +798,25 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             return item is RepositoryItemPictureEdit || item is RepositoryItemImageEdit || item is RepositoryItemImageComboBox
                 || (item == null && typeof(Image).IsAssignableFrom(type));
+        }
+
+        /// <summary>Whether a field of no fixed type holds images, as a data table's icon column does.</summary>
+        private bool HoldsImages(PropertyDescriptor property)
+        {
+            bool images = false;
+            foreach (object row in m_list)
+            {
+                object value = row == null ? null : property.GetValue(row);
+                if (value != null && !(value is DBNull))
+                {
+                    if (!(value is Image))
+                    {
+                        return false;
+                    }
+                    images = true;
+                }
+            }
+            return images;
         }
 
         private static RepositoryItem DefaultRepositoryItem(Type type)
@@ -853,8 +872,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private object DisplayValue(int rowHandle, GridColumn column)
         {
             object value = GetRowCellValue(rowHandle, column);
-            PropertyDescriptor property = FindProperty(column.FieldName);
-            if (!ShowsImage(column.ColumnEdit, property != null ? property.PropertyType : typeof(object)))
+            DataGridViewColumn gridColumn = FindGridColumn(column);
+            if (!(gridColumn is DataGridViewImageColumn))
             {
                 return value;
             }
