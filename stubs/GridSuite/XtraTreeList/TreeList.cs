@@ -53,7 +53,7 @@ namespace DevExpress.XtraTreeList
 
         /// <summary>
         /// Adds a node under a parent node, or at the root for null. Its text is the data, or the
-        /// first value where the data is an array of values.
+        /// first value where the data is an array of values. The first node added takes the focus.
         /// </summary>
         public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
         {
@@ -67,6 +67,11 @@ namespace DevExpress.XtraTreeList
             else
             {
                 Nodes.Add(node);
+            }
+            if (FocusedNode == null)
+            {
+                // The first node of a filled list takes the focus.
+                FocusedNode = node;
             }
             return node;
         }
