@@ -44,12 +44,14 @@ namespace CreateObject.Tests
         }
 
         [Fact]
-        public void EditCustomObjectSavesValuesAndCategory()
+        public void EditCustomObjectMarksMissingValuesAndSavesValuesAndCategory()
         {
             var server = new TestServer();
+            VaultServices.Instance.UpdateCustomEntityCategories(new[] { server.Task.Id }, new[] { server.TaskCategory.Id });
             var dialog = new EditCustomObjectDialog(server.Task.Id);
 
             TestServer.UpToViewModel(() => dialog.InitializeProperties());
+            Assert.False(dialog.VaultProperties.GetOrCreateProperty("Description").IsCompliant);
             dialog.VaultProperties.GetOrCreateProperty("_Category").Value = "Task";
             dialog.VaultProperties.GetOrCreateProperty("Description").Value = "Check welds";
 

@@ -136,6 +136,15 @@ namespace CreateObject.Dialogs
             return _categoryProperty.ListValues.OfType<Cat>().FirstOrDefault(c => c.Name.Equals(_categoryProperty.Value));
         }
 
+        /// <summary>
+        /// Marks the properties for which the server reports a compliance failure.
+        /// </summary>
+        protected void MarkNonCompliant(HashSet<long> nonCompliantPropDefIds)
+        {
+            foreach (var property in VaultProperties.Properties.OfType<Property>())
+                property.IsCompliant = !nonCompliantPropDefIds.Contains(property.Id);
+        }
+
         internal void CleanupRunspace()
         {
             Common.Powershell.VaultPowerShell.Instance().CleanRunspace();

@@ -87,12 +87,12 @@ namespace CreateObject.WPF
         /// <returns>IProperty.</returns>
         public IProperty GetOrCreateProperty(string key)
         {
-            // Matches on the translated key, but a new property keeps the untranslated key as its
+            // Matches on the translated key, and a new property takes the translated key as its
             // name. Properties added here after RegisterHandlers has run get no observer, so their
             // changes do not raise IsValid.
             if (!(_properties.FirstOrDefault(prop => prop.Name == key.Translate()) is IProperty propFoundedInList))
             {
-                propFoundedInList = new SpecialProperty(key, null, null, null);
+                propFoundedInList = new SpecialProperty(key.Translate(), null, null, null);
                 Add(propFoundedInList);
                 log.InfoFormat("Added property '{0}' by user.", key);
             }

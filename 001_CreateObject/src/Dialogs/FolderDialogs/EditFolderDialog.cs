@@ -55,6 +55,7 @@ namespace CreateObject.Dialogs.FolderDialogs
             // Handlers are registered only after the category property is added, so it is covered
             // too.
             VaultProperties.RegisterHandlers(null);
+            MarkNonCompliant(GetNonCompliantProperties());
             CreateViewModel();
             return true;
         }
@@ -64,7 +65,7 @@ namespace CreateObject.Dialogs.FolderDialogs
             List<IProperty> specialProperties = new List<IProperty>();
             specialProperties.Add(new SpecialProperty("_NumSchm", "", Enumerable.Empty<string>(), ""));
             specialProperties.Add(new SpecialProperty("_FolderPath", GetParentFolderPath(), Enumerable.Empty<string>(), ""));
-            specialProperties.Add(new SpecialProperty("_FolderName", System.IO.Path.GetFileNameWithoutExtension(_currentFolder.Name) ?? string.Empty, Enumerable.Empty<string>(), ""));
+            specialProperties.Add(new SpecialProperty("_FolderName", _currentFolder.Name ?? string.Empty, Enumerable.Empty<string>(), ""));
             specialProperties.Add(new SpecialProperty("_CreateMode", false, Enumerable.Empty<string>(), ""));
             specialProperties.Add(new SpecialProperty("_EditMode", true, Enumerable.Empty<string>(), ""));
             // A locked folder opens the form read-only.

@@ -56,6 +56,7 @@ namespace CreateObject.Dialogs.ObjectDialogs
 
             VaultProperties.Add(_categoryProperty);
             VaultProperties.RegisterHandlers();
+            MarkNonCompliant(GetNonCompliantProperties());
 
             CreateViewModel();
             return true;
