@@ -97,10 +97,10 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
                                                     TypeCode.Empty, key.ToString(), null, null, _uIlocalization);
                     _properties.Add(p);
                     _listPropNames.Add(key.ToString());
-                }
-                if (!_editMode && propDef != null && propDef.InitialValue != null)
-                {
-                    p.Value = EvaluateInitialValue(propDef.InitialValue, _pathAndFileNameHandler);
+                    if (!_editMode && propDef != null && propDef.InitialValue != null)
+                    {
+                        p.Value = EvaluateInitialValue(propDef.InitialValue, _pathAndFileNameHandler);
+                    }
                 }
             }
             // The category and numbering-scheme fields always exist after this point, starting
@@ -266,7 +266,7 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
         /// Adds an autocad system prop to _properties. Used by ViewModel.
         /// </summary>
         /// <param name="systemProperty"></param>
-        internal void Add(IProperty systemProperty)
+        public void Add(IProperty systemProperty)
         {
             _properties.Add(systemProperty);
         }

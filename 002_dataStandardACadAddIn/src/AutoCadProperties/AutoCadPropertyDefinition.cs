@@ -60,6 +60,13 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
         }
 
         /// <summary>
+        /// The settings of the 2D CAD program define no values for copies.
+        /// </summary>
+        public object InitialCopyValue => null;
+
+        public object InitialValueForCopyProperty => null;
+
+        /// <summary>
         /// If the initial value is missing or cannot be converted to the type, the fallback is ""
         /// for String, false for Boolean, 0 for Int32 and 0.0 for Double, and null for DateTime and
         /// all other types.
@@ -105,7 +112,7 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
         }
 
         
-        public List<string> ListValues
+        public IEnumerable<string> ListValues
         {
             get
             {

@@ -17,11 +17,11 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
     {
         #region static variables and functions
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        private static IPropertyDefinitionInformation _thePropDefs = null;
+        private static AutoCadPropertyDefinitionInformation _thePropDefs = null;
         #endregion
 
         #region IPropertyDefinitionCollection Members
-        public static IPropertyDefinitionInformation Instance
+        public static AutoCadPropertyDefinitionInformation Instance
         {
             // Lazy and not locked, so two threads reading this at the same moment could each build
             // an instance.
@@ -50,8 +50,12 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
         private string _sSkipForProperties = string.Empty;
         public string SkipMyViewForProperties
         {
-            get;
-            private set;
+            get { return _sSkipForProperties; }
+        }
+
+        public string SkipForProperties
+        {
+            get { return _sSkipForProperties; }
         }
 
         private string _sShowCheckInDialog = "True";

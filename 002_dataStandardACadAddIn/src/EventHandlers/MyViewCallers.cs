@@ -5,7 +5,6 @@ using dataStandard.ACadAddIn.AutoCadAccess;
 using dataStandard.ACadAddIn.AutoCadHelpers;
 using dataStandard.ACadAddIn.AutoCadProperties;
 using dataStandard.ACadAddIn.PathHandler;
-using dataStandard.ACadAddIn.Properties;
 using dataStandard.Common.Global.Constants;
 using dataStandard.Interfaces.Interfaces;
 using System;
@@ -14,10 +13,7 @@ using System.ComponentModel;
 using System.IO;
 using dataStandard.Common;
 using dataStandard.ACadAddIn.TitleBlock;
-using CommonProperty = dataStandard.ACadAddIn.AutoCadProperties.CommonProperty;
-using DocumentNumberProperty = dataStandard.ACadAddIn.AutoCadProperties.DocumentNumberProperty;
 using dataStandard.UI;
-using dataStandard.UI.Interfaces;
 using dataStandard.UI.Localization;
 using dataStandard.UI.ViewModel;
 
@@ -116,12 +112,12 @@ namespace dataStandard.ACadAddIn.EventHandlers
         {
         }
 
-        public void Execute(Document document)
+        public bool Execute(Document document)
         {
             _document = document;
             _database = _document.Database;
             _fullFileName = _document.Name;
-            Execute();
+            return Execute();
         }
 
         protected override void SaveFinally()

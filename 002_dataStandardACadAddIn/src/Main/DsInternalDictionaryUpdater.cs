@@ -26,7 +26,7 @@ namespace dataStandard.ACadAddIn.Main
             {
                 // Names are split on commas and not trimmed, so a space after a comma stays part
                 // of the next name.
-                var names=AutoCadPropertyDefinitionInformation.Instance.TitleBlockDefinition.Split(',');
+                var names=(AutoCadPropertyDefinitionInformation.Instance.TitleBlockDefinition ?? string.Empty).Split(',');
                 foreach (var name in names)
                 {
                     ITitleBlock titleBlock = new TitleBlock.TitleBlock(name);

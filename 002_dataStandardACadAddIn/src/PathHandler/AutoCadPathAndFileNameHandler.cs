@@ -1,5 +1,4 @@
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.Colors;
 using dataStandard.ACadAddIn.AutoCadProperties;
 using dataStandard.ACadAddIn.VaultHelpers;
 using dataStandard.Interfaces.Interfaces;
@@ -364,6 +363,12 @@ namespace dataStandard.ACadAddIn.PathHandler
         {
             get { return string.Empty; }
         }
+
+        public string WorkSpacePath => _sWorkspace;
+
+        public string VaultVirtualPath => string.Empty;
+
+        public bool SaveCopyAsMode => false;
         #endregion
 
         #region Constants

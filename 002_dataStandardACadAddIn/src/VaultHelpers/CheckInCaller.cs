@@ -4,11 +4,6 @@ using dataStandard.ACadAddIn.AutoCadHelpers;
 
 namespace dataStandard.ACadAddIn.VaultHelpers
 {
-    interface ICheckInCaller
-    {
-        void CheckInNow();
-    }
-
     /// <summary>
     /// Opens the check-in dialog through an unmanaged command; no result comes back.
     /// </summary>
