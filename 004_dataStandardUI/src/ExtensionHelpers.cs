@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using dataStandard.Interfaces.Interfaces;
 
 namespace dataStandard.UI
 {
@@ -56,6 +57,16 @@ namespace dataStandard.UI
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// The handler's path and file name with the first extension of a translator's list; for
+		/// example "*.stp;*.step" gives the ".stp" extension.
+		/// </summary>
+		public static string SaveCopyAsGetFileNameWithCorrectExtension(string fileExtensions, IPathAndFileNameHandler handler)
+		{
+			var extension = Path.GetExtension(fileExtensions.Split(';')[0].Trim());
+			return Path.Combine(handler.Path, handler.FileNameNoExtension + extension);
 		}
 
 		public static string PathAddBackslash(this string pathName)

@@ -36,5 +36,10 @@ namespace dataStandard.UI
             }
             return false;
         }
+
+        public void DeleteFile( string path )
+        {
+            File.Delete( path );
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace dataStandard.UI
         /// <summary>
         /// Calls arrive as expression trees, leaving the member and arguments readable.
         /// </summary>
-        TResult InvokeCached<TResult>(Expression<Func<TResult>> expression, CachePolicy policy);
-        Task<TResult> InvokeCachedAsync<TResult>(Expression<Func<Task<TResult>>> expression, CachePolicy policy);
+        TResult InvokeCached<TResult>(Expression<Func<TResult>> expression, CachePolicy policy = null);
+        Task<TResult> InvokeCachedAsync<TResult>(Expression<Func<Task<TResult>>> expression, CachePolicy policy = null);
     }
 }

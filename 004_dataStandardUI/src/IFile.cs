@@ -8,5 +8,6 @@ namespace dataStandard.UI
         bool Exists(string path);
         string ReadAllText(string filename);
         bool SkipForNotExistingFile(string path);
+        void DeleteFile(string path);
     }
 }

@@ -49,5 +49,10 @@ namespace dataStandard.UI
         {
             return Library.ShowWarning( text, msgBoxTitle, msgBoxButton );
         }
+
+        public DialogResult ShowWarning( string text, string msgBoxTitle )
+        {
+            return ShowWarning( text, msgBoxTitle, ButtonConfiguration.Ok );
+        }
     }
 }

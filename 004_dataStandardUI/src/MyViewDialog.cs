@@ -26,13 +26,23 @@ namespace dataStandard.UI
 		}
 		private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 		
-		private VdsConfigurationManager VdsConfigurationManager;
+		protected readonly IVdsConfigurationManager VdsConfigurationManager;
 		private readonly IAppSettings _settings = new MyViewSettings();
 
 		public MyViewDialog()
 		{
 			VdsConfigurationManager = new VdsConfigurationManager(_settings, new FileImpl());
 		}
+
+		public MyViewDialog(IVdsConfigurationManager vdsConfigurationManager)
+		{
+			VdsConfigurationManager = vdsConfigurationManager;
+		}
+
+		/// <summary>
+		/// Asks the "don't show again" questions; the save-copy-as dialog makes its window their parent.
+		/// </summary>
+		public IPromptManager PromptManager { get; set; }
 
 		public bool ShowMyView(IList<IDocumentInformation> documentInfo,
 			IVaultSecurityInfo securityInfo,
@@ -52,15 +62,11 @@ namespace dataStandard.UI
 			Dictionary<string, string> uiStringsXml)
 		{
 			var vaultServices = new VaultServices(securityInfo);
-			var vm =
-				new MainViewModel(documentInfo,
-					uiStringsXml,
-					new DynamicProperties(new DsXmlLoader(Path.Combine(VdsConfigurationManager.GetConfigurationDirectory(), _settings.DynamicPropertiesXml))),
-					vaultServices);
+			var vm = GetViewModel(documentInfo, uiStringsXml, vaultServices);
 			// In edit mode the category comes from the first document only, so documentInfo must
 			// be non-empty.
-			if (vm.EditMode)
-				vm.DynamicPropertiesCategory = vaultServices.GetCategoryByFileName(documentInfo[0].Handler.FileName);
+			if (vm is MainViewModel mainViewModel && mainViewModel.EditMode)
+				mainViewModel.DynamicPropertiesCategory = vaultServices.GetCategoryByFileName(documentInfo[0].Handler.FileName);
 
 			// Scripts see these values under exactly these variable names. They are set before the
 			// window exists so window initialization can use them.
@@ -80,7 +86,18 @@ namespace dataStandard.UI
 			return result;
 		}
 
-		private bool CommonShowDialog(object viewModel)
+		/// <summary>
+		/// The view model of the dialog kind; the derived dialogs give theirs.
+		/// </summary>
+		protected virtual PsViewModel GetViewModel(IList<IDocumentInformation> documentInfo, Dictionary<string, string> uiStringsXml, IVaultServices vaultServices)
+		{
+			return new MainViewModel(documentInfo,
+				uiStringsXml,
+				new DynamicProperties(new DsXmlLoader(Path.Combine(VdsConfigurationManager.GetConfigurationDirectory(), _settings.DynamicPropertiesXml))),
+				vaultServices);
+		}
+
+		protected virtual bool CommonShowDialog(object viewModel)
 		{
 			var result = false;
 			try
@@ -108,26 +125,25 @@ namespace dataStandard.UI
 				e.Cancel = vm.OnSessionEnding(sender, e);
 		}
 
-        private Window CreateMyViewWindow(object viewModel)
+        protected Window CreateMyViewWindow(object viewModel)
 		{
 			Window myView = null;
 			var fileName = GetXamlFileName();
             try
             {
                 myView = XamlObjectsFactory.CreateXamlObject<DSWindow>(fileName, new FileImpl(), new XamlReaderImpl());
-                var mainViewModel = viewModel as MainViewModel;
+                var psViewModel = viewModel as PsViewModel;
                 // The DataContext and window variables must be set before InitializeWindow runs,
                 // because that script works on the bound window.
                 myView.DataContext = viewModel;
-                if (mainViewModel != null)
+                if (psViewModel != null)
                 {
-                    mainViewModel.Runspace.SessionStateProxy.SetVariable("MyViewWindow", myView);
-                    mainViewModel.Runspace.SessionStateProxy.SetVariable("dsWindow", myView);
-                    mainViewModel.PsCmd["InitializeWindow"].Execute(null);
+                    psViewModel.Runspace.SessionStateProxy.SetVariable("MyViewWindow", myView);
+                    psViewModel.Runspace.SessionStateProxy.SetVariable("dsWindow", myView);
+                    psViewModel.PsCmd["InitializeWindow"].Execute(null);
                 }
-                // ViewModel becomes null when a different view model type is passed, so the
-                // closing handler then never vetoes.
-                ViewModel = mainViewModel;
+                // Only a view model that implements IMainViewModel can veto the closing.
+                ViewModel = psViewModel;
                 myView.Closing += myView_Closing;
 
             }

@@ -130,5 +130,20 @@ namespace dataStandard.UI
                 }
             }
         }
+
+        public string InventorCfgFile
+        {
+            get
+            {
+                try
+                {
+                    return GetConfigSetting( "InventorCfg" );
+                }
+                catch
+                {
+                    return Settings.Default.InventorCfg;
+                }
+            }
+        }
     }
 }

@@ -3,7 +3,6 @@ using Autodesk.DataManagement.Client.Framework.Currency;
 using Autodesk.DataManagement.Client.Framework.Forms;
 using Autodesk.DataManagement.Client.Framework.Forms.Currency;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
-using Autodesk.DataManagement.Client.Framework.Vault.Currency.Properties;
 using Autodesk.DataManagement.Client.Framework.Vault.Results;
 using Autodesk.DataManagement.Client.Framework.Vault.Settings;
 using dataStandard.Interfaces.Interfaces;
@@ -125,9 +124,9 @@ namespace dataStandard.UI
             return _vaultService.VaultWebServiceManager.DocumentService.GetFolderById(id);
         }
 
-        public void UpdateFileProperties(File file, Dictionary<PropDef, object> propertiesIdValue)
+        public void UpdateFileProperties(FileIteration fileIteration, Dictionary<PropDef, object> propertiesIdValue)
         {
-            _vaultService.ExplorerUtil.UpdateFileProperties(file, propertiesIdValue);
+            _vaultService.ExplorerUtil.UpdateFileProperties((File)fileIteration, propertiesIdValue);
         }
 
         public PropCompFail[] TryGetPropertyComplianceFailuresByEntityIds(string entityClassId,

@@ -12,7 +12,7 @@ namespace dataStandard.UI
 	/// <remarks>
 	/// NOTE: modify this class to affect VDS behavior.
 	/// </remarks>
-	public class VdsConfigurationManager
+	public class VdsConfigurationManager : IVdsConfigurationManager
 	{
 		private readonly IAppSettings _appSettings;
 		private readonly IFile _fileImplementation;
@@ -65,6 +65,31 @@ namespace dataStandard.UI
 			if (_fileImplementation.Exists(Path.Combine(configDir, fileName))) return Path.Combine(configDir, fileName);
 			return (Path.Combine(_defaultConfigurationDirectory.SubstitutedPathName(), fileName));
 
+		}
+
+		public string GetSaveCopyAsFullFileName()
+		{
+			return GetConfigurationFile("SaveCopyAs.xaml");
+		}
+
+		public string GetTubeAndPipeFullFileName()
+		{
+			return GetConfigurationFile("TubeAndPipe.xaml");
+		}
+
+		public string GetFrameGeneratorFullFileName()
+		{
+			return GetConfigurationFile("FrameGenerator.xaml");
+		}
+
+		public string GetDesignAcceleratorFullFileName()
+		{
+			return GetConfigurationFile("DesignAccelerator.xaml");
+		}
+
+		public string GetCableAndHarnessFullFileName()
+		{
+			return GetConfigurationFile("CableAndHarness.xaml");
 		}
 
 

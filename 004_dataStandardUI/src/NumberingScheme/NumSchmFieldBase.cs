@@ -11,6 +11,11 @@ namespace dataStandard.UI.NumberingScheme
     {
         protected readonly T numSchmField;
 
+        protected NumSchmFieldBase(NumSchmField numSchmField)
+        {
+            this.numSchmField = numSchmField as T;
+        }
+
         public abstract string Value { get; set; }
         
 
@@ -18,7 +23,7 @@ namespace dataStandard.UI.NumberingScheme
         public virtual string Name => numSchmField.Name;
         public virtual FieldType FieldTyp => numSchmField.FieldTyp;
         public event PropertyChangedEventHandler PropertyChanged;
-        public virtual bool  IsValid { get;protected set; }
+        public virtual bool  IsValid { get;protected set; } = true;
 
         /// <summary>
         /// Lets WPF bindings refresh. Does nothing when no handler is attached.

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Autodesk.Connectivity.Explorer.ExtensibilityTools;
 using Autodesk.Connectivity.WebServices;
+using Autodesk.DataManagement.Client.Framework.Currency;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
+using Autodesk.DataManagement.Client.Framework.Vault.Results;
+using Autodesk.DataManagement.Client.Framework.Vault.Settings;
 using Autodesk.Connectivity.WebServicesTools;
 using dataStandard.Interfaces.Interfaces;
 
@@ -60,6 +65,21 @@ namespace dataStandard.UI.NumberingScheme
         // Used in CheckInWindow.xaml.cs
         // ReSharper disable once UnusedMember.Global
         public Connection Connection => _vaultConnection;
+
+        public IExplorerUtil ExplorerUtil => ExplorerLoader.GetExplorerUtil(_vaultConnection);
+
+        /// <summary>
+        /// Downloads or checks out the files of the settings through the connection's file manager.
+        /// </summary>
+        public AcquireFilesResults AcquireFiles(AcquireFilesSettings settings)
+        {
+            return _vaultConnection.FileManager.AcquireFiles(settings);
+        }
+
+        public FileIteration CheckInFile(FileIteration fileIteration, string comment, bool keepCheckedOut, FileAssocParam[] associations, BOM bom, bool copyBom, string newFileName, FileClassification classification, bool hidden, FilePathAbsolute filePath)
+        {
+            return _vaultConnection.FileManager.CheckinFile(fileIteration, comment, keepCheckedOut, associations, bom, copyBom, newFileName, classification, hidden, filePath);
+        }
 
         public string GenerateFileNumber(long schemeId, string[] fieldInputs)
         {

@@ -8,9 +8,7 @@ using System.Management.Automation.Runspaces;
 using System.Reflection;
 using System.Threading;
 using log4net;
-using dataStandard.UI.Exceptions;
 using dataStandard.UI.ViewModel;
-using Ds;
 
 // ReSharper disable once CheckNamespace
 namespace dataStandard.UI.Powershell

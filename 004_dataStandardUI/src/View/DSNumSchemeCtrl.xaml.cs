@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Autodesk.Connectivity.WebServices;
-using Autodesk.DataManagement.Client.Framework.Vault.Currency.Properties;
 using dataStandard.UI.NumberingScheme;
 using dataStandard.UI.ViewModel;
 

@@ -13,7 +13,6 @@ namespace dataStandard.UI.ViewModel
     using Autodesk.DataManagement.Client.Framework.Vault;
     using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
     using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
-    using Autodesk.DataManagement.Client.Framework.Vault.Currency.Properties;
     using Autodesk.Connectivity.WebServices;
     using log4net;
     using System.Windows;
@@ -107,7 +106,7 @@ namespace dataStandard.UI.ViewModel
         /// <summary>
         /// The script receives "Create" or "Edit", depending only on EditMode.
         /// </summary>
-        internal override void ExecutePostCloseDialogFunction()
+        internal override void ExecutePostCloseDialogFunction(object obj = null)
         {
             PsCmd["OnPostCloseDialog"].Execute(CreateMode ? "Create" : "Edit");
         }
@@ -308,7 +307,7 @@ namespace dataStandard.UI.ViewModel
         /// </summary>
         protected bool ShowFileExistsDialog(string fullFileName)
         {
-            if (File.Exists(fullFileName))
+            if (System.IO.File.Exists(fullFileName))
             {
                 if (!UIString.TryGetValue("MSG4",
                     out string msgText))

@@ -237,6 +237,8 @@ namespace dataStandard.UI.ViewModel
 
         public string CustomValidationErrorMessage { get; set; }
 
+        public bool DateOnly { get; set; }
+
 		public bool ValueVaries
         {
             get

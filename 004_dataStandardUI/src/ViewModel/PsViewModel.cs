@@ -54,7 +54,7 @@ namespace dataStandard.UI.ViewModel
 		{
 		}
 
-		internal virtual void ExecutePostCloseDialogFunction()
+		internal virtual void ExecutePostCloseDialogFunction(object obj = null)
 		{
 		}
 	}

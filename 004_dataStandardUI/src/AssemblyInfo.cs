@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("dataStandard.InvAddIn")]
+[assembly: InternalsVisibleTo("dataStandard.ACadAddIn")]
+[assembly: InternalsVisibleTo("dataStandard.UI.Tests")]

@@ -1,0 +1,9 @@
+using System.ComponentModel;
+
+namespace dataStandard.Interfaces.Interfaces
+{
+    public interface IMainViewModel
+    {
+        bool OnSessionEnding(object sender, CancelEventArgs e);
+    }
+}

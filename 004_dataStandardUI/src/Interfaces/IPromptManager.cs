@@ -1,0 +1,10 @@
+using System.Windows;
+
+namespace dataStandard.Interfaces.Interfaces
+{
+    public interface IPromptManager
+    {
+        Window ParentWindow { get; set; }
+        MessageBoxResult ShowPrompt(PromptEnum prompt);
+    }
+}
