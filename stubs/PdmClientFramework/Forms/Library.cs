@@ -41,6 +41,12 @@ namespace Autodesk.DataManagement.Client.Framework.Forms
             return MessageBox.Show(text, msgBoxTitle, buttons);
         }
 
+        public static DialogResult ShowWarning(string text, string msgBoxTitle, ButtonConfiguration msgBoxButton)
+        {
+            return MessageBox.Show(text, msgBoxTitle, msgBoxButton == ButtonConfiguration.YesNo ? MessageBoxButtons.YesNo : MessageBoxButtons.OK,
+                                   MessageBoxIcon.Warning);
+        }
+
         public static DialogResult ShowError(string text, string msgBoxTitle)
         {
             return MessageBox.Show(text, msgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);

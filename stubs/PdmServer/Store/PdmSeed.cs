@@ -69,5 +69,26 @@ namespace PdmServer.Store
                 store.LocalWorkgroup = workgroup;
             return workgroup;
         }
+
+        public static CtntSrc AddContentSource(this PdmStore store, string dispName, string sysName)
+        {
+            var source = new CtntSrc { Id = store.NewId(), DispName = dispName, SysName = sysName };
+            store.CtntSrcs.Add(source);
+            return source;
+        }
+
+        /// <summary>
+        /// Maps a property definition to the property a content source reads, e.g. the moniker "Title!{F29F85E0-4FF9-1068-AB91-08002B27B3D9}".
+        /// </summary>
+        public static void AddPropertyMapping(this PdmStore store, long propDefId, string entityClassId, long ctntSrcId, string moniker, MappingDirection direction)
+        {
+            if (!store.PropDefMappings.TryGetValue(propDefId, out var mappings))
+                store.PropDefMappings[propDefId] = mappings = new List<EntClassCtntSrcPropCfg>();
+            var cfg = mappings.FirstOrDefault(m => m.EntClassId == entityClassId);
+            if (cfg == null)
+                mappings.Add(cfg = new EntClassCtntSrcPropCfg { EntClassId = entityClassId, CtntSrcPropDefArray = new CtntSrcPropDef[0], MapDirectionArray = new MappingDirection[0] });
+            cfg.CtntSrcPropDefArray = cfg.CtntSrcPropDefArray.Concat(new[] { new CtntSrcPropDef { CtntSrcId = ctntSrcId, Moniker = moniker } }).ToArray();
+            cfg.MapDirectionArray = cfg.MapDirectionArray.Concat(new[] { direction }).ToArray();
+        }
     }
 }

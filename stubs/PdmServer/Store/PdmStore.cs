@@ -29,6 +29,14 @@ namespace PdmServer.Store
         public readonly Dictionary<long, List<string>> PropDefEntityClasses = new Dictionary<long, List<string>>();
         public readonly List<PropInst> PropInsts = new List<PropInst>();
 
+        // Mappings of property definitions to the properties that content sources read from files, and list values by definition id.
+        public readonly List<CtntSrc> CtntSrcs = new List<CtntSrc>();
+        public readonly Dictionary<long, List<EntClassCtntSrcPropCfg>> PropDefMappings = new Dictionary<long, List<EntClassCtntSrcPropCfg>>();
+        public readonly Dictionary<long, object[]> PropDefListValues = new Dictionary<long, object[]>();
+
+        // Server options by name.
+        public readonly Dictionary<string, string> VaultOptions = new Dictionary<string, string>();
+
         // Categories, the entity class of each, and their behaviours by name (e.g. the properties assigned to a category).
         public readonly List<Cat> Cats = new List<Cat>();
         public readonly Dictionary<long, string> CatEntityClasses = new Dictionary<long, string>();
@@ -201,11 +209,27 @@ namespace PdmServer.Store
         private void StoreVersion(File file, byte[] contents, FileAssocParam[] associations)
         {
             file.FileSize = contents?.Length ?? 0;
+            file.Cksum = Crc32(contents ?? new byte[0]);
             Files.Add(file);
             FileContents[file.Id] = contents ?? new byte[0];
             foreach (var assoc in associations ?? new FileAssocParam[0])
                 FileAssocs.Add(new FileAssoc { ParFile = file, CldFile = GetFile(assoc.CldFileId), ExpectedVaultPath = assoc.ExpectedVaultPath,
                                                RefId = assoc.RefId, Source = assoc.Source, Typ = assoc.Typ });
+        }
+
+        /// <summary>
+        /// The CRC-32 checksum of a file's contents.
+        /// </summary>
+        public static int Crc32(byte[] bytes)
+        {
+            var crc = 0xFFFFFFFFu;
+            foreach (var b in bytes)
+            {
+                crc ^= b;
+                for (var bit = 0; bit < 8; bit++)
+                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+            }
+            return unchecked((int)~crc);
         }
 
         // Properties and categories

@@ -22,6 +22,48 @@ namespace Autodesk.Connectivity.WebServices
             return folderPaths.Select(p => Store.FindFolder(p) ?? new Folder { Id = -1 }).ToArray();
         }
 
+        public Folder GetFolderByPath(string path)
+        {
+            return Store.FindFolder(path) ?? throw PdmServer.Store.PdmStore.Fault("Folder " + path + " does not exist");
+        }
+
+        /// <summary>
+        /// The files whose properties meet every condition, in one page; null when none does. The client file name is the file's name.
+        /// </summary>
+        public File[] FindFilesBySearchConditions(SrchCond[] conditions, SrchSort[] sortConditions, long[] folderIds, bool recurseFolders,
+                                                  bool latestOnly, ref string bookmark, out SrchStatus searchstatus)
+        {
+            var folders = folderIds?.SelectMany(id => new[] { id }.Concat(recurseFolders ? GetFoldersByParentId(id, true).Select(f => f.Id) : new long[0])).ToList();
+            var files = (latestOnly ? Store.LatestFiles() : Store.Files)
+                .Where(f => folders == null || folders.Contains(f.FolderId))
+                .Where(f => (conditions ?? new SrchCond[0]).All(c => Meets(f, c))).ToArray();
+            searchstatus = new SrchStatus { TotalHits = files.Length };
+            bookmark = "";
+            return files.Length == 0 ? null : files;
+        }
+
+        private bool Meets(File file, SrchCond condition)
+        {
+            var def = Store.PropDefs.FirstOrDefault(d => d.Id == condition.PropDefId) ?? throw PdmServer.Store.PdmStore.Fault("Property definition " + condition.PropDefId + " does not exist");
+            var value = def.SysName == "ClientFileName" ? file.Name
+                        : Store.PropertiesOf(file.Id).FirstOrDefault(p => p.PropDefId == def.Id)?.Val?.ToString() ?? "";
+            var text = condition.SrchTxt ?? "";
+            bool found;
+            switch ((PropertySearchOperator)condition.SrchOper)
+            {
+                case PropertySearchOperator.Contains:
+                    found = value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
+                    break;
+                case PropertySearchOperator.DoesNotContain:
+                    found = value.IndexOf(text, StringComparison.OrdinalIgnoreCase) < 0;
+                    break;
+                default:
+                    found = string.Equals(value, text, StringComparison.OrdinalIgnoreCase);
+                    break;
+            }
+            return condition.SrchRule == SearchRuleType.MustNot ? !found : found || condition.SrchRule == SearchRuleType.May;
+        }
+
         public string GenerateFileNumber(long numSchmId, string[] fieldInputs)
         {
             return Store.GenerateNumber(numSchmId, fieldInputs ?? new string[0]);

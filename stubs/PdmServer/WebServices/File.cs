@@ -9,6 +9,7 @@ namespace Autodesk.Connectivity.WebServices
         public long MasterId { get; set; }
         public string Name { get; set; }
         public long FileSize { get; set; }
+        public int Cksum { get; set; }
         public int VerNum { get; set; }
         public bool Hidden { get; set; }
         public bool Cloaked { get; set; }

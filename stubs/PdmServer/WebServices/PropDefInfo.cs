@@ -4,5 +4,7 @@ namespace Autodesk.Connectivity.WebServices
     public class PropDefInfo
     {
         public PropDef PropDef { get; set; }
+        public EntClassCtntSrcPropCfg[] EntClassCtntSrcPropCfgArray { get; set; }
+        public object[] ListValArray { get; set; }
     }
 }

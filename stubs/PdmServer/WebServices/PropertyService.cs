@@ -16,7 +16,12 @@ namespace Autodesk.Connectivity.WebServices
         public PropDefInfo[] GetPropertyDefinitionInfosByEntityClassId(string entityClassId, long[] propertyDefIds)
         {
             return Store.PropDefsOf(entityClassId).Where(d => propertyDefIds == null || propertyDefIds.Contains(d.Id))
-                        .Select(d => new PropDefInfo { PropDef = d }).ToArray();
+                        .Select(d => new PropDefInfo
+                        {
+                            PropDef = d,
+                            EntClassCtntSrcPropCfgArray = Store.PropDefMappings.TryGetValue(d.Id, out var mappings) ? mappings.ToArray() : null,
+                            ListValArray = Store.PropDefListValues.TryGetValue(d.Id, out var listValues) ? listValues : null
+                        }).ToArray();
         }
 
         public PropInst[] GetPropertiesByEntityIds(string entityClassId, long[] entityIds)

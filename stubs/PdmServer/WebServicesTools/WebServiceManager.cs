@@ -22,6 +22,8 @@ namespace Autodesk.Connectivity.WebServicesTools
             ItemService = new ItemService { Store = Store, UserId = userId };
             ChangeOrderService = new ChangeOrderService { Store = Store, UserId = userId };
             ReplicationService = new ReplicationService { Store = Store, UserId = userId };
+            AdminService = new AdminService { Store = Store, UserId = userId };
+            KnowledgeVaultService = new KnowledgeVaultService { Store = Store, UserId = userId };
         }
 
         public UserIdTicketCredentials Credentials { get; }
@@ -49,5 +51,9 @@ namespace Autodesk.Connectivity.WebServicesTools
         public ChangeOrderService ChangeOrderService { get; }
 
         public ReplicationService ReplicationService { get; }
+
+        public AdminService AdminService { get; }
+
+        public KnowledgeVaultService KnowledgeVaultService { get; }
     }
 }

@@ -1,15 +1,42 @@
 // Stand-in for the PDM desktop client's helper object of an application.
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Connectivity.Explorer.Extensibility;
+using Autodesk.Connectivity.WebServices;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 
 namespace Autodesk.Connectivity.Explorer.ExtensibilityTools
 {
     public class ExplorerUtil : IExplorerUtil
     {
+        private readonly Connection _connection;
+
         public ExplorerUtil(IApplication application)
         {
             Application = application;
         }
 
+        public ExplorerUtil(Connection connection)
+        {
+            _connection = connection;
+        }
+
         public IApplication Application { get; }
+
+        /// <summary>
+        /// Sets the values on the file's latest version, checking it out and in again with a new version when it is not checked out.
+        /// </summary>
+        public void UpdateFileProperties(File file, Dictionary<PropDef, object> properties)
+        {
+            var connection = _connection ?? Application.Connection;
+            var store = connection.WebServiceManager.Store;
+            var latest = store.GetLatestFile(file.MasterId);
+            var checkedOutHere = !latest.CheckedOut;
+            if (checkedOutHere)
+                latest = store.CheckOut(latest.Id, connection.UserID, null, System.Environment.MachineName, null);
+            store.SetProperties(latest.Id, properties.Select(p => new PropInstParam { PropDefId = p.Key.Id, Val = p.Value }));
+            if (checkedOutHere)
+                store.CheckIn(latest.MasterId, connection.UserID, "Properties updated", false, latest.ModDate, null, null, latest.FileClass, latest.Hidden, null);
+        }
     }
 }

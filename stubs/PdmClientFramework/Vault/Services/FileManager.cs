@@ -1,7 +1,10 @@
 // Stand-in for the PDM client framework's file manager: add, acquire (download or check out) and check in over the server's store.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Autodesk.Connectivity.WebServices;
+using Autodesk.DataManagement.Client.Framework.Currency;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 using Autodesk.DataManagement.Client.Framework.Vault.Results;
@@ -27,23 +30,59 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Services
         }
 
         /// <summary>
+        /// Adds the local file under its own name.
+        /// </summary>
+        public FileIteration AddFile(Folder parent, string comment, FileAssocParam[] associations, BOM bom, FileClassification classification,
+                                     bool hidden, FilePathAbsolute filePath)
+        {
+            using (var contents = System.IO.File.OpenRead(filePath.FullPath))
+                return AddFile(parent, Path.GetFileName(filePath.FullPath), comment, System.IO.File.GetLastWriteTime(filePath.FullPath), associations, bom,
+                               classification, hidden, contents);
+        }
+
+        /// <summary>
         /// Checks out or downloads each file; the bytes are written under LocalPath when it is given.
         /// </summary>
         public AcquireFilesResults AcquireFiles(AcquireFilesSettings settings)
         {
             var store = _connection.WebServiceManager.Store;
             var results = new AcquireFilesResults();
-            foreach (var entity in settings.EntitiesToAcquire)
+            foreach (var entity in settings.EntitiesToAcquire.Concat(RelatedDocumentation(settings)).ToList())
             {
                 var file = entity.File;
                 var localPath = settings.LocalPath == null ? null : Path.Combine(settings.LocalPath.FullPath, file.Name);
-                if (settings.DefaultAcquisitionOption == AcquireFilesSettings.AcquisitionOption.Checkout)
+                if ((settings.EntityAcquisitionOptions.TryGetValue(entity, out var option) ? option : settings.DefaultAcquisitionOption)
+                    == AcquireFilesSettings.AcquisitionOption.Checkout)
                     file = store.CheckOut(file.Id, _connection.UserID, localPath, Environment.MachineName, settings.CheckoutComment);
                 if (localPath != null)
                     System.IO.File.WriteAllBytes(localPath, store.FileContents[file.Id]);
                 results.FileResults.Add(new FileAcquisitionResult { File = entity, NewFileIteration = new FileIteration(_connection, file), LocalPath = localPath });
             }
             return results;
+        }
+
+        /// <summary>
+        /// The latest versions of the files that use the acquired ones, when the settings ask for related documentation.
+        /// </summary>
+        private IEnumerable<FileIteration> RelatedDocumentation(AcquireFilesSettings settings)
+        {
+            if (!settings.OptionsRelationshipGathering.FileRelationshipSettings.IncludeRelatedDocumentation)
+                return Enumerable.Empty<FileIteration>();
+            var store = _connection.WebServiceManager.Store;
+            var masterIds = settings.EntitiesToAcquire.Select(e => e.File.MasterId).ToList();
+            return store.FileAssocs.Where(a => masterIds.Contains(a.CldFile.MasterId)).Select(a => a.ParFile.MasterId).Distinct()
+                        .Where(id => !masterIds.Contains(id)).Select(id => new FileIteration(_connection, store.GetLatestFile(id))).ToList();
+        }
+
+        /// <summary>
+        /// Checks in the local file.
+        /// </summary>
+        public FileIteration CheckinFile(FileIteration file, string comment, bool keepCheckedOut, FileAssocParam[] associations, BOM bom, bool copyBom,
+                                         string newFileName, FileClassification classification, bool hidden, FilePathAbsolute filePath)
+        {
+            using (var contents = System.IO.File.OpenRead(filePath.FullPath))
+                return CheckinFile(file, comment, keepCheckedOut, System.IO.File.GetLastWriteTime(filePath.FullPath), associations, bom, copyBom,
+                                   newFileName, classification, hidden, contents);
         }
 
         /// <summary>

@@ -39,5 +39,10 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
         public FileManager FileManager { get; }
 
         public PropertyManager PropertyManager { get; }
+
+        /// <summary>
+        /// The session stays signed in for its lifetime.
+        /// </summary>
+        public bool IsConnected => WebServiceManager != null;
     }
 }

@@ -31,6 +31,8 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities
 
         public bool IsCheckedOut => File.CheckedOut;
 
+        public bool IsCheckedOutToCurrentUser => File.CheckedOut && File.CkOutUserId == Connection.UserID;
+
         public static explicit operator File(FileIteration fileIteration)
         {
             return fileIteration?.File;

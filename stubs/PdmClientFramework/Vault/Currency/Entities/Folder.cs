@@ -18,5 +18,10 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities
         public long Id => EntityMaster.Id;
 
         public string FullName => EntityMaster.FullName;
+
+        public static explicit operator Autodesk.Connectivity.WebServices.Folder(Folder folder)
+        {
+            return folder?.EntityMaster;
+        }
     }
 }

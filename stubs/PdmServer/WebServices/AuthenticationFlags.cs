@@ -1,0 +1,10 @@
+// Stand-in for the PDM server's web-service enumeration.
+namespace Autodesk.Connectivity.WebServices
+{
+    public enum AuthenticationFlags
+    {
+        Standard,
+        WindowsAuthentication,
+        AutodeskIdentityService
+    }
+}

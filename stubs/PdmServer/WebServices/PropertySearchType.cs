@@ -1,0 +1,9 @@
+// Stand-in for the PDM server's web-service enumeration.
+namespace Autodesk.Connectivity.WebServices
+{
+    public enum PropertySearchType
+    {
+        SingleProperty,
+        AllProperties
+    }
+}

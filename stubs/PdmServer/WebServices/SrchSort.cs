@@ -1,0 +1,7 @@
+// Stand-in for the PDM server's web-service data type.
+namespace Autodesk.Connectivity.WebServices
+{
+    public class SrchSort
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the PDM server's web-service data type.
+namespace Autodesk.Connectivity.WebServices
+{
+    public class SrchStatus
+    {
+        public long TotalHits { get; set; }
+    }
+}
