@@ -74,7 +74,8 @@ namespace dataStandard.UI
             var filePath = vaultPath.Replace(@"\.", @"/");
             filePath = filePath.Replace(@"\", @"/");
             var files = _vaultService.VaultWebServiceManager.DocumentService.FindLatestFilesByPaths(new[] { filePath });
-            if (!files.Any())
+            // The server answers a path that names no file with a file of Id -1.
+            if (!files.Any() || files.First().Id == -1)
             {
                 return null;
             }
@@ -318,12 +319,11 @@ namespace dataStandard.UI
         }
 
         /// <summary>
-        /// The cache key is built from the type alone, so every VaultUtils instance shares cached
-        /// results whatever its connection.
+        /// The type, server and vault make the key, so another vault's results are not reused.
         /// </summary>
         public void BuildCacheKey(CacheKeyBuilder builder)
         {
-            builder.By(GetType());
+            builder.By(GetType()).By(_vaultService.Connection?.Server).By(_vaultService.Connection?.Vault);
         }
     }
 }

@@ -171,11 +171,11 @@ namespace dataStandard.UI.NumberingScheme
         }
 
         /// <summary>
-        /// Only the type is added to the key; the connection is not.
+        /// The type, server and vault make the key, so another vault's results are not reused.
         /// </summary>
         public void BuildCacheKey(CacheKeyBuilder builder)
         {
-           builder.By(GetType());
+           builder.By(GetType()).By(_vaultConnection?.Server).By(_vaultConnection?.Vault);
         }
 
         public IEnumerable<PropDef> GetPropertyDefinitionsByEntityClassId(string entityClassId, bool checkCache = true)

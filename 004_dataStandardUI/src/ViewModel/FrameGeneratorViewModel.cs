@@ -56,7 +56,7 @@ namespace dataStandard.UI.ViewModel
 
             if (ActiveSelectionIsSkeletonDocuments)
             {
-                return "SkeletonDocuments)";
+                return "SkeletonDocuments";
             }
 
             return string.Empty;            

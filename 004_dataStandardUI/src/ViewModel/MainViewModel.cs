@@ -59,18 +59,18 @@ namespace dataStandard.UI.ViewModel
         /// <summary>
         /// Names starting with "_" are looked up with a "VDS" prefix, so "_Title" matches
         /// "VDS_Title", ignoring case. A missing property is created as an empty string property
-        /// under the name exactly as passed. A null name throws.
+        /// under the name it was looked up by. A null name throws.
         /// </summary>
         private IProperty GetOrCreatProperty(string propName)
         {
             // Attempt to find the property; if not found, create it.
+            var name = propName.StartsWith("_") ? "VDS" + propName : propName;
             var property = _properties.Properties
-                .FirstOrDefault(p => p.Name.Equals(propName.StartsWith("_") ?
-                "VDS" + propName : propName, StringComparison.InvariantCultureIgnoreCase));
+                .FirstOrDefault(p => p.Name.Equals(name, StringComparison.InvariantCultureIgnoreCase));
             if (property == null)
             {
-                property = _properties.AddCustomProperty(propName, "", TypeCode.String, null, null);
-                log.InfoFormat("Added property '{0}'.", propName);
+                property = _properties.AddCustomProperty(name, "", TypeCode.String, null, null);
+                log.InfoFormat("Added property '{0}'.", name);
             }
             return property;
         }
