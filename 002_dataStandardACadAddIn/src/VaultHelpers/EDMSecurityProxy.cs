@@ -43,7 +43,7 @@ namespace dataStandard.ACadAddIn.VaultHelpers
             }
             catch (Exception ex)
             {
-                log.DebugFormat("Exception", ex);
+                log.Debug("Exception", ex);
                 // Every other failure, including a missing GetVdfConnection method, surfaces as
                 // this exception.
                 throw new TargetInvocationException("Not found any connection to the Vault",ex);
