@@ -13,8 +13,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public Document MdiActiveDocument { get; set; }
 
-        public int Count => _documents.Count;
-
         /// <summary>
         /// Opens a drawing file whose database is given, as the program does after reading it.
         /// </summary>

@@ -1,16 +1,13 @@
 // Stand-in for the 2D CAD program's table of block definitions of a drawing.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public class BlockTable : DBObject, IEnumerable
+    public class BlockTable : DBObject
     {
         private readonly Dictionary<string, ObjectId> _records = new Dictionary<string, ObjectId>(System.StringComparer.OrdinalIgnoreCase);
 
         public ObjectId this[string name] => _records[name];
-
-        public bool Has(string name) => _records.ContainsKey(name);
 
         public ObjectId Add(BlockTableRecord record)
         {
@@ -18,7 +15,5 @@ namespace Autodesk.AutoCAD.DatabaseServices
             _records.Add(record.Name, record.ObjectId);
             return record.ObjectId;
         }
-
-        public IEnumerator GetEnumerator() => _records.Values.GetEnumerator();
     }
 }

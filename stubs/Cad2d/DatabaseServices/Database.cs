@@ -16,7 +16,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public DatabaseSummaryInfo SummaryInfo { get; set; } = new DatabaseSummaryInfo();
 
-        public SecurityParameters SecurityParameters { get; set; }
+        public SecurityParameters SecurityParameters { get; } = new SecurityParameters();
 
         public TransactionManager TransactionManager { get; } = new TransactionManager();
 

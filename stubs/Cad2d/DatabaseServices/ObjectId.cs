@@ -9,7 +9,5 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         internal DBObject DBObject { get; }
-
-        public bool IsNull => DBObject == null;
     }
 }

@@ -3,6 +3,6 @@ namespace Autodesk.AutoCAD.Interop
 {
     public class AcadPreferencesOpenSave
     {
-        public AcSaveAsType SaveAsType { get; set; } = AcSaveAsType.acNative;
+        public AcSaveAsType SaveAsType { get; } = AcSaveAsType.acNative;
     }
 }
