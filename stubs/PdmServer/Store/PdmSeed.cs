@@ -50,5 +50,45 @@ namespace PdmServer.Store
             store.CustEntDefs.Add(def);
             return def;
         }
+
+        public static User AddUser(this PdmStore store, string name, string email)
+        {
+            var user = new User { Id = store.NewId(), Name = name, Email = email };
+            store.Users.Add(user);
+            return user;
+        }
+
+        /// <summary>
+        /// Adds a workgroup; the first one added, or one marked local, is the server's own.
+        /// </summary>
+        public static Wkgrp AddWorkgroup(this PdmStore store, string name, bool isLocal)
+        {
+            var workgroup = new Wkgrp { Id = store.NewId(), Name = name };
+            store.Workgroups.Add(workgroup);
+            if (isLocal || store.LocalWorkgroup == null)
+                store.LocalWorkgroup = workgroup;
+            return workgroup;
+        }
+
+        public static CtntSrc AddContentSource(this PdmStore store, string dispName, string sysName)
+        {
+            var source = new CtntSrc { Id = store.NewId(), DispName = dispName, SysName = sysName };
+            store.CtntSrcs.Add(source);
+            return source;
+        }
+
+        /// <summary>
+        /// Maps a property definition to the property a content source reads, e.g. the moniker "Title!{F29F85E0-4FF9-1068-AB91-08002B27B3D9}".
+        /// </summary>
+        public static void AddPropertyMapping(this PdmStore store, long propDefId, string entityClassId, long ctntSrcId, string moniker, MappingDirection direction)
+        {
+            if (!store.PropDefMappings.TryGetValue(propDefId, out var mappings))
+                store.PropDefMappings[propDefId] = mappings = new List<EntClassCtntSrcPropCfg>();
+            var cfg = mappings.FirstOrDefault(m => m.EntClassId == entityClassId);
+            if (cfg == null)
+                mappings.Add(cfg = new EntClassCtntSrcPropCfg { EntClassId = entityClassId, CtntSrcPropDefArray = new CtntSrcPropDef[0], MapDirectionArray = new MappingDirection[0] });
+            cfg.CtntSrcPropDefArray = cfg.CtntSrcPropDefArray.Concat(new[] { new CtntSrcPropDef { CtntSrcId = ctntSrcId, Moniker = moniker } }).ToArray();
+            cfg.MapDirectionArray = cfg.MapDirectionArray.Concat(new[] { direction }).ToArray();
+        }
     }
 }
