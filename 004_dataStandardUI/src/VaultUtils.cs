@@ -3,7 +3,6 @@ using Autodesk.DataManagement.Client.Framework.Currency;
 using Autodesk.DataManagement.Client.Framework.Forms;
 using Autodesk.DataManagement.Client.Framework.Forms.Currency;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
-using Autodesk.DataManagement.Client.Framework.Vault.Currency.Properties;
 using Autodesk.DataManagement.Client.Framework.Vault.Results;
 using Autodesk.DataManagement.Client.Framework.Vault.Settings;
 using dataStandard.Interfaces.Interfaces;
@@ -75,7 +74,8 @@ namespace dataStandard.UI
             var filePath = vaultPath.Replace(@"\.", @"/");
             filePath = filePath.Replace(@"\", @"/");
             var files = _vaultService.VaultWebServiceManager.DocumentService.FindLatestFilesByPaths(new[] { filePath });
-            if (!files.Any())
+            // The server answers a path that names no file with a file of Id -1.
+            if (!files.Any() || files.First().Id == -1)
             {
                 return null;
             }
@@ -125,9 +125,9 @@ namespace dataStandard.UI
             return _vaultService.VaultWebServiceManager.DocumentService.GetFolderById(id);
         }
 
-        public void UpdateFileProperties(File file, Dictionary<PropDef, object> propertiesIdValue)
+        public void UpdateFileProperties(FileIteration fileIteration, Dictionary<PropDef, object> propertiesIdValue)
         {
-            _vaultService.ExplorerUtil.UpdateFileProperties(file, propertiesIdValue);
+            _vaultService.ExplorerUtil.UpdateFileProperties((File)fileIteration, propertiesIdValue);
         }
 
         public PropCompFail[] TryGetPropertyComplianceFailuresByEntityIds(string entityClassId,
@@ -319,12 +319,11 @@ namespace dataStandard.UI
         }
 
         /// <summary>
-        /// The cache key is built from the type alone, so every VaultUtils instance shares cached
-        /// results whatever its connection.
+        /// The type, server and vault make the key, so another vault's results are not reused.
         /// </summary>
         public void BuildCacheKey(CacheKeyBuilder builder)
         {
-            builder.By(GetType());
+            builder.By(GetType()).By(_vaultService.Connection?.Server).By(_vaultService.Connection?.Vault);
         }
     }
 }
