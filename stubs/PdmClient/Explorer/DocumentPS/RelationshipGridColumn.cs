@@ -1,7 +1,17 @@
-// Stand-in for the PDM desktop client's document commands: a column of a relationship grid.
+// Stand-in for the PDM desktop client's document commands: an extra column of a relationship grid.
+using Connectivity.Request.Foundation.Currency;
+
 namespace Connectivity.Explorer.DocumentPS
 {
-    public class RelationshipGridColumn
+    public abstract class RelationshipGridColumn
     {
+        protected RelationshipGridColumn(string caption)
+        {
+            Caption = caption;
+        }
+
+        public string Caption { get; private set; }
+
+        public abstract string GetValue(IEntity entity);
     }
 }

@@ -3,5 +3,17 @@ namespace Connectivity.Explorer.Document.ViewModel
 {
     public class RelationshipConfiguration
     {
+        public RelationshipConfiguration(RelationshipOptions options)
+        {
+            Options = options;
+        }
+
+        public RelationshipOptions Options { get; set; }
+
+        /// <summary>Whether the grid shows the parents of the files as well.</summary>
+        public bool IncludeParents { get; set; }
+
+        /// <summary>Whether the grid shows what the files depend on.</summary>
+        public bool IncludeDependents { get; set; } = true;
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for the PDM desktop client's document explorer part: relationship levels and layouts.
+// Stand-in for the PDM desktop client's document explorer part: how far and how a relationship grid shows relationships.
 namespace Connectivity.Explorer.Document.ViewModel
 {
     public enum RelationshipOptions
     {
+        DependencyFirstLevelTreeView,
+        DependencyAllLevelsTreeView
     }
 }
