@@ -320,7 +320,7 @@ namespace Connectivity.Explorer.ChangeOrderObjects
             return new RoutingMembers
             {
                 Members = (members ?? new List<RoutingMember>()).Select(m => new RoutingMember { UserId = m.UserId, UserName = m.UserName, RoleIds = m.RoleIds }).ToList(),
-                RoleDefs = Store.RoleDefs.Select(CopyOf).ToArray()
+                RoleDefs = Store.RoleDefs.Select(CopyOf).ToList()
             };
         }
 

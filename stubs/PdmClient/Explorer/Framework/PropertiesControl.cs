@@ -1,7 +1,8 @@
 // Stand-in for the PDM desktop client's explorer framework: the editor of an entity's user-defined properties, one row per definition.
-using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
+using Autodesk.DataManagement.Client.Framework.MVC.Models;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 using Connectivity.Request.Foundation.Currency;
 
@@ -10,6 +11,7 @@ namespace Connectivity.Explorer.Framework
     public class PropertiesControl : UserControl
     {
         private readonly DataGridView m_grid = new DataGridView();
+        private readonly BindingList<PropertyValueModel> m_rows = new BindingList<PropertyValueModel>();
         private List<PropertyDefinition> m_propertyDefinitions;
         private List<PropertyItem> m_propertyItems;
         private bool m_filling;
@@ -20,10 +22,8 @@ namespace Connectivity.Explorer.Framework
             m_grid.AllowUserToAddRows = false;
             m_grid.AllowUserToDeleteRows = false;
             m_grid.RowHeadersVisible = false;
-            m_grid.Columns.Add("Property", "Property");
-            m_grid.Columns.Add("Value", "Value");
-            m_grid.Columns[0].ReadOnly = true;
             m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            m_grid.DataSource = m_rows;
             m_grid.CellValueChanged += OnCellValueChanged;
             Controls.Add(m_grid);
         }
@@ -61,19 +61,23 @@ namespace Connectivity.Explorer.Framework
         private void Fill()
         {
             m_filling = true;
-            m_grid.Rows.Clear();
+            m_rows.Clear();
             foreach (PropertyDefinition definition in m_propertyDefinitions ?? new List<PropertyDefinition>())
             {
-                PropertyItem item = ItemOf(definition);
-                int row = m_grid.Rows.Add(definition.DisplayName ?? definition.SystemName, item != null ? item.Value : null);
-                m_grid.Rows[row].Tag = definition;
+                PropertyItem item = ItemOf(definition.Id);
+                m_rows.Add(new PropertyValueModel(definition.Id, definition.DisplayName ?? definition.SystemName, item != null ? item.Value : null));
+            }
+            if (m_grid.Columns.Contains("PropertyDefinitionId"))
+            {
+                m_grid.Columns["PropertyDefinitionId"].Visible = false;
+                m_grid.Columns["Name"].ReadOnly = true;
             }
             m_filling = false;
         }
 
-        private PropertyItem ItemOf(PropertyDefinition definition)
+        private PropertyItem ItemOf(long propertyDefinitionId)
         {
-            return m_propertyItems == null ? null : m_propertyItems.Find(item => item.Id == definition.Id);
+            return m_propertyItems == null ? null : m_propertyItems.Find(item => item.Id == propertyDefinitionId);
         }
 
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
@@ -82,20 +86,19 @@ namespace Connectivity.Explorer.Framework
             {
                 return;
             }
-            PropertyDefinition definition = (PropertyDefinition)m_grid.Rows[e.RowIndex].Tag;
-            object value = m_grid.Rows[e.RowIndex].Cells[1].Value;
+            PropertyValueModel row = m_rows[e.RowIndex];
             if (m_propertyItems == null)
             {
                 m_propertyItems = new List<PropertyItem>();
             }
-            PropertyItem item = ItemOf(definition);
+            PropertyItem item = ItemOf(row.PropertyDefinitionId);
             if (item == null)
             {
-                m_propertyItems.Add(new PropertyItem(0, definition, value));
+                m_propertyItems.Add(new PropertyItem(0, m_propertyDefinitions.Find(d => d.Id == row.PropertyDefinitionId), row.Value));
             }
             else
             {
-                item.Value = value;
+                item.Value = row.Value;
             }
             IsDirty = true;
         }

@@ -7,6 +7,6 @@ namespace Connectivity.Services.ChangeOrder
     {
         public List<RoutingMember> Members { get; set; }
 
-        public RoutingRoleDef[] RoleDefs { get; set; }
+        public List<RoutingRoleDef> RoleDefs { get; set; }
     }
 }

@@ -1,8 +1,8 @@
-// Stand-in for the PDM desktop client's common controls: sets a form's cursor until disposed.
+// Stand-in for the PDM desktop client's common utilities: sets a form's cursor until disposed.
 using System;
 using System.Windows.Forms;
 
-namespace Connectivity.Common
+namespace Connectivity.Common.Utils
 {
     public class ControlCursorChanger : IDisposable
     {
