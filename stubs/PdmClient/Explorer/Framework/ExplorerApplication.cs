@@ -1,6 +1,9 @@
 // Stand-in for the PDM desktop client's application object: main form, commands, active controls, object types and data-change events.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Connectivity.Explorer.Admin;
+using Connectivity.Explorer.ChangeOrderObjects;
 
 namespace Connectivity.Explorer.Framework
 {
@@ -13,6 +16,44 @@ namespace Connectivity.Explorer.Framework
             CommandConfiguration = new CommandConfiguration();
             ActiveControlManager = new ActiveControlManager();
             ExplorerTypeManager = new ExplorerTypeManager();
+            ExplorerTypeManager[typeof(ChangeOrderExplorerObject)] = new ChangeOrderObjectType();
+        }
+
+        private readonly Dictionary<Type, IExplorerControl> m_previewControls = new Dictionary<Type, IExplorerControl>();
+        private readonly List<AdminTab> m_adminTabs = new List<AdminTab>();
+
+        /// <summary>The pages modules added to the settings dialogs.</summary>
+        public IList<AdminTab> AdminTabs
+        {
+            get { return m_adminTabs; }
+        }
+
+        public void RegisterAdminTab(AdminTab adminTab)
+        {
+            m_adminTabs.Add(adminTab);
+        }
+
+        /// <summary>Makes the control the preview of explorer objects of the type.</summary>
+        public void RegisterPreviewControl(Type explorerObjectType, IExplorerControl previewControl)
+        {
+            m_previewControls[explorerObjectType] = previewControl;
+        }
+
+        /// <summary>Shows the preview registered for the object's type, activated on the object; false when there is none.</summary>
+        public bool ShowPreview(IExplorerObject explorerObject)
+        {
+            IExplorerControl previewControl;
+            if (explorerObject == null || !m_previewControls.TryGetValue(explorerObject.GetType(), out previewControl))
+            {
+                return false;
+            }
+            if (ExplorerForm.PreviewControl != null && ExplorerForm.PreviewControl != previewControl)
+            {
+                ExplorerForm.PreviewControl.Deactivate();
+            }
+            ExplorerForm.PreviewControl = previewControl;
+            previewControl.Activate(explorerObject);
+            return true;
         }
 
         public string Title { get; set; }
@@ -38,10 +79,7 @@ namespace Connectivity.Explorer.Framework
             {
                 ExplorerForm.ViewControl.SetSelection(explorerObject, null);
             }
-            if (ExplorerForm.PreviewControl != null)
-            {
-                ExplorerForm.PreviewControl.Activate(explorerObject);
-            }
+            ShowPreview(explorerObject);
         }
 
         public void RaiseDataChange(ExplorerChangeList changeList)
