@@ -21,7 +21,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         /// <summary>
         /// Default only; the public constructor always overwrites it with the caller's mode.
         /// </summary>
-        ComponentMode m_mode = ComponentMode.AllSubstitutes | ComponentMode.Alternates;
+        Item.ComponentMode m_mode = Item.ComponentMode.AllSubstitutes | Item.ComponentMode.Alternates;
 
         /// <summary>
         /// Setup shared by both constructors. Registration with the active control manager is
@@ -40,7 +40,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             this.FormClosed += AddRelatedItemsForm_FormClosed;
         }
 
-        public AddRelatedItemsForm(ChangeOrder co, ItemRevision ir, ComponentMode mode, ItemDataMgr itemDataMgr)
+        public AddRelatedItemsForm(ChangeOrder co, ItemRevision ir, Item.ComponentMode mode, ItemDataMgr itemDataMgr)
             : this()
         {
             m_changeOrder = co;
@@ -94,7 +94,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         /// The setter pushes the mode to the BOM control only. The where-used control picks up
         /// m_mode in its Load handler.
         /// </summary>
-        ComponentMode Mode
+        Item.ComponentMode Mode
         {
             set
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Connectivity.Explorer.Framework;
-using Connectivity.Explorer.Framework.ExplorerApp;
 using Connectivity.ClientShared.Doc.Presentation.API.Dialogs;
 using Connectivity.Services.Document;
 using Connectivity.Services.Item;

@@ -175,12 +175,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
         {
             get
             {
-                Control control = ExplorerApp.Application.ExplorerForm.PreviewControl.Control;
-                // This cast assumes the explorer's preview control is a COPreviewTabControl, and
-                // it throws otherwise. The selection is read from that instance, not from this
-                // one.
-                COPreviewTabControl tabControl = (COPreviewTabControl)control;
-                ContainerControl container = tabControl.VisibleControl;
+                // The selection is read from this instance, so that inside the change order
+                // dialog it is the dialog's records tab and not the explorer's preview.
+                ContainerControl container = this.VisibleControl;
 
                 if (container is CORecordsTabControl)
                 {
@@ -1296,13 +1293,10 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         m_pinnedFileList.Add(newAttachedFV);                        
                     }
 
-                    // The file is reported as newly added unless its master id is present in both
-                    // the item files and the associated files.
-                    if (!m_fileListOfAllItems.ContainsKey(newAttachedFV.File.MasterId))
-                    {
-                        addedFiles.Add(newAttachedFV.File);
-                    }
-                    else if (!m_fileListOfAllAssociatedFiles.ContainsKey(newAttachedFV.File.MasterId))
+                    // The file is reported as newly added unless its master id is already shown
+                    // from the item files or the associated files.
+                    if (!m_fileListOfAllItems.ContainsKey(newAttachedFV.File.MasterId) &&
+                        !m_fileListOfAllAssociatedFiles.ContainsKey(newAttachedFV.File.MasterId))
                     {
                         addedFiles.Add(newAttachedFV.File);
                     }
@@ -1414,7 +1408,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     // Add to the detached list if it is not already there
                     if (m_detachedFileList.Count > 0)
                     {
-                        foreach (FileVersionExplorerObject fileVersion in newDetachedFiles)
+                        foreach (FileVersionExplorerObject fileVersion in new List<FileVersionExplorerObject> { fileVersionExp })
                         {
                             bool alreadyExists = false;
                             foreach (FileVersionAndPin detachedFile in m_detachedFileList)
@@ -1434,7 +1428,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     }
                     else
                     {
-                        foreach (FileVersionExplorerObject fileVersion in newDetachedFiles)
+                        foreach (FileVersionExplorerObject fileVersion in new List<FileVersionExplorerObject> { fileVersionExp })
                         {
                             FileVersionAndPin fvPin = new FileVersionAndPin(fileVersion.FileVersion, false);
                             m_detachedFileList.Add(fvPin);

@@ -269,7 +269,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         }
                         else
                         {
-                            CORestrictionUtility.HandleException(e, 1);
+                            CORestrictionUtility.HandleException(e, ChangeOrderOperations.WorkflowTransaction);
                         }
                     }
                     else
@@ -624,7 +624,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
                 // Restrictions are reported first; the number revert below only updates the dialog
                 // afterwards.
-                CORestrictionUtility.HandleException(e, 6);
+                CORestrictionUtility.HandleException(e, ChangeOrderOperations.Edit);
 
                 // if validate and save fail (with 3007 restriction)(ie duplicate CO number) then revert the CO number
                 bool hasRevert = false;

@@ -196,7 +196,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 else
                 {
                     //Restriction
-                    CORestrictionUtility.HandleException(ex, 1L);
+                    CORestrictionUtility.HandleException(ex, ChangeOrderOperations.WorkflowTransaction);
                 }
 
                 // In case of error, display the files that have been saved

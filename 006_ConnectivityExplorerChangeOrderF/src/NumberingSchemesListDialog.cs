@@ -157,7 +157,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     {
                         string strMessage = Resource.IDS_NUMBERINGSCHEME_CREATIONFAILED;
                         string strCaption = Resource.IDS_CHANGEORDER_CREATE_FAILED;
-                        Autodesk.DataManagement.Client.Framework.Forms.Library.ShowError(strCaption, strMessage);
+                        Autodesk.DataManagement.Client.Framework.Forms.Library.ShowError(strMessage, strCaption);
                     }
                     else
                     {

@@ -54,6 +54,14 @@ namespace Connectivity.Explorer.ChangeOrderFW
             }
             m_changeOrder = co;
         }
+        /// <summary>
+        /// The sections chosen, read by the print after the dialog closed with OK.
+        /// </summary>
+        public PrintCOSummary Summary
+        {
+            get { return m_printCOSummary; }
+        }
+
         #region Member functions
         // Event handlers for control events.
         private void m_doneBtn_Click(object sender, System.EventArgs e)

@@ -80,7 +80,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             m_gridView.Columns[TitleColumnFieldName].OptionsColumn.ReadOnly = true;
             m_gridView.Columns[TitleColumnFieldName].OptionsColumn.AllowEdit = false;
             m_gridView.Columns[TitleColumnFieldName].OptionsColumn.AllowMove = false;
-            m_gridView.Columns[TitleColumnFieldName].VisibleIndex = 4;
+            m_gridView.Columns[TitleColumnFieldName].VisibleIndex = 3;
 
             // state column
             m_gridView.Columns[StateColumnFieldName].Caption = Resource.SelectChangeOrderStateCaption;

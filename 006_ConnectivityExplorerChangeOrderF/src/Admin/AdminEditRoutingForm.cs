@@ -70,7 +70,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
             this.m_settingsBtn = new System.Windows.Forms.Button();
             this.m_NameTextEdit = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.editRoutingControl1 = new Connectivity.Explorer.ChangeOrderFW.Admin.EditRoutingControl();
+            this.editRoutingControl1 = new Connectivity.Explorer.ChangeOrderFW.EditRoutingControl();
             this.SuspendLayout();
             // 
             // m_helpBtn

@@ -42,6 +42,14 @@ namespace Connectivity.Services.ChangeOrder
             StoreOf(connection).MarkupFolderId = folderId;
         }
 
+        /// <summary>Switches items and change orders on or off in the server options.</summary>
+        public void SetItemCOUIEnablement(Connection connection, bool itemEnabled, bool coEnabled)
+        {
+            var options = connection.WebServiceManager.Store.Options;
+            options[Connectivity.Explorer.Document.ItemCOUIEnablementCache.ItemEnabledOption] = itemEnabled;
+            options[Connectivity.Explorer.Document.ItemCOUIEnablementCache.COEnabledOption] = coEnabled;
+        }
+
         /// <summary>The user-defined properties that items have within change orders (entity class "COITEM").</summary>
         public List<PropertyDefinition> GetChangeOrderItemPropertyDefinitions(Connection connection)
         {

@@ -27,6 +27,12 @@ namespace Connectivity.Services.Document
             return versionIds.Select(id => new File(store, store.GetLatestFile(store.GetFile(id).MasterId))).ToList();
         }
 
+        public IEnumerable<File> GetLatestFilesByMasterIds(Connection connection, long[] masterIds)
+        {
+            var store = connection.WebServiceManager.Store;
+            return masterIds.Select(id => new File(store, store.GetLatestFile(id))).ToList();
+        }
+
         public File GetFileByVersionId(Connection connection, long versionId)
         {
             var store = connection.WebServiceManager.Store;
