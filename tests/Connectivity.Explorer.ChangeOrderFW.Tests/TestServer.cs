@@ -5,7 +5,11 @@ using Connectivity.Services.ChangeOrder;
 using Connectivity.Services.Document;
 using Connectivity.Services.Item;
 using PdmServer.Store;
+using Xunit;
 using WS = Autodesk.Connectivity.WebServices;
+
+// The part reads the one signed-in connection, so tests that sign in run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Connectivity.Explorer.ChangeOrderFW.Tests
 {
