@@ -10,6 +10,7 @@ namespace Connectivity.Explorer.Document
         public const string ItemEnabledOption = "Item.Enabled";
         private static readonly ItemCOUIEnablementCache s_instance = new ItemCOUIEnablementCache();
         private ItemCOUIEnablement m_enablement;
+        private object m_readFrom;
 
         public ItemCOUIEnablementCache()
         {
@@ -24,14 +25,16 @@ namespace Connectivity.Explorer.Document
         /// <summary>Drops what was read, so the next question reads the server again.</summary>
         public Action<bool> RefreshCache { get; set; }
 
-        /// <summary>The switches; both are on where the server options do not say otherwise.</summary>
+        /// <summary>The switches of the signed-in server; both are on where the server options do not say otherwise.</summary>
         public ItemCOUIEnablement ItemCOUIEnablement
         {
             get
             {
-                if (m_enablement == null)
+                var connection = ConnectionManager.Instance.Connection;
+                if (m_enablement == null || m_readFrom != connection)
                 {
-                    var options = ConnectionManager.Instance.Connection.WebServiceManager.Store.Options;
+                    m_readFrom = connection;
+                    var options = connection.WebServiceManager.Store.Options;
                     object co;
                     object item;
                     m_enablement = new ItemCOUIEnablement
