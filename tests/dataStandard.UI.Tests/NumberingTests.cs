@@ -1,5 +1,6 @@
 using System.Linq;
 using Autodesk.Connectivity.WebServices;
+using dataStandard.Interfaces.Interfaces;
 using dataStandard.UI.NumberingScheme;
 using dataStandard.UI.ViewModel;
 using PdmServer.Store;
@@ -33,6 +34,14 @@ namespace dataStandard.UI.Tests
                 Assert.Equal("AB-0001", generator.GenerateFileNumber());
                 Assert.Equal("AB-0002", generator.GenerateFileNumber());
             }
+        }
+
+        [Fact]
+        public void GivesNoNumberWhenNotSignedIn()
+        {
+            var services = new VaultServices(new VaultSecurityInfo { RemoteHost = "", Ticket = "", Vault = "", UserID = -1 });
+
+            Assert.Null(new VaultNumberGenerator(services, new DSNumSchemeCtrlViewModel()).GenerateFileNumber());
         }
 
         [Fact]

@@ -23,8 +23,8 @@ namespace dataStandard.UI.NumberingScheme
         private readonly WebServiceManager _vaultWebServiceManager;
 
         /// <summary>
-        /// With null security info, the connection and service manager stay unset, and the other
-        /// members rely on them.
+        /// With null security info, or one without a connection (not signed in), the connection and
+        /// service manager stay unset: IsConnected is then false, and the other members rely on them.
         /// </summary>
         public VaultServices(IVaultSecurityInfo vaultSecurityInfo)
         {
@@ -32,7 +32,7 @@ namespace dataStandard.UI.NumberingScheme
             if (_vaultSecurityInfo != null)
             {
                 _vaultConnection = (Connection)_vaultSecurityInfo.Connection;
-                _vaultWebServiceManager = _vaultConnection.WebServiceManager;
+                _vaultWebServiceManager = _vaultConnection?.WebServiceManager;
             }          
         }
 
@@ -98,7 +98,7 @@ namespace dataStandard.UI.NumberingScheme
 
         public bool IsConnected()
         {
-            return _vaultConnection.IsConnected;
+            return _vaultConnection != null && _vaultConnection.IsConnected;
         }
         
         public CatCfg TryGetCategoryConfigurationById(long id, string[] behClassNames)
