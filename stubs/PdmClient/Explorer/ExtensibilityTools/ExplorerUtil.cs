@@ -24,7 +24,7 @@ namespace Autodesk.Connectivity.Explorer.ExtensibilityTools
         public IApplication Application { get; }
 
         /// <summary>
-        /// Sets the values on the file's latest version, checking it out and in again with a new version when it is not checked out.
+        /// Sets the values on the file's latest version, checking it out and in again with a new version, and its links to other files, when it is not checked out.
         /// </summary>
         public void UpdateFileProperties(File file, Dictionary<PropDef, object> properties)
         {
@@ -35,8 +35,11 @@ namespace Autodesk.Connectivity.Explorer.ExtensibilityTools
             if (checkedOutHere)
                 latest = store.CheckOut(latest.Id, connection.UserID, null, System.Environment.MachineName, null);
             store.SetProperties(latest.Id, properties.Select(p => new PropInstParam { PropDefId = p.Key.Id, Val = p.Value }));
+            var associations = store.FileAssocs.Where(a => a.ParFile.Id == latest.Id)
+                                    .Select(a => new FileAssocParam { CldFileId = a.CldFile.Id, ExpectedVaultPath = a.ExpectedVaultPath, RefId = a.RefId, Source = a.Source, Typ = a.Typ })
+                                    .ToArray();
             if (checkedOutHere)
-                store.CheckIn(latest.MasterId, connection.UserID, "Properties updated", false, latest.ModDate, null, null, latest.FileClass, latest.Hidden, null);
+                store.CheckIn(latest.MasterId, connection.UserID, "Properties updated", false, latest.ModDate, associations, null, latest.FileClass, latest.Hidden, null);
         }
     }
 }
