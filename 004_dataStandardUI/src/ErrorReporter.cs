@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Threading;
+using Common.Wpf;
 using dataStandard.UI.ViewModel;
 
 namespace dataStandard.UI
@@ -43,7 +44,7 @@ namespace dataStandard.UI
                           Height = 360,
                           Width = 600,
                           Topmost = true,
-                          Content = new View.Error
+                          Content = new Error
                                     {
                                         DataContext = errorViewModel
                                     }
@@ -57,7 +58,7 @@ namespace dataStandard.UI
         public UserControl GetErrorControl(Exception exception, string value)
         {
             var ev = GetErrorViewModel(value, exception);
-            return new View.Error {DataContext = ev};
+            return new Error {DataContext = ev};
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Common.Wpf;
 using dataStandard.UI.ViewModel;
 using System;
 using System.Windows.Controls;

@@ -8,6 +8,7 @@ using System.Management.Automation.Runspaces;
 using System.Reflection;
 using System.Threading;
 using log4net;
+using Common.Wpf;
 using dataStandard.UI.ViewModel;
 
 // ReSharper disable once CheckNamespace
