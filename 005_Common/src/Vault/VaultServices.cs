@@ -606,7 +606,7 @@ namespace Common.Vault
                                 BOM bom, bool bCopyBom, string strNewFileName, FileClassification eFileClassification, bool bHidden, ByteArray fileContents)
         {
             var documentService = GetDocumentService();
-            var file = documentService.GetFileById(nFileMasterId);
+            var file = documentService.GetLatestFileByMasterId(nFileMasterId);
 
             using (var fileStream = new MemoryStream(fileContents.Bytes))
             {
