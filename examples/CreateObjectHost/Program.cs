@@ -49,7 +49,7 @@ namespace CreateObjectHost
             }
             catch (Exception ex)
             {
-                Console.WriteLine("  stopped: " + ex.GetType().Name + ": " + ex.Message);
+                Console.WriteLine("  stopped in " + ex.TargetSite?.DeclaringType?.Name + "." + ex.TargetSite?.Name + ": " + ex.GetType().Name + ": " + ex.Message);
             }
         }
     }
