@@ -336,7 +336,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             return new GridHitInfo(inRow, inRow ? hit.RowIndex : GridControl.InvalidRowHandle, column);
         }
 
-        /// <summary>Makes one column per property of the rows, in place of the present ones.</summary>
+        /// <summary>
+        /// Makes one column per property of the rows, in place of the present ones; a property that
+        /// holds a list is a detail of the row, not a column.
+        /// </summary>
         public void PopulateColumns()
         {
             m_updateCount++;
@@ -345,7 +348,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 m_columns.Clear();
                 foreach (PropertyDescriptor property in m_properties)
                 {
-                    if (property.IsBrowsable)
+                    bool detailList = typeof(IList).IsAssignableFrom(property.PropertyType) && property.PropertyType != typeof(byte[]);
+                    if (property.IsBrowsable && !detailList)
                     {
                         m_columns.AddField(property.Name);
                     }
