@@ -1,6 +1,5 @@
 // Stand-in for the PDM desktop client's item explorer part: the bill of materials of the target item revision, with check boxes.
 using System.Collections.Generic;
-using System.Windows.Forms;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.Item;
 
@@ -41,15 +40,10 @@ namespace Connectivity.Explorer.Item
             ChangeCheckState(explorerObject, check);
         }
 
-        /// <summary>The target revision and, below it, its bill of materials.</summary>
-        protected override void Fill(TreeNodeCollection nodes)
+        /// <summary>The items of the bill of materials of the revision.</summary>
+        protected override List<ItemRevision> Next(ItemRevision itemRevision)
         {
-            ItemRevision target = ItemServices.Instance.GetItemRevisionByItemIterationId(
-                Application.VaultBase.ConnectionManager.Instance.Connection, ExplorerDataModel.TargetItemIterationId);
-            if (target != null)
-            {
-                AddTree(nodes, ExplorerDataModel.GetTipItemRevisionByMasterID(target.MasterId), ExplorerDataModel.GetChildren, new List<long>());
-            }
+            return ExplorerDataModel.GetChildren(itemRevision);
         }
     }
 }

@@ -123,7 +123,19 @@ namespace Connectivity.Explorer.Item
             Populate();
         }
 
-        protected abstract void Fill(TreeNodeCollection nodes);
+        /// <summary>The revisions shown below the given one.</summary>
+        protected abstract List<ItemRevision> Next(ItemRevision itemRevision);
+
+        /// <summary>The target revision and, below it, the revisions Next gives, level by level.</summary>
+        private void Fill(TreeNodeCollection nodes)
+        {
+            ItemRevision target = ItemServices.Instance.GetItemRevisionByItemIterationId(
+                Application.VaultBase.ConnectionManager.Instance.Connection, ExplorerDataModel.TargetItemIterationId);
+            if (target != null)
+            {
+                AddTree(nodes, ExplorerDataModel.GetTipItemRevisionByMasterID(target.MasterId), Next, new List<long>());
+            }
+        }
 
         protected TreeNode AddNode(TreeNodeCollection nodes, ItemRevision itemRevision)
         {

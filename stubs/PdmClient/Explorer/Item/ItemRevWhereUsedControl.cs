@@ -1,7 +1,6 @@
 // Stand-in for the PDM desktop client's item explorer part: where the target item revision is used, with check boxes.
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.Item;
 
@@ -30,15 +29,10 @@ namespace Connectivity.Explorer.Item
             ChangeCheckState(explorerObject, check);
         }
 
-        /// <summary>The target revision and, below it, the items that use it, up to the top.</summary>
-        protected override void Fill(TreeNodeCollection nodes)
+        /// <summary>The items that use the revision.</summary>
+        protected override List<ItemRevision> Next(ItemRevision itemRevision)
         {
-            ItemRevision target = ItemServices.Instance.GetItemRevisionByItemIterationId(
-                Application.VaultBase.ConnectionManager.Instance.Connection, ExplorerDataModel.TargetItemIterationId);
-            if (target != null)
-            {
-                AddTree(nodes, ExplorerDataModel.GetTipItemRevisionByMasterID(target.MasterId), ExplorerDataModel.GetParents, new List<long>());
-            }
+            return ExplorerDataModel.GetParents(itemRevision);
         }
     }
 }
