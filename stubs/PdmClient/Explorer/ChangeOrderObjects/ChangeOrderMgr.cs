@@ -136,6 +136,7 @@ namespace Connectivity.Explorer.ChangeOrderObjects
                           new[] { new PropertyItemValue { EntityId = item.ItemMasterId, PropertyDefinitionId = item.PropertyDefinitionId, Value = item.Value } }, null);
             }
             COServices.SaveMessages(store, changeOrderId, newMessages ?? new List<Message>());
+            store.SentEmails.AddRange(emails ?? new List<MessageEmail>());
             if (routingId > 0 && (saved.Routing == null || saved.Routing.Id != routingId))
             {
                 saved.Routing = store.Routings.First(r => r.Id == routingId);

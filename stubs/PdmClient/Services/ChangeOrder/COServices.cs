@@ -127,6 +127,7 @@ namespace Connectivity.Services.ChangeOrder
                 }
             }
             SaveMessages(store, changeOrderId, newMessages);
+            store.SentEmails.AddRange(emails ?? new List<MessageEmail>());
             changeOrder.LastModDate = System.DateTime.Now;
         }
 
@@ -135,11 +136,14 @@ namespace Connectivity.Services.ChangeOrder
         {
             List<Message> saved;
             StoreOf(connection).Messages.TryGetValue(changeOrderId, out saved);
-            return new MessageBoard(changeOrderId, new List<Message>(saved ?? new List<Message>()));
+            return new MessageBoard(changeOrderId, (saved ?? new List<Message>()).ConvertAll(message => message.Copy()));
         }
 
-        /// <summary>Gives the new comments server ids, and keeps the top-level ones under the change order.</summary>
-        public static void SaveMessages(ChangeOrderStore store, long changeOrderId, List<Message> newMessages)
+        /// <summary>
+        /// Saves the comments: a saved one (server id) gets its new title, content and files; a new one gets a server id
+        /// and goes under its parent, or at the top. The client's list is emptied.
+        /// </summary>
+        public static void SaveMessages(ChangeOrderStore store, long changeOrderId, List<Message> messages)
         {
             List<Message> saved;
             if (!store.Messages.TryGetValue(changeOrderId, out saved))
@@ -147,23 +151,36 @@ namespace Connectivity.Services.ChangeOrder
                 saved = new List<Message>();
                 store.Messages[changeOrderId] = saved;
             }
-            foreach (Message message in newMessages)
+            foreach (Message message in messages)
             {
-                if (message.MessageID <= 0)
+                Message existing = message.MessageID > 0 ? MessageBoard.Find(saved, message.MessageID) : null;
+                if (existing != null)
                 {
-                    long oldId = message.MessageID;
-                    message.MessageID = store.NewId();
-                    foreach (Message reply in newMessages.Where(m => m.ParentID == oldId && oldId != 0))
-                    {
-                        reply.ParentID = message.MessageID;
-                    }
+                    existing.Title = message.Title;
+                    existing.Content = message.Content;
+                    existing.AttachFileIds = new List<long>(message.AttachFileIds);
+                    continue;
                 }
-                if (message.ParentID == 0 && !saved.Contains(message))
+                long clientId = message.MessageID;
+                message.MessageID = store.NewId();
+                foreach (Message reply in messages.Where(m => clientId != 0 && m.ParentID == clientId))
                 {
-                    saved.Add(message);
+                    reply.ParentID = message.MessageID;
+                }
+                Message copy = message.Copy();
+                copy.ChildMessages.Clear();
+                Message parent = message.ParentID == 0 ? null : MessageBoard.Find(saved, message.ParentID);
+                if (parent != null)
+                {
+                    parent.ChildMessages.Add(copy);
+                }
+                else
+                {
+                    saved.Add(copy);
                 }
             }
-            newMessages.Clear();
+            messages.Clear();
         }
+
     }
 }

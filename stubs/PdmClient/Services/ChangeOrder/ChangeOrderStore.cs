@@ -16,6 +16,8 @@ namespace Connectivity.Services.ChangeOrder
         public readonly Dictionary<long, List<RoutingMember>> ChangeOrderMembers = new Dictionary<long, List<RoutingMember>>();
         public readonly Dictionary<long, List<Message>> Messages = new Dictionary<long, List<Message>>();
         public readonly Dictionary<long, long> EditLocks = new Dictionary<long, long>();
+        /// <summary>The e-mails the server sent with comments, in order; nothing leaves the machine.</summary>
+        public readonly List<MessageEmail> SentEmails = new List<MessageEmail>();
         public readonly Dictionary<long, List<PropertyItemValue>> ItemPropertyValues = new Dictionary<long, List<PropertyItemValue>>();
         public ChangeOrderMarkupFolderConfig MarkupFolderConfig = ChangeOrderMarkupFolderConfig.SourceFileFolder;
         public long MarkupFolderId = -1;

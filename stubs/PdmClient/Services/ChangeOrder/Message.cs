@@ -38,5 +38,14 @@ namespace Connectivity.Services.ChangeOrder
         public List<long> AttachFileIds { get; set; }
 
         public List<Message> ChildMessages { get; private set; }
+
+        /// <summary>A copy of the comment and its replies that shares nothing with them.</summary>
+        public Message Copy()
+        {
+            Message copy = (Message)MemberwiseClone();
+            copy.AttachFileIds = new List<long>(AttachFileIds);
+            copy.ChildMessages = ChildMessages.ConvertAll(child => child.Copy());
+            return copy;
+        }
     }
 }

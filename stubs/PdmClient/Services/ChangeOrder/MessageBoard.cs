@@ -73,7 +73,8 @@ namespace Connectivity.Services.ChangeOrder
             m_messageEmails.Clear();
         }
 
-        private static Message Find(IEnumerable<Message> messages, long messageId)
+        /// <summary>The comment with the id among the comments and their replies, or null.</summary>
+        public static Message Find(IEnumerable<Message> messages, long messageId)
         {
             foreach (Message message in messages)
             {
