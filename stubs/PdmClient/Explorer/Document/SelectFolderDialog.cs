@@ -12,6 +12,7 @@ namespace Connectivity.Explorer.Document
         private readonly TreeView m_tree = new TreeView();
         private readonly Button m_newFolderButton = new Button();
         private readonly FolderRequestWrapper m_root;
+        private bool m_filling;
 
         public SelectFolderDialog(FolderRequestWrapper root)
             : this(root, root.Folder.FullName, string.Empty)
@@ -26,7 +27,7 @@ namespace Connectivity.Explorer.Document
             Text = string.IsNullOrEmpty(title) ? "Select Folder" : title;
             m_tree.Dock = DockStyle.Fill;
             m_tree.HideSelection = false;
-            m_tree.AfterSelect += delegate { SelectedFolderPath = (string)m_tree.SelectedNode.Tag; };
+            m_tree.AfterSelect += delegate { if (!m_filling) SelectedFolderPath = (string)m_tree.SelectedNode.Tag; };
             Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             m_newFolderButton.Text = "New Folder";
             m_newFolderButton.Dock = DockStyle.Bottom;
@@ -75,10 +76,12 @@ namespace Connectivity.Explorer.Document
         private void FillTree()
         {
             var store = ConnectionManager.Instance.Connection.WebServiceManager.Store;
+            m_filling = true;
             m_tree.Nodes.Clear();
             TreeNode rootNode = AddNode(m_tree.Nodes, m_root.Folder);
             AddChildren(store, rootNode, m_root.Folder.Id);
             m_tree.ExpandAll();
+            m_filling = false;
         }
 
         private void AddChildren(PdmServer.Store.PdmStore store, TreeNode node, long folderId)

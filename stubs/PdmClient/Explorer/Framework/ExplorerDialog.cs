@@ -27,9 +27,13 @@ namespace Connectivity.Explorer.Framework
 
         public string HelpKeyword { get; set; }
 
+        /// <summary>Opens the dialog's help topic, where a help file is set.</summary>
         public void ShowHelp()
         {
-            Help.ShowHelp(this, m_helpProviderDialog.HelpNamespace ?? string.Empty, HelpNavigator.Topic, HelpKeyword);
+            if (!string.IsNullOrEmpty(m_helpProviderDialog.HelpNamespace))
+            {
+                Help.ShowHelp(this, m_helpProviderDialog.HelpNamespace, HelpNavigator.Topic, HelpKeyword);
+            }
         }
 
         protected override void OnLoad(System.EventArgs e)
