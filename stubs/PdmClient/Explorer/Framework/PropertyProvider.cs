@@ -8,13 +8,21 @@ namespace Connectivity.Explorer.Framework
     public class PropertyProvider
     {
         private readonly Func<PropertyDefinitionDictionary> m_loadDefinitions;
+        private readonly Func<IExplorerObject, PropertyDefinition, object> m_readValue;
         private readonly PropertyDefinitionDictionary m_definitions = new PropertyDefinitionDictionary();
 
         /// <summary>A provider whose definitions the given loader reads, at first and on each reload.</summary>
         public PropertyProvider(string name, Func<PropertyDefinitionDictionary> loadDefinitions)
+            : this(name, loadDefinitions, null)
+        {
+        }
+
+        /// <summary>A provider that reads the values of its definitions with the given reader.</summary>
+        public PropertyProvider(string name, Func<PropertyDefinitionDictionary> loadDefinitions, Func<IExplorerObject, PropertyDefinition, object> readValue)
         {
             Name = name;
             m_loadDefinitions = loadDefinitions;
+            m_readValue = readValue;
             ReloadDefinitions();
         }
 
@@ -37,9 +45,14 @@ namespace Connectivity.Explorer.Framework
             }
         }
 
-        /// <summary>The value of the property with the given system name: the object's member of that name.</summary>
+        /// <summary>The value of the property with the given system name: through the reader for a definition of the provider, else the object's member of that name.</summary>
         public virtual object GetValue(IExplorerObject obj, string systemName)
         {
+            PropertyDefinition definition = Definitions[systemName];
+            if (definition != null && m_readValue != null)
+            {
+                return m_readValue(obj, definition);
+            }
             return ReadMember(obj, systemName);
         }
 
