@@ -58,7 +58,7 @@ namespace dataStandard.InvAddIn
         /// Errors after the null checks are only logged, so the object is still created with
         /// whatever fields were set before the failure.
         /// </summary>
-        public InventorPathAndFileNameHandler(Inventor.Application invApp, Inventor.Document doc, IPropertyDefinitionInformation invPropDefs, string initialFilename, bool bEditMode, bool copyMode, bool saveCopyAsMode, bool bIgnorePathDefinition = false)
+        public InventorPathAndFileNameHandler(Inventor.Application invApp, Inventor._Document doc, IPropertyDefinitionInformation invPropDefs, string initialFilename, bool bEditMode, bool copyMode, bool saveCopyAsMode, bool bIgnorePathDefinition = false)
         {
             _inventorApplication = invApp;
 

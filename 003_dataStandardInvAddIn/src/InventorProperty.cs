@@ -264,7 +264,7 @@ namespace dataStandard.InvAddIn
                 // compares against the document value.
                 _isDirty = true;
 
-                OnPropertyChanged();
+                OnPropertyChanged("Value");
                 OnPropertyChanged("IsValid");
                 OnPropertyChanged("IsInvalid");
             }
@@ -836,6 +836,8 @@ namespace dataStandard.InvAddIn
         }
 
         public string CustomValidationErrorMessage { get; set; }
+
+        public bool DateOnly { get; set; }
     }
 
     // New custom property not yet on document.

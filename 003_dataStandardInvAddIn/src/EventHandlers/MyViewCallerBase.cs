@@ -121,14 +121,14 @@ namespace dataStandard.InvAddIn.EventHandlers
     /// <summary>
     /// Order matters. Vault info must exist before the vault properties are read. The handler and
     /// property collection must exist before system properties, vault mappings and listeners are
-    /// added. The category handler is registered before the category value is set. A skip returns
-    /// kEventHandled; a failed initial path returns kEventNotHandled.
+    /// added. The category handler is registered before the category value is set. A skip and a
+    /// failed initial path return kEventNotHandled, so the program goes on with its own handling.
     /// </summary>
     private HandlingCodeEnum TryExecute()
     {
       if (ShouldSkipMyView())
       {
-        return HandlingCodeEnum.kEventHandled;
+        return HandlingCodeEnum.kEventNotHandled;
       }
 
       if (!DetermineInitialPath())
@@ -418,7 +418,7 @@ namespace dataStandard.InvAddIn.EventHandlers
       {
         IAppSettings appSettings = new MyViewSettings();
         var cfgManager = new VdsConfigurationManager(appSettings, this._file);
-        var dsXmlLoader = new DsXmlLoader(Path.Combine(cfgManager.GetConfigurationDirectory(), appSettings.DynamicPropertiesXmlFile));
+        var dsXmlLoader = new DsXmlLoader(Path.Combine(cfgManager.GetConfigurationDirectory(), appSettings.DynamicPropertiesXml));
 
         var xDoc = dsXmlLoader.LoadOrCreateXDocument("DynamicProperties");
         var root = xDoc.Root;

@@ -4,7 +4,7 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Interfaces = dataStandard.Interfaces.Interfaces;
+using DsInterfaces = dataStandard.Interfaces.Interfaces;
 using UILocalization = dataStandard.UI.Localization;
 
 namespace dataStandard.InvAddIn.EventHandlers
@@ -22,17 +22,17 @@ namespace dataStandard.InvAddIn.EventHandlers
 
         private IFile _file;
 
-        private Interfaces.IVaultSecurityInfo securityInfo;
+        private DsInterfaces.IVaultSecurityInfo securityInfo;
 
         protected readonly Application _inventorApplication;
         protected readonly List<Document> _alreadyShownDocuments;
         protected readonly VaultHelpers.ICheckInCaller _checkInCaller;
 
-        protected Interfaces.IMyViewDialog _myViewDialog;
+        protected DsInterfaces.IMyViewDialog _myViewDialog;
 
         protected IList<InventorHelpers.DocumentAndInterest> _documentAndInterests;
 
-        protected IList<Interfaces.IDocumentInformation> _documentInformations;
+        protected IList<DsInterfaces.IDocumentInformation> _documentInformations;
 
         protected EventTimingEnum _timing;
 
@@ -47,7 +47,7 @@ namespace dataStandard.InvAddIn.EventHandlers
         internal MyViewCallerBaseMulti(Application inventorApplication,
                                            List<Document> alreadyShownDocuments,
                                            VaultHelpers.ICheckInCaller checkInCaller,
-                                           Interfaces.IMyViewDialog myViewDialog,
+                                           DsInterfaces.IMyViewDialog myViewDialog,
                                            UILocalization.IUIlocalization uIlocalization)
         {
             _inventorApplication = inventorApplication;
@@ -120,7 +120,7 @@ namespace dataStandard.InvAddIn.EventHandlers
                 log.Error($"exception while generating EDMSecurityProxy", ex);
                 // If the security proxy fails, empty strings and UserID -1 are passed instead, so
                 // the dialog still opens without a vault session.
-                securityInfo = new VaultHelpers.VaultSecurityInfo
+                securityInfo = new DsInterfaces.VaultSecurityInfo
                 {
                     RemoteHost = "",
                     Ticket = "",

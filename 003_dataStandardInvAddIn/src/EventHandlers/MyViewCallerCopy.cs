@@ -206,7 +206,7 @@ namespace dataStandard.InvAddIn.EventHandlers
         true);
 
       IProperty itemPartNumberProperty = _inventorProperties.Properties
-        .SingleOrDefault(p =>  !p.IsCustomProperty && p.Name.Equals("Part Number"));
+        .SingleOrDefault(p =>  !((InventorProperty)p).IsCustomProperty && p.Name.Equals("Part Number"));
 
       // Only non-drawing originals take the active document's folder. The extension check is
       // case-sensitive, so ".IDW" counts as a non-drawing.

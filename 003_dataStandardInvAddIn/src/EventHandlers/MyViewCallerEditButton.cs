@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Autodesk.Connectivity.WebServices;
 using dataStandard.Interfaces.Interfaces;
+using dataStandard.InvAddIn.InventorHelpers;
 using dataStandard.InvAddIn.VaultHelpers;
 using dataStandard.UI.Localization;
 using dataStandard.UI.ViewModel;
@@ -37,7 +38,7 @@ namespace dataStandard.InvAddIn.EventHandlers
 
     /// <summary>
     /// The map and document must be set before Execute. A null document is skipped and reported as
-    /// kEventHandled.
+    /// kEventNotHandled.
     /// </summary>
     public HandlingCodeEnum Execute(_Document document, NameValueMap map)
     {
@@ -114,14 +115,17 @@ namespace dataStandard.InvAddIn.EventHandlers
         _inventorDocument,
         InventorPropertyDefinitionInformation.Instance,
         _initialPath,
-        _editMode);
+        _editMode,
+        false,
+        false);
 
       var aPropertyCollection = new InventorProperties(
           _inventorDocument,
           InventorPropertyDefinitionInformation.Instance,
           _inventorPathAndFileNameHandler,
           UIlocalization,
-          _editMode);
+          _editMode,
+          false);
 
       _inventorProperties = aPropertyCollection;
 

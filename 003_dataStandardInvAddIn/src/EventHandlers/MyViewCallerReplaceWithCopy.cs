@@ -171,7 +171,7 @@ namespace dataStandard.InvAddIn.EventHandlers
             // The copy starts with an empty part number. SingleOrDefault throws if more than one
             // non-custom "Part Number" property exists.
             var prop = _inventorProperties.Properties
-                .SingleOrDefault(p => !p.IsCustomProperty && p.Name.Equals("Part Number"));
+                .SingleOrDefault(p => !((InventorProperty)p).IsCustomProperty && p.Name.Equals("Part Number"));
             if (prop != null)
             {
                 prop.Value = string.Empty;

@@ -6,7 +6,6 @@ using dataStandard.UI.ViewModel;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using dataStandard.InvAddIn.EventHandlers.UserSettings;
 using dataStandard.InvAddIn.InventorHelpers;
 using dataStandard.InvAddIn.VaultHelpers;
 using dataStandard.UI.Localization;

@@ -3,7 +3,6 @@ using log4net.Config;
 using Inventor;
 using dataStandard.Interfaces.Interfaces;
 using System.Collections.Generic;
-using dataStandard.InvAddIn.EventHandlers.UserSettings;
 using dataStandard.InvAddIn.InventorHelpers;
 using dataStandard.UI.ViewModel;
 using IO = System.IO;

@@ -199,7 +199,7 @@ namespace dataStandard.InvAddIn.EventHandlers
             var targetPath = _inventorPathAndFileNameHandler.VaultVirtualPath + _inventorPathAndFileNameHandler.WorkSpacePath + "\\" + folder;
             targetPath = targetPath.Replace(@"\", "/");
             
-            var fileName = File.GetFileName(_dataMedium.FileName);
+            var fileName = Path.GetFileName(_dataMedium.FileName);
             // The file state is looked up by the full vault path; the adder then uses it, and
             // properties are updated only when a file comes back.
             var vaultFileState = _vaultUtils.GetVaultFileState(targetPath + fileName, out var vaultFile);

@@ -165,7 +165,7 @@ namespace dataStandard.InvAddIn.EventHandlers
         {
             try
             {
-                var prop = inventorProperties.Properties.FirstOrDefault(a => !a.IsCustomProperty && a.Name.Equals("Part Number"));
+                var prop = inventorProperties.Properties.FirstOrDefault(a => !((InventorProperty)a).IsCustomProperty && a.Name.Equals("Part Number"));
                 if (prop != null && prop.Value.ToString().StartsWith("_DS_FGM_"))
                 {
                     prop.Value = filename;

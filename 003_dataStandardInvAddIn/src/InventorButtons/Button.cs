@@ -75,7 +75,7 @@ namespace dataStandard.InvAddIn.InventorButtons
         {
             // Without a vault connection the command ends here with no further message beyond what
             // the check itself shows.
-            if (! InventorExtensions.CheckVaultConnection(_application, ShowDebugMessage: true)) return;
+            if (! InventorExtensions.CheckVaultConnection(_application, showMsg: true)) return;
             try
             {
                 Interfaces.Interfaces.IAppSettings appSettings = new MyViewSettings();
@@ -166,7 +166,7 @@ namespace dataStandard.InvAddIn.InventorButtons
 
         internal override void ButtonDefinition_OnExecute(Inventor.NameValueMap context)
         {
-            if (!InventorExtensions.CheckVaultConnection(_application, ShowDebugMessage: true)) return;
+            if (!InventorExtensions.CheckVaultConnection(_application, showMsg: true)) return;
             try
             {
                 // Only the vault connection is checked before saving. No check-out or version test
@@ -208,7 +208,7 @@ namespace dataStandard.InvAddIn.InventorButtons
 
         internal override void ButtonDefinition_OnExecute(Inventor.NameValueMap context)
         {
-            if (!InventorExtensions.CheckVaultConnection(_application, ShowDebugMessage: true)) return;
+            if (!InventorExtensions.CheckVaultConnection(_application, showMsg: true)) return;
             try
             {
 
@@ -312,7 +312,7 @@ namespace dataStandard.InvAddIn.InventorButtons
 
         internal override void ButtonDefinition_OnExecute(Inventor.NameValueMap context)
         {
-            if (!InventorExtensions.CheckVaultConnection(_application, ShowDebugMessage: true)) return;
+            if (!InventorExtensions.CheckVaultConnection(_application, showMsg: true)) return;
             // The status check needs the vault connection confirmed above. The same active
             // document is then handed to the first operation.
             if (!CheckVaultFileStatus(_application.ActiveDocument)) return;
@@ -429,7 +429,7 @@ namespace dataStandard.InvAddIn.InventorButtons
         {
             try
             {
-                if (!InventorExtensions.CheckVaultConnection(_application, ShowDebugMessage: true)) return;
+                if (!InventorExtensions.CheckVaultConnection(_application, showMsg: true)) return;
                 context.Add("CopyDrawings", _copyDrawings);
                 MyViewEnvironment myViewEnv = new MyViewEnvironment
                 {

@@ -88,11 +88,11 @@ namespace dataStandard.InvAddIn.InventorHelpers
         /// <summary>
         /// Returns null for non-native document types, and throws for enum values not listed here.
         /// </summary>
-        public static string GetFileExtension(this Inventor.Document document)
+        public static string GetFileExtension(this Inventor._Document document)
         {
             string fileExtension = null;
 
-            Inventor.Document invDocument = document;
+            Inventor._Document invDocument = document;
             switch (invDocument.DocumentType)
             {
                 case Inventor.DocumentTypeEnum.kAssemblyDocumentObject:
@@ -134,7 +134,7 @@ namespace dataStandard.InvAddIn.InventorHelpers
         /// Assemblies and parts take the folder of their first referencing document. Anything else,
         /// or an empty collection, gives null.
         /// </summary>
-        public static string GetAssemblyLocation(this Inventor.Document document)
+        public static string GetAssemblyLocation(this Inventor._Document document)
         {
             string assemblyLocation = null;
 
@@ -254,8 +254,7 @@ namespace dataStandard.InvAddIn.InventorHelpers
         }
 
         /// <summary>
-        /// The CRC is computed over the full path string, not the file content, so the same path
-        /// always yields the same value.
+        /// CRC-32 of the content of the document's file, to compare with the vault's checksum.
         /// </summary>
         public static int GetChecksum(this Inventor._Document invDoc)
         {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using dataStandard.InvAddIn.Properties;
 using dataStandard.InvAddIn.VaultHelpers;
 using dataStandard.UI;
-using dataStandard.UI.WPF;
 using log4net;
 using stdole;
 using Application = Inventor.Application;

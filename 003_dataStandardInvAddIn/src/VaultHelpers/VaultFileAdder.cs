@@ -35,15 +35,15 @@ namespace dataStandard.InvAddIn.VaultHelpers
         /// </summary>
         public FileIteration TryAddFile()
         {
-            Folder vaultParentFolderEntity = _vaultUtils.GetParentFolder(_vaultFolderPath);
+            Autodesk.Connectivity.WebServices.Folder vaultParentFolderEntity = _vaultUtils.GetParentFolder(_vaultFolderPath);
 
-            if (_vaultFileState == VaultFileStateEnum.Added || _vaultFileState == VaultFileStateEnum.ChangedLocally)
+            if (_vaultFileState == VaultFileStateEnum.NOT_FOUND)
             {
                 //File wasn't existed in the Vault so just add it
                 return _vaultUtils.AddFile(vaultParentFolderEntity, Properties.Resources.AddFileComment, new FilePathAbsolute(_fullFileName), true);
             }
 
-            if (_vaultFileState == VaultFileStateEnum.NotExistsInVault || _vaultFileState == VaultFileStateEnum.ExistingVaultFileAlreadyCheckedOut)
+            if (_vaultFileState == VaultFileStateEnum.FOUND || _vaultFileState == VaultFileStateEnum.CHECKED_OUT_SELF)
             {
                 try
                 {
@@ -53,7 +53,7 @@ namespace dataStandard.InvAddIn.VaultHelpers
                     Autodesk.DataManagement.Client.Framework.Vault.Results.AcquireFilesResults acquireFilesResults = null;
                     // Checks out only when neither the state nor the server says it is already
                     // checked out.
-                    if (_vaultFileState != VaultFileStateEnum.ExistingVaultFileAlreadyCheckedOut && !fileIteration.IsCheckedOut)
+                    if (_vaultFileState != VaultFileStateEnum.CHECKED_OUT_SELF && !fileIteration.IsCheckedOut)
                     {
                         acquireFilesResults = _vaultUtils.CheckOutFile(fileIteration);
                     }

@@ -6,5 +6,6 @@ namespace Autodesk.Connectivity.WebServices
         public PropDef PropDef { get; set; }
         public EntClassCtntSrcPropCfg[] EntClassCtntSrcPropCfgArray { get; set; }
         public object[] ListValArray { get; set; }
+        public PropConstr[] PropConstrArray { get; set; }
     }
 }

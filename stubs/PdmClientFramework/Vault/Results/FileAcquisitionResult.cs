@@ -1,4 +1,5 @@
 // Stand-in for the PDM client framework's result for one acquired file.
+using Autodesk.DataManagement.Client.Framework.Currency;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 
 namespace Autodesk.DataManagement.Client.Framework.Vault.Results
@@ -9,6 +10,6 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Results
 
         public FileIteration NewFileIteration { get; set; }
 
-        public string LocalPath { get; set; }
+        public FilePathAbsolute LocalPath { get; set; }
     }
 }

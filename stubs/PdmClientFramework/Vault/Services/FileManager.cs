@@ -56,7 +56,7 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Services
                     file = store.CheckOut(file.Id, _connection.UserID, localPath, Environment.MachineName, settings.CheckoutComment);
                 if (localPath != null)
                     System.IO.File.WriteAllBytes(localPath, store.FileContents[file.Id]);
-                results.FileResults.Add(new FileAcquisitionResult { File = entity, NewFileIteration = new FileIteration(_connection, file), LocalPath = localPath });
+                results.FileResults.Add(new FileAcquisitionResult { File = entity, NewFileIteration = new FileIteration(_connection, file), LocalPath = localPath == null ? null : new FilePathAbsolute(localPath) });
             }
             return results;
         }

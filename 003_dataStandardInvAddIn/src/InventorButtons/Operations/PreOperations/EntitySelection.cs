@@ -102,7 +102,7 @@ namespace dataStandard.InvAddIn.InventorButtons.Operations.PreOperations
                 // only blocks the copy if the user declines the prompt.
                 if (VaultUtils.IsFileCheckedOutToOtherUser(path))
                 {
-                    if (PromptManager.Instance().ShowPrompt(PromptEnum.FileCheckedOut) != System.Windows.MessageBoxResult.Yes)
+                    if (PromptManager.Instance().ShowPrompt(PromptEnum.FileIsCheckedOutToOtherUser) != System.Windows.MessageBoxResult.Yes)
                     {
                         return false;
                     }
@@ -112,7 +112,7 @@ namespace dataStandard.InvAddIn.InventorButtons.Operations.PreOperations
                 // stale local copy.
                 if (!VaultUtils.IsLatestVersionOfFile(path, selectedDoc.GetChecksum()))
                 {
-                    if (PromptManager.Instance().ShowPrompt(PromptEnum.NoLatestVersion) != System.Windows.MessageBoxResult.Yes)
+                    if (PromptManager.Instance().ShowPrompt(PromptEnum.NewerVersionAvailable) != System.Windows.MessageBoxResult.Yes)
                     {
                         return false;
                     }

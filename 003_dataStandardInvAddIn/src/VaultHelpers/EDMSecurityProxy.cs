@@ -1,0 +1,10 @@
+namespace dataStandard.InvAddIn.VaultHelpers
+{
+    /// <summary>
+    /// The vault connection of the PDM add-in, reached as the 2D CAD plug-in reaches it (its
+    /// EDMSecurityProxy source is built into this assembly too).
+    /// </summary>
+    internal class EDMSecurityProxy : ACadAddIn.VaultHelpers.EDMSecurityProxy, IEDMSecurityProxy
+    {
+    }
+}
