@@ -22,7 +22,8 @@ namespace InvAddInExample
     {
         private static void Main()
         {
-            var appender = new ConsoleAppender { Layout = new PatternLayout("    log %-5level %logger{1}: %message%newline"), Threshold = Level.Warn };
+            var layout = new PatternLayout("    log %-5level %logger{1}: %message%newline") { IgnoresException = false };
+            var appender = new ConsoleAppender { Layout = layout, Threshold = Level.Warn };
             log4net.Config.BasicConfigurator.Configure(LogManager.GetRepository(typeof(Program).Assembly), appender);
 
             var root = IOPath.Combine(IOPath.GetTempPath(), "InvAddInExample");
@@ -88,7 +89,7 @@ namespace InvAddInExample
             var settings = new MyViewSettings();
             var directory = settings.ViewsDirectory.SubstitutedPathName().Replace('\\', '/');
             Directory.CreateDirectory(directory);
-            File.Copy(IOPath.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Inventor.cfg"), IOPath.Combine(directory, settings.InventorCfgFile), true);
+            File.Copy(IOPath.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataStandard", "CAD", "Configuration", settings.InventorCfgFile), IOPath.Combine(directory, settings.InventorCfgFile), true);
         }
 
         private static void Press(Application application, string internalName)
@@ -99,7 +100,15 @@ namespace InvAddInExample
         private static void Step(string title, Action action, Document document)
         {
             Console.WriteLine(title);
-            action();
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                // The program reports an add-in command that fails; here WPF is what is missing.
+                Console.WriteLine("  stopped: " + e.Message);
+            }
             Console.WriteLine("  -> {0} ({1} saves), Title \"{2}\", Part Number \"{3}\"", document.FullFileName, document.FileSaveCounter,
                 document.FilePropertySets["Summary Information"]["Title"].Value, document.FilePropertySets["Design Tracking Properties"]["Part Number"].Value);
         }
