@@ -185,7 +185,7 @@ namespace dataStandard.InvAddIn
                 else
                     log.Debug("Don't override path in edit mode");
 
-                OnPropertyChanged(@"FilePath");
+                OnPropertyChanged(@"Path");
             }
         }
 
@@ -284,7 +284,7 @@ namespace dataStandard.InvAddIn
                     // An assembly path shorter than the workspace path makes Substring throw. This
                     // is logged and gives an empty string.
                     if (!string.IsNullOrWhiteSpace(_assemblyPath))
-                        sVaultPath = System.IO.Path.Combine(WorkSpacePath, _assemblyPath.Substring(_activeDesignProject.WorkspacePath.Length));
+                        sVaultPath = WorkSpacePath + _assemblyPath.Substring(_activeDesignProject.WorkspacePath.Length);
 
                 }
                 catch (Exception ex)
