@@ -78,7 +78,7 @@ namespace dataStandard.InvAddIn
                 _saveCopyAsMode = saveCopyAsMode;
                 _bIgnorePathDefinition = bIgnorePathDefinition;
                 _sFileName = null;
-                _sInitialPath = System.IO.Path.GetDirectoryName(initialFilename);
+                _sInitialPath = string.IsNullOrEmpty(initialFilename) ? string.Empty : System.IO.Path.GetDirectoryName(initialFilename);
                 _sFileName = System.IO.Path.GetFileName(initialFilename);
 
 
