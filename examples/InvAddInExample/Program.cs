@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using DataType = Autodesk.Connectivity.WebServices.DataType;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Connectivity.Application.VaultBase;
 using dataStandard.InvAddIn;
 using dataStandard.UI;
 using Inventor;
@@ -8,6 +11,7 @@ using log4net;
 using log4net.Appender;
 using log4net.Core;
 using log4net.Layout;
+using PdmServer.Store;
 using IOPath = System.IO.Path;
 
 namespace InvAddInExample
@@ -22,7 +26,7 @@ namespace InvAddInExample
     {
         private static void Main()
         {
-            var layout = new PatternLayout("    log %-5level %logger{1}: %message%newline") { IgnoresException = false };
+            var layout = new PatternLayout("    log %-5level %logger{1}: %message%newline") { IgnoresException = true };
             var appender = new ConsoleAppender { Layout = layout, Threshold = Level.Warn };
             log4net.Config.BasicConfigurator.Configure(LogManager.GetRepository(typeof(Program).Assembly), appender);
 
@@ -33,7 +37,9 @@ namespace InvAddInExample
             project.FullFileName = IOPath.Combine(root, "Designs.ipj");
             project.WorkspacePath = IOPath.Combine(root, "Designs");
             project.VaultVirtualPath = "$/Designs";
+            project.ProjectType = MultiUserModeEnum.kVaultMode;
             InstallSettings();
+            SignInToThePdmServer(root);
 
             var addIn = new myViewAddInServer();
             addIn.Activate(new ApplicationAddInSite(application), true);
@@ -65,9 +71,11 @@ namespace InvAddInExample
                 Step("Press " + button + " on the part", () => Press(application, "AD:dataStandardAddIn:" + button), part);
 
             application.Documents.Open(assembly.FullFileName);
-            assembly.SelectSet.Select(assembly.ComponentDefinition.Occurrences[1]);
             foreach (var button in new[] { "BtnReplace", "BtnReplaceWithDrawings" })
+            {
+                assembly.SelectSet.Select(assembly.ComponentDefinition.Occurrences[1]);
                 Step("Press " + button + " with the bracket selected in the assembly", () => Press(application, "AD:dataStandardAddIn:" + button), assembly);
+            }
 
             Step("Press BtnTurnOff", () => Press(application, "AD:dataStandardAddIn:BtnTurnOff"), part);
             Console.WriteLine("  enabled now: " + string.Join(", ", application.CommandManager.ControlDefinitions.Where(c => c.ClientId == clientId && c.Enabled).Select(c => c.InternalName)));
@@ -82,14 +90,31 @@ namespace InvAddInExample
         }
 
         /// <summary>
-        /// What the add-in's installer does: puts its settings file where the add-in looks for it.
+        /// What the installer does: puts the settings file and the dialog layouts where the add-in
+        /// looks for them.
         /// </summary>
         private static void InstallSettings()
         {
             var settings = new MyViewSettings();
             var directory = settings.ViewsDirectory.SubstitutedPathName().Replace('\\', '/');
             Directory.CreateDirectory(directory);
-            File.Copy(IOPath.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataStandard", "CAD", "Configuration", settings.InventorCfgFile), IOPath.Combine(directory, settings.InventorCfgFile), true);
+            foreach (var file in Directory.GetFiles(IOPath.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataStandard", "CAD", "Configuration")))
+                File.Copy(file, IOPath.Combine(directory, IOPath.GetFileName(file)), true);
+        }
+
+        /// <summary>
+        /// What the user does in the PDM add-in: signs in to a server that has a folder for the
+        /// project and a category for files.
+        /// </summary>
+        private static void SignInToThePdmServer(string root)
+        {
+            var connection = new Connection("pdm-server", "Vault", 1, "designer");
+            var store = connection.WebServiceManager.Store;
+            store.AddPropertyDefinition("ClientFileName", "File Name", DataType.String, null, "FILE");
+            store.AddCategory("Engineering", "FILE");
+            connection.WebServiceManager.DocumentService.AddFolder("Designs", store.Root.Id, false);
+            VaultExplorerAppBase.Instance.SignIn(connection);
+            VaultExplorerAppBase.Instance.CurrentWorkingFolder.Map("$", root);
         }
 
         private static void Press(Application application, string internalName)

@@ -83,12 +83,12 @@ namespace dataStandard.InvAddIn.Tests
             using (var documents = new TestDocuments())
             {
                 Activate(documents);
-                var part = documents.SavedPart();
-                documents.Application.Documents.Open(part.FullFileName);
+                var presentation = documents.Application.Documents.Add(DocumentTypeEnum.kPresentationDocumentObject);
+                presentation.SaveAs(System.IO.Path.Combine(documents.Workspace, "Exploded.ipn"), false);
 
                 documents.Application.CommandManager.ControlDefinitions["AppFileSaveAsCmd"].Execute();
 
-                Assert.Equal(2, part.FileSaveCounter);
+                Assert.Equal(2, presentation.FileSaveCounter);
             }
         }
     }

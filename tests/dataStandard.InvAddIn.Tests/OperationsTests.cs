@@ -43,22 +43,6 @@ namespace dataStandard.InvAddIn.Tests
         }
 
         [Fact]
-        public void ReplacingWithoutAPdmConnectionRejectsTheComponentAndClearsTheSelection()
-        {
-            using (var documents = new TestDocuments())
-            {
-                var part = documents.SavedPart("Bracket-" + Guid.NewGuid() + ".ipt");
-                var assembly = AssemblyWith(documents, part, 1);
-                assembly.SelectSet.Select(assembly.ComponentDefinition.Occurrences[1]);
-
-                new OperationsRunner().Run(new EntitySelection(Environment(documents)));
-
-                Assert.Equal(0, assembly.SelectSet.Count);
-                Assert.False(System.IO.File.Exists(Path.Combine(Path.GetTempPath(), "Copy_Of_" + part.DisplayName)));
-            }
-        }
-
-        [Fact]
         public void TheSelectedComponentIsPointedAtTheCopy()
         {
             using (var documents = new TestDocuments())

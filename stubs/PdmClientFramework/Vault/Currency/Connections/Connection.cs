@@ -36,6 +36,15 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
 
         public string UserName { get; }
 
+        public string Ticket => WebServiceManager.Credentials.Ticket;
+
+        /// <summary>
+        /// Sessions here sign in with a user name, never through Windows or anonymously.
+        /// </summary>
+        public bool IsWindowsAuthenticatedConnection => false;
+
+        public bool IsAnonymousConnection => false;
+
         public FileManager FileManager { get; }
 
         public PropertyManager PropertyManager { get; }
