@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using System.Xml;
 using Inventor;
+using Xunit;
+
+// The add-in's settings are one instance per process, which each test sets.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace dataStandard.InvAddIn.Tests
 {
