@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Xml;
+using Autodesk.Connectivity.WebServices;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Connectivity.Application.VaultBase;
 using Inventor;
+using PdmServer.Store;
 using Xunit;
 
 // The add-in's settings are one instance per process, which each test sets.
@@ -38,6 +42,28 @@ namespace dataStandard.InvAddIn.Tests
             var document = new XmlDocument();
             document.LoadXml(settings);
             InventorPropertyDefinitionInformation.SetInstanceForUnitTest = new InventorPropertyDefinitionInformation(document);
+            Directory.CreateDirectory(Root);
+            SettingsFile = System.IO.Path.Combine(Root, "Inventor.cfg");
+            document.Save(SettingsFile);
+        }
+
+        /// <summary>
+        /// The settings written to a file, which the dialog of the tests names as its layout.
+        /// </summary>
+        public string SettingsFile { get; }
+
+        /// <summary>
+        /// Signs in to a new stand-in PDM server with a category for files, as the PDM add-in does.
+        /// </summary>
+        public Connection SignIn()
+        {
+            var connection = new Connection("server-" + Guid.NewGuid(), "Vault", 7, "tester");
+            var store = connection.WebServiceManager.Store;
+            store.AddPropertyDefinition("ClientFileName", "File Name", DataType.String, null, "FILE");
+            store.AddCategory("Engineering", "FILE");
+            connection.WebServiceManager.DocumentService.AddFolder("Designs", store.Root.Id, false);
+            VaultExplorerAppBase.Instance.SignIn(connection);
+            return connection;
         }
 
         public string Root { get; }
@@ -64,6 +90,7 @@ namespace dataStandard.InvAddIn.Tests
         public void Dispose()
         {
             InventorPropertyDefinitionInformation.SetInstanceForUnitTest = null;
+            VaultExplorerAppBase.Instance.SignOut();
             if (Directory.Exists(Root)) Directory.Delete(Root, true);
         }
     }

@@ -90,8 +90,7 @@ namespace dataStandard.InvAddIn.EventHandlers
             }
             // An existing document must stay unchanged. Its file is copied to the temp folder and
             // opened invisibly, for example "C:\Work\a.ipt" to "%TEMP%\a.ipt". The new properties
-            // go into that copy. A file of the same name already in the temp folder makes
-            // File.Copy throw, because overwrite is not requested.
+            // go into that copy. A file of the same name left in the temp folder is overwritten.
             if (((Document)_inventorDocument).FileSaveCounter > 0 || IO.File.Exists(((Document)_inventorDocument).FullFileName))
             {
                 //document is existing (and will stay that way): not a new document but file is being saved as another (new) document
@@ -100,7 +99,7 @@ namespace dataStandard.InvAddIn.EventHandlers
                 var tempPath = IO.Path.GetTempPath();
                 var fileName = IO.Path.GetFileName(((Document)_inventorDocument).FullFileName);
                 var tempFileName = IO.Path.Combine(tempPath, fileName);
-                IO.File.Copy(((Document)_inventorDocument).FullFileName, tempFileName);
+                IO.File.Copy(((Document)_inventorDocument).FullFileName, tempFileName, true);
                 _inventorDocument = _inventorApplication.Documents.Open(tempFileName, false);
             }
 

@@ -141,13 +141,15 @@ namespace dataStandard.InvAddIn.EventHandlers
                 if (translator.HasSaveCopyAsOptions[_inventorDocument, _translationContext, _options])
                 {
                     translator.ShowSaveCopyAsOptions(_inventorDocument, _translationContext, _options);
-                    _isOptionsDialogOpen = false;
                 }
             }
             catch (Exception exception)
             {
-                _isOptionsDialogOpen = false;
                 log.Warn("ShowSaveCopyAsOptions exception: " + exception);
+            }
+            finally
+            {
+                _isOptionsDialogOpen = false;
             }
         }
 
