@@ -54,7 +54,7 @@ namespace dataStandard.InvAddIn.Tests
         }
 
         [Fact]
-        public void ACheckInAskedForLaterRunsOnceAfterTheTopLevelSaveAndOnlyWhenTheSettingsWantIt()
+        public void TheSaveButtonSavesAndACheckInAskedForLaterRunsOnceAfterwardsWhenTheSettingsWantIt()
         {
             foreach (var wanted in new[] { true, false })
             {
@@ -68,8 +68,9 @@ namespace dataStandard.InvAddIn.Tests
                     var part = documents.SavedPart();
 
                     server.CheckInCaller.CheckInLater(false);
+                    documents.Application.CommandManager.ControlDefinitions["AD:dataStandardAddIn:BtnSave"].Execute();
                     part.Save();
-                    part.Save();
+                    Assert.Equal(3, part.FileSaveCounter);
                     Assert.Equal(wanted ? 1 : 0, checkIns);
                     server.CheckInCaller.CheckInNow();
                     Assert.Equal(wanted ? 2 : 0, checkIns);
