@@ -1,11 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using DataType = Autodesk.Connectivity.WebServices.DataType;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Connectivity.Application.VaultBase;
 using dataStandard.InvAddIn;
-using dataStandard.UI;
 using Inventor;
 using log4net;
 using log4net.Appender;
@@ -38,7 +38,7 @@ namespace InvAddInExample
             project.WorkspacePath = IOPath.Combine(root, "Designs");
             project.VaultVirtualPath = "$/Designs";
             project.ProjectType = MultiUserModeEnum.kVaultMode;
-            InstallSettings();
+            PointSettingsAt(IOPath.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataStandard", "CAD", "Configuration"));
             SignInToThePdmServer(root);
 
             var addIn = new myViewAddInServer();
@@ -90,16 +90,15 @@ namespace InvAddInExample
         }
 
         /// <summary>
-        /// What the installer does: puts the settings file and the dialog layouts where the add-in
-        /// looks for them.
+        /// Sets the configuration folder (settings file and dialog layouts) in the settings of the
+        /// data standard library, as an installation does.
         /// </summary>
-        private static void InstallSettings()
+        private static void PointSettingsAt(string configurationDirectory)
         {
-            var settings = new MyViewSettings();
-            var directory = settings.ViewsDirectory.SubstitutedPathName().Replace('\\', '/');
-            Directory.CreateDirectory(directory);
-            foreach (var file in Directory.GetFiles(IOPath.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataStandard", "CAD", "Configuration")))
-                File.Copy(file, IOPath.Combine(directory, IOPath.GetFileName(file)), true);
+            var settingsFile = IOPath.Combine(AppDomain.CurrentDomain.BaseDirectory, "dataStandard.UI.dll.config");
+            var settings = XDocument.Load(settingsFile);
+            settings.Descendants("setting").Single(s => (string)s.Attribute("name") == "ViewsDirectory").Element("value").Value = configurationDirectory;
+            settings.Save(settingsFile);
         }
 
         /// <summary>
