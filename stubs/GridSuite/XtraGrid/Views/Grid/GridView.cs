@@ -336,7 +336,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             return new GridHitInfo(inRow, inRow ? hit.RowIndex : GridControl.InvalidRowHandle, column);
         }
 
-        /// <summary>Makes one column per property of the rows, in place of the present ones.</summary>
+        /// <summary>
+        /// Makes one column per property of the rows, in place of the present ones; a property that
+        /// holds a list is a detail of the row, not a column.
+        /// </summary>
         public void PopulateColumns()
         {
             m_updateCount++;
@@ -345,7 +348,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 m_columns.Clear();
                 foreach (PropertyDescriptor property in m_properties)
                 {
-                    if (property.IsBrowsable)
+                    bool detailList = typeof(IList).IsAssignableFrom(property.PropertyType) && property.PropertyType != typeof(byte[]);
+                    if (property.IsBrowsable && !detailList)
                     {
                         m_columns.AddField(property.Name);
                     }
@@ -760,7 +764,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             Type type = property != null ? property.PropertyType : typeof(object);
             RepositoryItem item = column.ColumnEdit;
             DataGridViewColumn gridColumn;
-            if (ShowsImage(item, type))
+            if (ShowsImage(item, type) || (item == null && property != null && type == typeof(object) && HoldsImages(property)))
             {
                 DataGridViewImageColumn imageColumn = new DataGridViewImageColumn();
                 imageColumn.DefaultCellStyle.NullValue = null;
@@ -798,6 +802,25 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             return item is RepositoryItemPictureEdit || item is RepositoryItemImageEdit || item is RepositoryItemImageComboBox
                 || (item == null && typeof(Image).IsAssignableFrom(type));
+        }
+
+        /// <summary>Whether a field of no fixed type holds images, as a data table's icon column does.</summary>
+        private bool HoldsImages(PropertyDescriptor property)
+        {
+            bool images = false;
+            foreach (object row in m_list)
+            {
+                object value = row == null ? null : property.GetValue(row);
+                if (value != null && !(value is DBNull))
+                {
+                    if (!(value is Image))
+                    {
+                        return false;
+                    }
+                    images = true;
+                }
+            }
+            return images;
         }
 
         private static RepositoryItem DefaultRepositoryItem(Type type)
@@ -853,8 +876,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private object DisplayValue(int rowHandle, GridColumn column)
         {
             object value = GetRowCellValue(rowHandle, column);
-            PropertyDescriptor property = FindProperty(column.FieldName);
-            if (!ShowsImage(column.ColumnEdit, property != null ? property.PropertyType : typeof(object)))
+            DataGridViewColumn gridColumn = FindGridColumn(column);
+            if (!(gridColumn is DataGridViewImageColumn))
             {
                 return value;
             }

@@ -49,9 +49,7 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
 
         public PropertyManager PropertyManager { get; }
 
-        /// <summary>
-        /// The session stays signed in for its lifetime.
-        /// </summary>
-        public bool IsConnected => WebServiceManager != null;
+        /// <summary>True until the user signs out of this connection.</summary>
+        public bool IsConnected { get; set; } = true;
     }
 }
