@@ -17,6 +17,15 @@ namespace Connectivity.Application.VaultBase
             get { return m_localWorkgroup; }
         }
 
+        /// <summary>The local folders of the vault folders, e.g. "$" to the workspace.</summary>
+        public WorkingFolders CurrentWorkingFolder { get; } = new WorkingFolders();
+
+        /// <summary>The signed-in connection, or null; the PDM add-ins of the CAD programs reach it here.</summary>
+        public Connection GetVdfConnection()
+        {
+            return ConnectionManager.Instance.Connection;
+        }
+
         /// <summary>Makes the connection the signed-in one and tells the listeners.</summary>
         public void SignIn(Connection connection)
         {
