@@ -1,11 +1,15 @@
 // Stand-in for the PDM desktop client's application object: main form, commands, active controls, object types and data-change events.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Connectivity.Explorer.Framework
 {
     public class ExplorerApplication
     {
+        private readonly Dictionary<Type, IExplorerControl> m_previewControls = new Dictionary<Type, IExplorerControl>();
+        private readonly List<Type> m_adminTabTypes = new List<Type>();
+
         public ExplorerApplication()
         {
             Title = "PDM Explorer";
@@ -24,6 +28,12 @@ namespace Connectivity.Explorer.Framework
         public ActiveControlManager ActiveControlManager { get; private set; }
 
         public ExplorerTypeManager ExplorerTypeManager { get; private set; }
+
+        /// <summary>The settings pages the settings dialogs make, in the order they were added.</summary>
+        public IList<Type> AdminTabTypes
+        {
+            get { return m_adminTabTypes; }
+        }
 
         public event EventHandler<DataChangeEventArgs> DataChange;
 
@@ -89,6 +99,67 @@ namespace Connectivity.Explorer.Framework
             state.Enabled = true;
             command.OnUpdate(context, ref state);
             return state;
+        }
+    
+
+        /// <summary>Makes the control the preview of the explorer objects of the type.</summary>
+        public void RegisterPreviewControl(Type objectType, IExplorerControl control)
+        {
+            m_previewControls[objectType] = control;
+        }
+
+        /// <summary>
+        /// Shows the object in the preview registered for its type, as the client does when the
+        /// selection of the main view changes: the control becomes the form's preview and is activated.
+        /// </summary>
+        public IExplorerControl ShowPreview(IExplorerObject obj)
+        {
+            IExplorerControl control = null;
+            for (Type type = obj != null ? obj.GetType() : null; type != null && control == null; type = type.BaseType)
+            {
+                m_previewControls.TryGetValue(type, out control);
+            }
+            IExplorerControl previous = ExplorerForm.PreviewControl;
+            if (previous != null)
+            {
+                previous.Deactivate();
+            }
+            if (previous != control)
+            {
+                ExplorerForm.PreviewControl = control;
+            }
+            if (control != null)
+            {
+                control.Activate(obj);
+            }
+            return control;
+        }
+
+        /// <summary>
+        /// The commands offered for the context: those of the menu, which are bound by their ids, and
+        /// those bound by [AssociatedObjectType] to the type of a selected object; an association
+        /// that applies to the preview view only counts in a preview context.
+        /// </summary>
+        public List<string> GetCommandIds(ExplorerCommandContext context, string menuId)
+        {
+            List<string> ids = new List<string>(CommandConfiguration.GetMenuCommands(menuId));
+            System.Collections.IEnumerable selected = context.CurrentSelectionSet != null ? context.CurrentSelectionSet.Objects : new object[0];
+            foreach (KeyValuePair<string, ExplorerCommand> entry in CommandConfiguration.Commands)
+            {
+                foreach (AssociatedObjectTypeAttribute binding in entry.Value.GetType().GetCustomAttributes(typeof(AssociatedObjectTypeAttribute), true))
+                {
+                    bool bound = false;
+                    foreach (object obj in selected)
+                    {
+                        bound |= binding.Type.IsInstanceOfType(obj);
+                    }
+                    if (bound && (context.IsPreview || !binding.AppliesToPreviewViewOnly) && !ids.Contains(entry.Key))
+                    {
+                        ids.Add(entry.Key);
+                    }
+                }
+            }
+            return ids;
         }
     }
 }
