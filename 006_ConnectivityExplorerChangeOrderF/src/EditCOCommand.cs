@@ -302,6 +302,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             try
             {
                 commandState.Visible = true;
+                commandState.Enabled = false;
 
                 ExplorerSelectionSet selectionSet = context.CurrentSelectionSet;
                 if (selectionSet == null || selectionSet.Objects.Count != 1)
@@ -315,8 +316,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     return;
                 }
 
-                // Enabled state is only set for a single selected change order; otherwise only
-                // visibility is set. Cancelled and Closed orders cannot be edited.
+                // Enabled only for a single selected change order. Cancelled and Closed orders
+                // cannot be edited.
                 if ((eo.ChangeOrder.StateName != "Cancelled") && (eo.ChangeOrder.StateName != "Closed"))
                 {
                     commandState.Enabled = true;

@@ -94,10 +94,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     }
                     else
                     {
-                        // With several open orders the user picks one; the cast assumes a
-                        // FileExplorerObject, so a file-version selection reaching this branch
-                        // throws and is reported by the catch below.
-                        SelectChangeOrder selectForm = new SelectChangeOrder(changeOrders, (FileExplorerObject)obj);
+                        // With several open orders the user picks one; a file-version selection
+                        // is shown to the picker as its file.
+                        SelectChangeOrder selectForm = new SelectChangeOrder(changeOrders, obj as FileExplorerObject ?? new FileExplorerObject(file));
                         if (selectForm.ShowDialog() == DialogResult.OK)
                         {
                             co = selectForm.SelectedCO;

@@ -221,6 +221,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             try
             {
                 commandState.Visible = true;
+                commandState.Enabled = false;
                 ExplorerSelectionSet selectionSet = context.CurrentSelectionSet;
 
                 if (selectionSet == null || selectionSet.Objects.Count != 1)

@@ -76,6 +76,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             try
             {
                 commandState.Visible = true;
+                commandState.Enabled = false;
 
                 ExplorerSelectionSet selectionSet = context.CurrentSelectionSet;
 

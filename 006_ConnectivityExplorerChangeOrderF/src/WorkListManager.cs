@@ -245,8 +245,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
 		// @mdecl WorkListManager_22                                  22.04.2010
 		private void ProcessNewChangeOrders(Dictionary<long, ChangeOrderLite> oldChangeOrdersLite, Dictionary<long, ChangeOrderLite> newChangeOrdersLite)
 		{
+			// Without notices the list is still brought up to date, only no toast is shown.
 			if(!ToastWindow.GetEnableToastNotifications())
+			{
+				UpdateChangeOrderList(oldChangeOrdersLite, newChangeOrdersLite);
 				return;
+			}
 
 			// This list is important because we need to remember all of the change orders we had before
 			// we update the list. If a change order is there now but wasn't there before
