@@ -8,8 +8,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
 {
 	/// <summary>
 	/// The change-order module the PDM desktop client loads. It registers the change-order
-	/// commands, the preview of change orders and the two settings pages, and starts the work list
-	/// at sign-in. The work list then follows sign-in and sign-out by itself.
+	/// commands, the properties of change-order records, the preview of change orders and the two
+	/// settings pages, and starts the work list at sign-in; the work list then follows sign-in and
+	/// sign-out by itself.
 	/// </summary>
 	public class ChangeOrderModule : IExplorerModule
 	{
@@ -43,9 +44,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
 			commands.AddMenuCommands(RecordsContextMenu, "CO.AssociateManageOwnership");
 			commands.AddMenuCommands(EditMenu, "CO.EditCut", "CO.EditPaste");
 
+			// The records grid finds the item-related properties by the provider's name.
+			ExplorerApp.PropertyManager.RegisterProvider(typeof(ICOAssociatedRecord), new MultiPropertyProvider(Resource.Any,
+				new PropertyProvider(Resource.IDS_CO_ITEMRELATEDUDP_NAME, () => PropertyManager.UserDefinedDefinitions("COITEM"))));
 			application.RegisterPreviewControl(typeof(ChangeOrderExplorerObject), new COPreviewTabControl());
-			application.AdminTabTypes.Add(typeof(ChangeOrderAdminPage));
-			application.AdminTabTypes.Add(typeof(ChangeOrderGlobalAdminPage));
+			application.RegisterAdminTab(new ChangeOrderAdminPage());
+			application.RegisterAdminTab(new ChangeOrderGlobalAdminPage());
 
 			VaultExplorerAppBase.Instance.AppSignin += new EventHandler(OnSignIn);
 		}

@@ -431,6 +431,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 {
                     listAddMaster.Add(rev.MasterID);
                 }
+                // The records tab holds the items only once it has been shown; until then the
+                // change order's own list stands.
+                if (m_form.TabControl.RecordsTabControl.CurrentCO == null)
+                {
+                    listAddMaster = new List<long>(m_changeOrder.AssociatedItemMasterIds);
+                }
                 // The associated items are rebuilt in full from the records tab, so the diff below
                 // gives the net adds and deletes against the baseline.
                 m_changeOrder.AssociatedItemMasterIds = listAddMaster;

@@ -9,9 +9,6 @@ namespace Connectivity.Explorer.Framework
 {
     public class ExplorerApplication
     {
-        private readonly Dictionary<Type, IExplorerControl> m_previewControls = new Dictionary<Type, IExplorerControl>();
-        private readonly List<Type> m_adminTabTypes = new List<Type>();
-
         public ExplorerApplication()
         {
             Title = "PDM Explorer";
@@ -68,12 +65,6 @@ namespace Connectivity.Explorer.Framework
         public ActiveControlManager ActiveControlManager { get; private set; }
 
         public ExplorerTypeManager ExplorerTypeManager { get; private set; }
-
-        /// <summary>The settings pages the settings dialogs make, in the order they were added.</summary>
-        public IList<Type> AdminTabTypes
-        {
-            get { return m_adminTabTypes; }
-        }
 
         public event EventHandler<DataChangeEventArgs> DataChange;
 
@@ -153,40 +144,6 @@ namespace Connectivity.Explorer.Framework
             state.Enabled = true;
             command.OnUpdate(context, ref state);
             return state;
-        }
-    
-
-        /// <summary>Makes the control the preview of the explorer objects of the type.</summary>
-        public void RegisterPreviewControl(Type objectType, IExplorerControl control)
-        {
-            m_previewControls[objectType] = control;
-        }
-
-        /// <summary>
-        /// Shows the object in the preview registered for its type, as the client does when the
-        /// selection of the main view changes: the control becomes the form's preview and is activated.
-        /// </summary>
-        public IExplorerControl ShowPreview(IExplorerObject obj)
-        {
-            IExplorerControl control = null;
-            for (Type type = obj != null ? obj.GetType() : null; type != null && control == null; type = type.BaseType)
-            {
-                m_previewControls.TryGetValue(type, out control);
-            }
-            IExplorerControl previous = ExplorerForm.PreviewControl;
-            if (previous != null)
-            {
-                previous.Deactivate();
-            }
-            if (previous != control)
-            {
-                ExplorerForm.PreviewControl = control;
-            }
-            if (control != null)
-            {
-                control.Activate(obj);
-            }
-            return control;
         }
 
         /// <summary>

@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Autodesk.Connectivity.WebServices;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Connectivity.Application.VaultBase;
+using Connectivity.Explorer.Admin;
+using Connectivity.Explorer.ChangeOrderFW;
+using Connectivity.Explorer.ChangeOrderObjects;
+using Connectivity.Explorer.Document;
+using Connectivity.Explorer.Framework;
+using Connectivity.Services.ChangeOrder;
+using PdmServer.Store;
+using FileVersion = Connectivity.Services.Document.FileVersion;
+
+namespace ChangeOrderHost
+{
+    /// <summary>
+    /// Does the PDM desktop client's part for the change-order module: a server with users, a
+    /// routing, items, files and two change orders; sign-in; the module loaded; the explorer window
+    /// listing the change orders and files with the preview below, the module's commands for the
+    /// selection on the "Change Order" menu (and on a right click inside the change-order dialog),
+    /// and the settings pages on the "Admin" menu.
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static void Main()
+        {
+            Application.EnableVisualStyles();
+            PdmStore store = PdmStore.ForServer("localhost");
+            User admin = store.AddUser("Administrator", "administrator@localhost", 222);
+            User engineer = store.AddUser("Engineer", "engineer@localhost", 222);
+            User reviewer = store.AddUser("Reviewer", "reviewer@localhost");
+            Connection connection = new Connection("localhost", "Vault", admin.Id, admin.Name);
+            Seed(store, admin, engineer, reviewer);
+
+            ExplorerApplication application = ExplorerApp.Application;
+            new ChangeOrderModule().Load(application);
+            VaultExplorerAppBase.Instance.SignIn(connection);
+
+            ExplorerView view = new ExplorerView(store);
+            application.ExplorerForm.ViewControl = view;
+            application.ExplorerForm.Text = application.Title;
+            application.ExplorerForm.MainMenuStrip = BuildMenu(application);
+            application.ExplorerForm.Controls.Add(application.ExplorerForm.MainMenuStrip);
+            application.DataChange += delegate { view.Fill(); };
+            application.ExplorerForm.FormClosing += delegate { VaultExplorerAppBase.Instance.SignOut(); };
+            Application.AddMessageFilter(new DialogMenuFilter());
+            view.Fill();
+            Application.Run(application.ExplorerForm);
+        }
+
+        private static void Seed(PdmStore store, User admin, User engineer, User reviewer)
+        {
+            Folder folder = store.AddFolder("Designs", store.Root.Id, false);
+            File bracket = store.AddFile(folder.Id, "Bracket.ipt", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 1 });
+            File plate = store.AddFile(folder.Id, "Plate.ipt", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 2 });
+            store.AddFile(folder.Id, "Spec.pdf", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 3 });
+            Item bracketItem = AddItem(store, "100001", "Bracket", bracket.Id);
+            Item plateItem = AddItem(store, "100002", "Plate", plate.Id);
+
+            ChangeOrderStore changeOrders = ChangeOrderStore.For(store);
+            Workflow workflow = changeOrders.Workflows.Find(w => w.IsDefault);
+            changeOrders.AddRouting(workflow.Id, "Standard", true, new List<RoutingMember>
+            {
+                new RoutingMember { UserId = admin.Id, UserName = admin.Name, RoleIds = new long[] { 1 } },
+                new RoutingMember { UserId = engineer.Id, UserName = engineer.Name, RoleIds = new long[] { 2 } },
+                new RoutingMember { UserId = reviewer.Id, UserName = reviewer.Name, RoleIds = new long[] { 3, 4 } }
+            });
+            ChangeOrder first = changeOrders.AddChangeOrder("CO-0001", "Thicker bracket", admin.Name);
+            first.Description = "The bracket bends under load.";
+            first.ItemIterationIds.Add(bracketItem.Id);
+            first.AssociatedItemMasterIds.Add(bracketItem.MasterId);
+            ChangeOrder second = changeOrders.AddChangeOrder("CO-0002", "New plate material", engineer.Name);
+            second.FileVersionIds.Add(plate.Id);
+            second.AssociatedFileMasterIds.Add(plate.MasterId);
+            second.ItemIterationIds.Add(plateItem.Id);
+            second.AssociatedItemMasterIds.Add(plateItem.MasterId);
+        }
+
+        private static Item AddItem(PdmStore store, string number, string title, long fileId)
+        {
+            Item item = new Item { Id = store.NewId(), ItemNum = number, Title = title, LfCycStateName = "Work in Progress",
+                                   FileIds = new[] { fileId }, AttachmentIds = new long[0], ChildMasterIds = new long[0] };
+            item.MasterId = item.Id;
+            store.Items.Add(item);
+            return item;
+        }
+
+        private static MenuStrip BuildMenu(ExplorerApplication application)
+        {
+            MenuStrip menu = new MenuStrip();
+            ToolStripMenuItem commands = new ToolStripMenuItem("Change Order");
+            commands.DropDownItems.Add("(none)");
+            commands.DropDownOpening += delegate
+            {
+                commands.DropDownItems.Clear();
+                AddCommandItems(commands.DropDownItems, application.CreateCommandContext(), ChangeOrderModule.ViewContextMenu);
+            };
+            ToolStripMenuItem admin = new ToolStripMenuItem("Admin");
+            admin.DropDownItems.Add("PDM settings...", null, delegate { ShowAdminPages(AdminToolRightsTypeEnum.VAULTSETTINGS); });
+            admin.DropDownItems.Add("Global settings...", null, delegate { ShowAdminPages(AdminToolRightsTypeEnum.ADMINTOOL); });
+            menu.Items.Add(commands);
+            menu.Items.Add(admin);
+            return menu;
+        }
+
+        /// <summary>The commands offered for the context, each enabled as its OnUpdate says.</summary>
+        private static void AddCommandItems(ToolStripItemCollection items, ExplorerCommandContext context, params string[] menuIds)
+        {
+            ExplorerApplication application = ExplorerApp.Application;
+            List<string> ids = new List<string>();
+            foreach (string menuId in menuIds)
+            {
+                ids.AddRange(application.GetCommandIds(context, menuId).FindAll(id => !ids.Contains(id)));
+            }
+            foreach (string id in ids)
+            {
+                ExplorerCommand command = application.CommandConfiguration.GetCommand(id);
+                ExplorerCommand.CommandState state = application.GetCommandState(command, context);
+                if (state.Visible)
+                {
+                    ToolStripItem item = items.Add(id, null, delegate { Run(command, context); });
+                    item.Enabled = state.Enabled;
+                }
+            }
+        }
+
+        private static void Run(ExplorerCommand command, ExplorerCommandContext context)
+        {
+            try
+            {
+                ExplorerApp.Application.RunCommand(command, context);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, command.GetType().Name);
+            }
+        }
+
+        /// <summary>The settings dialog of the given rights: every registered page of that kind, initialized.</summary>
+        private static void ShowAdminPages(AdminToolRightsTypeEnum rights)
+        {
+            using (Form dialog = new Form { Text = rights.ToString(), Width = 760, Height = 560 })
+            {
+                TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+                foreach (AdminTab page in ExplorerApp.Application.AdminTabs)
+                {
+                    IAdminInitializer initializer = page as IAdminInitializer;
+                    if (page.AdminTabType == rights && (initializer == null || initializer.Initialize(rights)))
+                    {
+                        TabPage tab = new TabPage(page.Label);
+                        page.Dock = DockStyle.Fill;
+                        tab.Controls.Add(page);
+                        tabs.TabPages.Add(tab);
+                    }
+                }
+                dialog.Controls.Add(tabs);
+                dialog.ShowDialog(ExplorerApp.Application.ExplorerForm);
+                // The pages belong to the client and outlive the dialog.
+                foreach (TabPage tab in tabs.TabPages)
+                {
+                    tab.Controls.Clear();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A right click inside a change-order dialog shows the commands for its active control: the
+        /// records commands and the edit menu.
+        /// </summary>
+        private class DialogMenuFilter : IMessageFilter
+        {
+            private const int WM_RBUTTONUP = 0x205;
+
+            public bool PreFilterMessage(ref System.Windows.Forms.Message m)
+            {
+                Control control = m.Msg == WM_RBUTTONUP ? Control.FromHandle(m.HWnd) : null;
+                if (control == null || !(control.FindForm() is CODetailForm))
+                {
+                    return false;
+                }
+                ExplorerCommandContext context = ExplorerApp.Application.CreateCommandContext();
+                context.DynamicContext["COForm"] = control.FindForm();
+                ContextMenuStrip menu = new ContextMenuStrip();
+                AddCommandItems(menu.Items, context, ChangeOrderModule.RecordsContextMenu, ChangeOrderModule.EditMenu);
+                menu.Show(Cursor.Position);
+                return false;
+            }
+        }
+    }
+}

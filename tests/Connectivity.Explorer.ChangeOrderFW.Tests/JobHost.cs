@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Connectivity.WebServices;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Connectivity.Application.VaultBase;
+using Connectivity.Explorer.ChangeOrderObjects;
+using Connectivity.Explorer.Framework;
+using Connectivity.Services.ChangeOrder;
+using PdmServer.Store;
+using Xunit;
+
+namespace Connectivity.Explorer.ChangeOrderFW.Tests
+{
+    [CollectionDefinition("Jobs", DisableParallelization = true)]
+    public class JobCollection
+    {
+    }
+
+    /// <summary>
+    /// The client as the example joins it: one server with users and a default routing, the module
+    /// loaded and the administrator signed in. Each test makes its own change orders.
+    /// </summary>
+    internal static class JobHost
+    {
+        private static PdmStore s_store;
+
+        public static User Admin, Engineer, Reviewer;
+
+        public static PdmStore Store
+        {
+            get
+            {
+                if (s_store == null)
+                {
+                    s_store = PdmStore.ForServer("jobs");
+                    Admin = s_store.AddUser("Administrator", "administrator@localhost", 222);
+                    Engineer = s_store.AddUser("Engineer", "engineer@localhost", 222);
+                    Reviewer = s_store.AddUser("Reviewer", "reviewer@localhost");
+                    ChangeOrderStore changeOrders = ChangeOrderStore.For(s_store);
+                    changeOrders.AddRouting(changeOrders.Workflows.Find(w => w.IsDefault).Id, "Standard", true, new List<RoutingMember>
+                    {
+                        new RoutingMember { UserId = Admin.Id, UserName = Admin.Name, RoleIds = new long[] { 1 } },
+                        new RoutingMember { UserId = Engineer.Id, UserName = Engineer.Name, RoleIds = new long[] { 2 } }
+                    });
+                    new ChangeOrderModule().Load(ExplorerApp.Application);
+                    VaultExplorerAppBase.Instance.SignIn(new Connection("jobs", "Vault", Admin.Id, Admin.Name));
+                    ExplorerApp.Application.ExplorerForm.Show();
+                }
+                return s_store;
+            }
+        }
+
+        /// <summary>The preview the module registered for change orders.</summary>
+        public static COPreviewTabControl Preview
+        {
+            get
+            {
+                ExplorerApp.Application.ShowPreview(new ChangeOrderExplorerObject(NewChangeOrder("Any")));
+                return (COPreviewTabControl)ExplorerApp.Application.ExplorerForm.PreviewControl;
+            }
+        }
+
+        public static Folder Folder
+        {
+            get { return Store.Folders.FirstOrDefault(f => f.Name == "Jobs") ?? Store.AddFolder("Jobs", Store.Root.Id, false); }
+        }
+
+        /// <summary>A change order on the server, set up there, then read back as the client reads it.</summary>
+        public static ChangeOrder NewChangeOrder(string title, Action<ChangeOrder> setUp = null)
+        {
+            ChangeOrderStore changeOrders = ChangeOrderStore.For(Store);
+            ChangeOrder changeOrder = changeOrders.AddChangeOrder("CO-" + (changeOrders.ChangeOrders.Count + 1).ToString("0000"), title, Admin.Name);
+            if (setUp != null)
+            {
+                setUp(changeOrder);
+            }
+            return ChangeOrderMgr.Instance.GetChangeOrderById(changeOrder.Id, true);
+        }
+
+        public static File NewFile(string name)
+        {
+            return Store.AddFile(Folder.Id, name, "", DateTime.Now, null, FileClassification.None, false, new byte[] { 1 });
+        }
+
+        public static Autodesk.Connectivity.WebServices.Item NewItem(string number, params long[] fileIds)
+        {
+            var item = new Autodesk.Connectivity.WebServices.Item { Id = Store.NewId(), ItemNum = number, Title = number, LfCycStateName = "Work in Progress",
+                                   FileIds = fileIds, AttachmentIds = new long[0], ChildMasterIds = new long[0] };
+            item.MasterId = item.Id;
+            Store.Items.Add(item);
+            return item;
+        }
+
+        public static ExplorerCommandContext Select(params object[] objects)
+        {
+            ExplorerCommandContext context = new ExplorerCommandContext(false);
+            context.CurrentSelectionSet = new ExplorerSelectionSet(objects);
+            return context;
+        }
+
+        /// <summary>
+        /// The change order in the preview with its records tab shown, and a context of the preview
+        /// with the records whose names are given selected, as a click in that tab makes it.
+        /// </summary>
+        public static ExplorerCommandContext SelectRecords(ChangeOrder co, params string[] names)
+        {
+            ExplorerApp.Application.ShowPreview(new ChangeOrderExplorerObject(co));
+            COPreviewTabControl preview = (COPreviewTabControl)ExplorerApp.Application.ExplorerForm.PreviewControl;
+            Field<TabControl>(preview, "m_tabControl").SelectedIndex = 1;
+            ExplorerCommandContext context = Select(Field<List<ICOAssociatedRecord>>(preview.RecordsTabControl, "m_associatedCORecords")
+                .Where(r => names.Contains(r.Name)).ToArray());
+            context.ActiveControl = preview;
+            return context;
+        }
+
+        /// <summary>Runs the registered command as the host does; false when its OnUpdate left it disabled.</summary>
+        public static bool Run(string commandId, ExplorerCommandContext context, params Action<Form>[] dialogSteps)
+        {
+            DialogScript.Captions.Clear();
+            using (new DialogScript(dialogSteps))
+            {
+                return ExplorerApp.Application.RunCommand(ExplorerApp.Application.CommandConfiguration.GetCommand(commandId), context);
+            }
+        }
+
+        /// <summary>A control or value the object keeps in a field of its own.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+    }
+
+    /// <summary>
+    /// Acts on the windows a job opens, in the order they open, on the thread that shows them: each
+    /// step gets the window and then the window is closed unless the step closed it. Windows beyond
+    /// the steps are closed at once. Captions holds the caption of every window seen. A script
+    /// started inside a step acts alone until it ends.
+    /// </summary>
+    internal sealed class DialogScript : IDisposable
+    {
+        public static readonly List<string> Captions = new List<string>();
+        private static readonly Stack<DialogScript> s_running = new Stack<DialogScript>();
+        private readonly Queue<Action<Form>> m_steps;
+        private readonly HashSet<Form> m_seen = new HashSet<Form>();
+        private readonly Timer m_timer = new Timer { Interval = 50 };
+
+        public DialogScript(Action<Form>[] steps)
+        {
+            s_running.Push(this);
+            m_steps = new Queue<Action<Form>>(steps);
+            m_timer.Tick += Tick;
+            m_timer.Start();
+        }
+
+        private void Tick(object sender, EventArgs e)
+        {
+            Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !m_seen.Contains(f));
+            if (form == null || s_running.Peek() != this)
+            {
+                return;
+            }
+            m_seen.Add(form);
+            Captions.Add(form.Text);
+            if (m_steps.Count > 0)
+            {
+                m_steps.Dequeue()(form);
+            }
+            if (!form.IsDisposed && form.Visible)
+            {
+                form.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            s_running.Pop();
+            m_timer.Dispose();
+        }
+    }
+}

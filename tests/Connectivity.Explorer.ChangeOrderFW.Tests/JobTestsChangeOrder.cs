@@ -1,0 +1,98 @@
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Connectivity.WebServices;
+using Connectivity.Explorer.ChangeOrderObjects;
+using Connectivity.Explorer.Document;
+using Connectivity.Explorer.Framework;
+using Connectivity.Services.ChangeOrder;
+using DevExpress.XtraGrid.Views.Grid;
+using Xunit;
+using FileVersion = Connectivity.Services.Document.FileVersion;
+
+namespace Connectivity.Explorer.ChangeOrderFW.Tests
+{
+    /// <summary>The jobs on one change order, each run through the module's commands and preview.</summary>
+    [Collection("Jobs")]
+    public class JobTestsChangeOrder
+    {
+        [Fact]
+        public void Preview_FillsTheTabsOfTheSelectedChangeOrder()
+        {
+            var item = JobHost.NewItem("PRV-1");
+            ChangeOrder co = JobHost.NewChangeOrder("Preview job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
+
+            TabControl tabs = JobHost.Field<TabControl>(JobHost.Preview, "m_tabControl");
+            tabs.SelectedIndex = 0;
+            ExplorerApp.Application.ShowPreview(new ChangeOrderExplorerObject(co));
+            COPreviewTabControl preview = (COPreviewTabControl)ExplorerApp.Application.ExplorerForm.PreviewControl;
+
+            Assert.Equal("Preview job", JobHost.Field<TextBox>(preview.GeneralControl, "m_txtTitle").Text);
+            tabs.SelectedIndex = 1;
+            Assert.Equal(new[] { item.MasterId }, preview.RecordsTabControl.ItemRevList.Select(r => r.MasterID));
+            tabs.SelectedIndex = 4;
+            Assert.Equal(2, preview.RoutingControl.AllMembers.Members.Count);
+        }
+
+        [Fact]
+        public void Open_ShowsTheChangeOrderReadOnly()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Open job");
+            CODetailForm shown = null;
+
+            Assert.True(JobHost.Run("CO.Open", JobHost.Select(new ChangeOrderExplorerObject(co)), f => shown = (CODetailForm)f));
+
+            Assert.Equal(ComponentMode.OPEN_READONLY_MODE, shown.Mode);
+            Assert.Equal(co.Id, shown.ChangeOrder.Id);
+            // Without one change order selected the command stays disabled.
+            Assert.False(JobHost.Run("CO.Open", JobHost.Select()));
+        }
+
+        [Fact]
+        public void EditAndSave_TheSavedChangeOrderReadsBackChanged()
+        {
+            var item = JobHost.NewItem("EDT-1");
+            ChangeOrder co = JobHost.NewChangeOrder("Edit job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_txtTitle").Text = "Edited title";
+                Assert.True(form.SaveForm());
+            }));
+
+            ChangeOrder saved = ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true);
+            Assert.Equal("Edited title", saved.Title);
+            Assert.Equal(new[] { item.MasterId }, saved.AssociatedItemMasterIds);
+        }
+
+        [Fact]
+        public void PrintSummary_AsksForTheSectionsThenForThePrinter()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Print job");
+
+            Assert.True(JobHost.Run("CO.Print", JobHost.Select(new ChangeOrderExplorerObject(co)), f => f.DialogResult = DialogResult.OK));
+
+            Assert.Equal(2, DialogScript.Captions.Count);
+        }
+
+        [Fact]
+        public void GoToChangeOrder_OfAFileNavigatesToItsOpenChangeOrder()
+        {
+            File file = JobHost.NewFile("GoTo.ipt");
+            ChangeOrder co = JobHost.NewChangeOrder("Go to job", c => { c.FileVersionIds.Add(file.Id); c.AssociatedFileMasterIds.Add(file.MasterId); });
+            FileVersionExplorerObject fileObject = new FileVersionExplorerObject(new FileVersion(JobHost.Store, file));
+
+            Assert.True(JobHost.Run("Vault.GoTo.CO", JobHost.Select(fileObject)));
+            Assert.Equal(co.Id, ((ChangeOrderExplorerObject)ExplorerApp.Application.NavigatedObject).ChangeOrder.Id);
+
+            // With two open change orders the user picks one.
+            ChangeOrder second = JobHost.NewChangeOrder("Go to job 2", c => { c.FileVersionIds.Add(file.Id); c.AssociatedFileMasterIds.Add(file.MasterId); });
+            Assert.True(JobHost.Run("Vault.GoTo.CO", JobHost.Select(fileObject), f =>
+            {
+                JobHost.Field<GridView>(f, "m_gridView").FocusedRowHandle = 1;
+                JobHost.Field<Button>(f, "m_okButton").PerformClick();
+            }));
+            Assert.Equal(second.Id, ((ChangeOrderExplorerObject)ExplorerApp.Application.NavigatedObject).ChangeOrder.Id);
+        }
+    }
+}
