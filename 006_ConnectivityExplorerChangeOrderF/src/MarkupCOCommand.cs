@@ -196,7 +196,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 else
                 {
                     //Restriction
-                    CORestrictionUtility.HandleException(ex, 1L);
+                    CORestrictionUtility.HandleException(ex, ChangeOrderOperations.WorkflowTransaction);
                 }
 
                 // In case of error, display the files that have been saved
@@ -221,6 +221,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             try
             {
                 commandState.Visible = true;
+                commandState.Enabled = false;
                 ExplorerSelectionSet selectionSet = context.CurrentSelectionSet;
 
                 if (selectionSet == null || selectionSet.Objects.Count != 1)
