@@ -58,7 +58,7 @@ namespace dataStandard.InvAddIn
         /// Errors after the null checks are only logged, so the object is still created with
         /// whatever fields were set before the failure.
         /// </summary>
-        public InventorPathAndFileNameHandler(Inventor.Application invApp, Inventor.Document doc, IPropertyDefinitionInformation invPropDefs, string initialFilename, bool bEditMode, bool copyMode, bool saveCopyAsMode, bool bIgnorePathDefinition = false)
+        public InventorPathAndFileNameHandler(Inventor.Application invApp, Inventor._Document doc, IPropertyDefinitionInformation invPropDefs, string initialFilename, bool bEditMode, bool copyMode, bool saveCopyAsMode, bool bIgnorePathDefinition = false)
         {
             _inventorApplication = invApp;
 
@@ -78,7 +78,7 @@ namespace dataStandard.InvAddIn
                 _saveCopyAsMode = saveCopyAsMode;
                 _bIgnorePathDefinition = bIgnorePathDefinition;
                 _sFileName = null;
-                _sInitialPath = System.IO.Path.GetDirectoryName(initialFilename);
+                _sInitialPath = string.IsNullOrEmpty(initialFilename) ? string.Empty : System.IO.Path.GetDirectoryName(initialFilename);
                 _sFileName = System.IO.Path.GetFileName(initialFilename);
 
 
@@ -185,7 +185,7 @@ namespace dataStandard.InvAddIn
                 else
                     log.Debug("Don't override path in edit mode");
 
-                OnPropertyChanged(@"FilePath");
+                OnPropertyChanged(@"Path");
             }
         }
 
@@ -284,7 +284,7 @@ namespace dataStandard.InvAddIn
                     // An assembly path shorter than the workspace path makes Substring throw. This
                     // is logged and gives an empty string.
                     if (!string.IsNullOrWhiteSpace(_assemblyPath))
-                        sVaultPath = System.IO.Path.Combine(WorkSpacePath, _assemblyPath.Substring(_activeDesignProject.WorkspacePath.Length));
+                        sVaultPath = WorkSpacePath + _assemblyPath.Substring(_activeDesignProject.WorkspacePath.Length);
 
                 }
                 catch (Exception ex)
