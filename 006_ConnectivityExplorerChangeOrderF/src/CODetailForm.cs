@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.ChangeOrder;
 
 namespace Connectivity.Explorer.ChangeOrderFW
 {
     /// <summary>
-    /// The change order dialog: the tabs of a change order with Save and Close. The command that
+    /// The change order dialog: the tabs of a change order with Print, Save and Close. The command that
     /// opens it decides the mode and what Save does (OnSaveClick); the dialog closes with OK when
     /// that handler returns true.
     /// </summary>
@@ -57,6 +58,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         private readonly COPreviewTabControl m_tabControl;
         private readonly Button m_saveButton;
         private readonly Button m_closeButton;
+        private readonly Button m_printButton;
         private readonly CODetailFormControlObject m_controlObject;
         private readonly List<CloseHandler> m_closeHandlers = new List<CloseHandler>();
         private ChangeOrder m_changeOrder;
@@ -72,9 +74,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
             m_saveButton = new Button { Text = "Save", Anchor = AnchorStyles.Right };
             m_saveButton.Click += SaveButton_Click;
             m_closeButton = new Button { Text = "Close", Anchor = AnchorStyles.Right, DialogResult = DialogResult.Cancel };
+            m_printButton = new Button { Text = "Print...", Anchor = AnchorStyles.Right };
+            m_printButton.Click += PrintButton_Click;
             FlowLayoutPanel buttonRow = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
             buttonRow.Controls.Add(m_closeButton);
             buttonRow.Controls.Add(m_saveButton);
+            buttonRow.Controls.Add(m_printButton);
 
             Controls.Add(m_tabControl);
             Controls.Add(buttonRow);
@@ -167,6 +172,18 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 DialogResult = DialogResult.OK;
                 Close();
             }
+        }
+
+        /// <summary>
+        /// Prints the change order of the dialog; the print command finds the dialog as "COForm",
+        /// so that unsaved changes are saved or dropped first.
+        /// </summary>
+        private void PrintButton_Click(object sender, EventArgs e)
+        {
+            ExplorerCommandContext context = new ExplorerCommandContext(false);
+            context.CurrentSelectionSet = new ExplorerSelectionSet(new object[] { new ChangeOrderExplorerObject(m_changeOrder) });
+            context.DynamicContext["COForm"] = this;
+            ExplorerApp.Application.RunCommand(new PrintCOCommand(), context);
         }
 
         private void UpdateCaption()
