@@ -154,15 +154,16 @@ namespace Connectivity.Explorer.ChangeOrderFW
             m_files = files;
         }
 
+        /// <summary>Called when the tab is shown: the viewer tab is added once listeners can hear of it.</summary>
         public void Activate()
         {
-            ExplorerApp.Application.DataChange -= OnDataChange;
-            ExplorerApp.Application.DataChange += OnDataChange;
+            EnsureViewerTab();
         }
 
+        /// <summary>Called when the preview goes away: the files shown are dropped.</summary>
         public void Deactivate()
         {
-            ExplorerApp.Application.DataChange -= OnDataChange;
+            Clear();
         }
 
         public void Populate()
@@ -361,21 +362,6 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     picked.Add(new FileVersionAndPin(m_auxFiles[index], m_enablePinning));
                 }
                 m_fileAndViewControl.FileAttachmentControl.AttachFiles(picked);
-            }
-        }
-
-        /// <summary>
-        /// A shown file that changed elsewhere (checked in, new version) makes the list stale.
-        /// </summary>
-        private void OnDataChange(object sender, DataChangeEventArgs e)
-        {
-            foreach (ExplorerChangeList.UpdateContext update in e.ChangeList.Updates)
-            {
-                FileExplorerObject fileObject = update.Object as FileExplorerObject;
-                if (fileObject != null && m_files != null)
-                {
-                    NeedRepopulate = true;
-                }
             }
         }
     }
