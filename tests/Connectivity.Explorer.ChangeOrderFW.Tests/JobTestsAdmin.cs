@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
 using Connectivity.Application.VaultBase;
@@ -7,6 +9,8 @@ using Connectivity.Explorer.ChangeOrderFW.Admin;
 using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.ChangeOrder;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 
 namespace Connectivity.Explorer.ChangeOrderFW.Tests
@@ -41,17 +45,17 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
                 Assert.True(JobHost.Field<RadioButton>(markup, "m_sourceFileMarkupFolder").Checked);
 
                 ChangeOrderOptionsControl options = JobHost.Field<ChangeOrderOptionsControl>(page, "m_changeOrderOptionsControl");
-                using (new DialogScript(new System.Action<Form>[] { f => JobHost.Field<CheckBox>(f, "m_checkBoxControlFileLifecycle").Checked = true }))
+                using (new DialogScript(new Action<Form>[] { f => JobHost.Field<CheckBox>(f, "m_checkBoxControlFileLifecycle").Checked = true }))
                 {
                     JobHost.Field<Button>(options, "m_restrictLifecycleButton").PerformClick();
                 }
                 Assert.NotEqual(RestrictLifecycleChange.Unrestricted, connection.WebServiceManager.DocumentServiceExtensions.GetRestrictFileLifeCycleStateChangeToChangeOrder());
-                using (new DialogScript(new System.Action<Form>[] { f => JobHost.Field<CheckBox>(f, "m_checkBoxControlFileLifecycle").Checked = false }))
+                using (new DialogScript(new Action<Form>[] { f => JobHost.Field<CheckBox>(f, "m_checkBoxControlFileLifecycle").Checked = false }))
                 {
                     JobHost.Field<Button>(options, "m_restrictLifecycleButton").PerformClick();
                 }
 
-                using (new DialogScript(new System.Action<Form>[] { f =>
+                using (new DialogScript(new Action<Form>[] { f =>
                 {
                     JobHost.Field<Foundation.Admin.EmailTemplateControl>(f, "m_emailTemplateControl").Subject = "Change order {Number} needs you";
                     JobHost.Field<Button>(f, "m_applyButton").PerformClick();
@@ -67,6 +71,81 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
                 items.Checked = true;
                 Assert.True(ItemCOUIEnablementCache.Instance.ItemEnabled);
             }
+        }
+
+        [Fact]
+        public void RoutingDefinitions_AreAddedMadeDefaultAndDeleted()
+        {
+            using (Form host = new Form())
+            {
+                ChangeOrderGlobalAdminPage page = ShowPage<ChangeOrderGlobalAdminPage>(host);
+                Button routings = JobHost.Field<Button>(JobHost.Field<RoutingDefinitionControl>(page, "routingDefinitionControl"), "m_routingsButton");
+                ChangeOrderStore store = ChangeOrderStore.For(JobHost.Store);
+                string standard = store.Routings.Single(r => r.IsDefault).Name;
+
+                using (new DialogScript(new Action<Form>[] { f =>
+                {
+                    using (new DialogScript(new Action<Form>[] { e =>
+                    {
+                        JobHost.Field<TextBox>(e, "m_NameTextEdit").Text = "Quick";
+                        JobHost.Field<Button>(e, "m_doneBtn").PerformClick();
+                    } }))
+                    {
+                        JobHost.Field<Button>(f, "m_addBtn").PerformClick();
+                    }
+                    // Dragged from all routings onto the active ones.
+                    JobHost.Field<GridView>(f, "m_allRoutingGridView").FocusedRowHandle = Row(f, "m_allRoutingGridView", "Quick");
+                    f.GetType().GetField("m_allRoutingGridDrag", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, true);
+                    object icon = JobHost.Field<GridView>(f, "m_allRoutingGridView").GetRow(Row(f, "m_allRoutingGridView", "Quick"));
+                    f.GetType().GetMethod("m_activeRoutingGridControl_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(f, new object[] { null, new DragEventArgs(new DataObject(icon), 0, 0, 0, DragDropEffects.All, DragDropEffects.Move) });
+                    MakeDefault(f, "Quick");
+                    JobHost.Field<Button>(f, "m_doneBtn").PerformClick();
+                } }))
+                {
+                    routings.PerformClick();
+                }
+                Assert.True(store.Routings.Single(r => r.Name == "Quick").IsDefault);
+
+                using (new DialogScript(new Action<Form>[] { f =>
+                {
+                    MakeDefault(f, standard);
+                    JobHost.Field<GridControl>(f, "m_allRoutingGrid").Focus();
+                    JobHost.Field<GridView>(f, "m_allRoutingGridView").FocusedRowHandle = Row(f, "m_allRoutingGridView", "Quick");
+                    using (new DialogScript(new Action<Form>[] { m => m.DialogResult = DialogResult.Yes }))
+                    {
+                        JobHost.Field<Button>(f, "m_deleteBtn").PerformClick();
+                    }
+                    JobHost.Field<Button>(f, "m_doneBtn").PerformClick();
+                } }))
+                {
+                    routings.PerformClick();
+                }
+                Assert.True(store.Routings.Single(r => r.Name == standard).IsDefault);
+                Assert.DoesNotContain(store.Routings, r => r.Name == "Quick");
+            }
+        }
+
+        private static void MakeDefault(Form routingForm, string name)
+        {
+            JobHost.Field<GridControl>(routingForm, "m_activeRoutingGridControl").Focus();
+            JobHost.Field<GridView>(routingForm, "m_activeRoutingGridView").FocusedRowHandle = Row(routingForm, "m_activeRoutingGridView", name);
+            JobHost.Field<Button>(routingForm, "m_defaultBtn").PerformClick();
+        }
+
+        /// <summary>The row of the grid that shows the routing of that name.</summary>
+        private static int Row(Form routingForm, string gridView, string name)
+        {
+            GridView view = JobHost.Field<GridView>(routingForm, gridView);
+            for (int row = 0; row < view.RowCount; row++)
+            {
+                object icon = view.GetRow(row);
+                if (((Routing)icon.GetType().GetProperty("Name").GetValue(icon, null)).Name == name)
+                {
+                    return row;
+                }
+            }
+            return -1;
         }
     }
 }
