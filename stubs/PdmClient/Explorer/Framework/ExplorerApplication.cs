@@ -145,5 +145,32 @@ namespace Connectivity.Explorer.Framework
             command.OnUpdate(context, ref state);
             return state;
         }
+
+        /// <summary>
+        /// The commands offered for the context: those of the menu, which are bound by their ids, and
+        /// those bound by [AssociatedObjectType] to the type of a selected object; an association
+        /// that applies to the preview view only counts in a preview context.
+        /// </summary>
+        public List<string> GetCommandIds(ExplorerCommandContext context, string menuId)
+        {
+            List<string> ids = new List<string>(CommandConfiguration.GetMenuCommands(menuId));
+            System.Collections.IEnumerable selected = context.CurrentSelectionSet != null ? context.CurrentSelectionSet.Objects : new object[0];
+            foreach (KeyValuePair<string, ExplorerCommand> entry in CommandConfiguration.Commands)
+            {
+                foreach (AssociatedObjectTypeAttribute binding in entry.Value.GetType().GetCustomAttributes(typeof(AssociatedObjectTypeAttribute), true))
+                {
+                    bool bound = false;
+                    foreach (object obj in selected)
+                    {
+                        bound |= binding.Type.IsInstanceOfType(obj);
+                    }
+                    if (bound && (context.IsPreview || !binding.AppliesToPreviewViewOnly) && !ids.Contains(entry.Key))
+                    {
+                        ids.Add(entry.Key);
+                    }
+                }
+            }
+            return ids;
+        }
     }
 }
