@@ -181,8 +181,11 @@ namespace ChangeOrderHost
                 {
                     return false;
                 }
-                ExplorerCommandContext context = ExplorerApp.Application.CreateCommandContext();
-                context.DynamicContext["COForm"] = control.FindForm();
+                CODetailForm form = (CODetailForm)control.FindForm();
+                ExplorerCommandContext context = new ExplorerCommandContext(false);
+                context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
+                context.CurrentSelectionSet = context.ActiveControl.SelectionSet;
+                context.DynamicContext["COForm"] = form;
                 ContextMenuStrip menu = new ContextMenuStrip();
                 AddCommandItems(menu.Items, context, ChangeOrderModule.RecordsContextMenu, ChangeOrderModule.EditMenu);
                 menu.Show(Cursor.Position);

@@ -142,6 +142,9 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
     internal sealed class DialogScript : IDisposable
     {
         public static readonly List<string> Captions = new List<string>();
+
+        /// <summary>The first failure of a step; the script's end throws it on the test's side.</summary>
+        private static Exception Failure;
         private static readonly Stack<DialogScript> s_running = new Stack<DialogScript>();
         private readonly Queue<Action<Form>> m_steps;
         private readonly HashSet<Form> m_seen = new HashSet<Form>();
@@ -164,9 +167,16 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }
             m_seen.Add(form);
             Captions.Add(form.Text);
-            if (m_steps.Count > 0)
+            try
             {
-                m_steps.Dequeue()(form);
+                if (m_steps.Count > 0)
+                {
+                    m_steps.Dequeue()(form);
+                }
+            }
+            catch (Exception failure)
+            {
+                Failure = Failure ?? failure;
             }
             if (!form.IsDisposed && form.Visible)
             {
@@ -178,6 +188,12 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             s_running.Pop();
             m_timer.Dispose();
+            Exception failure = Failure;
+            Failure = null;
+            if (failure != null)
+            {
+                throw new Exception("A dialog step failed", failure);
+            }
         }
     }
 }

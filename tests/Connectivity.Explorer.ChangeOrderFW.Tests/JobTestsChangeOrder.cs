@@ -94,5 +94,28 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }));
             Assert.Equal(second.Id, ((ChangeOrderExplorerObject)ExplorerApp.Application.NavigatedObject).ChangeOrder.Id);
         }
+
+        [Fact]
+        public void CutAndPaste_MoveTextBetweenFieldsOfTheDialog()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Cut job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                TextBox title = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_txtTitle");
+                TextBox description = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_boxDescription");
+                // The context the client makes while the dialog is the active window.
+                ExplorerCommandContext context = JobHost.Select();
+                context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
+                title.Focus();
+                title.SelectAll();
+                Assert.True(JobHost.Run("CO.EditCut", context));
+                Assert.Equal(string.Empty, title.Text);
+                description.Focus();
+                Assert.True(JobHost.Run("CO.EditPaste", context));
+                Assert.Equal("Cut job", description.Text);
+            }));
+        }
     }
 }
