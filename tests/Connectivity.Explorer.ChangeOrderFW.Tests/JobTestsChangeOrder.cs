@@ -1,10 +1,13 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
+using Connectivity.Application.VaultBase;
 using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.ChangeOrder;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 using FileVersion = Connectivity.Services.Document.FileVersion;
@@ -116,6 +119,45 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
                 Assert.True(JobHost.Run("CO.EditPaste", context));
                 Assert.Equal("Cut job", description.Text);
             }));
+        }
+
+        [Fact]
+        public void AddComment_WithItsEmailIsSavedWithTheChangeOrder()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Comment job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 2;
+                using (new DialogScript(new Action<Form>[] { dialog =>
+                {
+                    Button ok = JobHost.Field<Button>(dialog, "m_OkButton");
+                    // An empty title is refused with a message and the dialog stays open.
+                    using (new DialogScript(new Action<Form>[0]))
+                    {
+                        ok.PerformClick();
+                    }
+                    Assert.Equal(Resource.IDS_ROUTINGFORM_ERROR_MESSAGE_TITLE, DialogScript.Captions.Last());
+                    Assert.True(dialog.Visible);
+
+                    JobHost.Field<CommentActionControl>(dialog, "m_commentActionControl").Title.Text = "Looks good";
+                    TextEdit emailTo = JobHost.Field<TextEdit>(JobHost.Field<EmailTabControl>(dialog, "m_emailTabControl"), "m_emailToTextEdit");
+                    emailTo.EditValue = "engineer at example";
+                    Assert.False(ok.Enabled);
+                    emailTo.EditValue = "engineer@example.com";
+                    Assert.True(ok.Enabled);
+                    ok.PerformClick();
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.CommentsControl, "m_addCommentButton").PerformClick();
+                }
+                MessageEmail email = form.ChangeOrder.MsgBoard(ConnectionManager.Instance.Connection).MessageEmails.Single();
+                Assert.Equal(new[] { "engineer@example.com" }, email.Recipients);
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Contains(ChangeOrderStore.For(JobHost.Store).Messages[co.Id], m => m.Title == "Looks good");
         }
     }
 }
