@@ -6,7 +6,9 @@ using Connectivity.Application.VaultBase;
 using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
+using Connectivity.Request.Foundation.Numbering;
 using Connectivity.Services.ChangeOrder;
+using PdmServer.Store;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
@@ -158,6 +160,30 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }));
 
             Assert.Contains(ChangeOrderStore.For(JobHost.Store).Messages[co.Id], m => m.Title == "Looks good");
+        }
+
+        [Fact]
+        public void PickNumber_FromASchemeGivesTheSavedNumber()
+        {
+            JobHost.Store.AddNumberingScheme("Engineering change", "CO", new FixedTxtField { FixedTxtVal = "ECN-" }, new AutogenField { Len = 4, From = 100 });
+            ChangeOrder co = JobHost.NewChangeOrder("Number job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                using (new DialogScript(new Action<Form>[] { dialog =>
+                {
+                    ComboBox schemes = JobHost.Field<ComboBox>(dialog, "m_schemesComboBox");
+                    schemes.SelectedItem = schemes.Items.Cast<INumberingScheme>().Single(n => n.Name == "Engineering change");
+                    JobHost.Field<Button>(dialog, "m_okBtn").PerformClick();
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.GeneralControl, "m_schemesBtn").PerformClick();
+                }
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Equal("ECN-0100", ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).Number);
         }
     }
 }
