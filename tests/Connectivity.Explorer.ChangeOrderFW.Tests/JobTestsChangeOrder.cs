@@ -185,5 +185,48 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
 
             Assert.Equal("ECN-0100", ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).Number);
         }
+
+        [Fact]
+        public void EditRouting_GivesAParticipantARoleOnTheChangeOrder()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Routing job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 4;
+                using (new DialogScript(new Action<Form>[] { editForm =>
+                {
+                    EditRoutingControl members = JobHost.Field<EditRoutingControl>(editForm, "editRoutingControl1");
+                    Select(JobHost.Field<GridView>(members, "m_coParticipantsGridView"), row => ((RoutingDataForGrid)row).UserName == "Reviewer");
+                    using (new DialogScript(new Action<Form>[] { roleForm =>
+                    {
+                        Select(JobHost.Field<GridView>(roleForm, "m_availableRoleGridView"), row => ((RoutingRoleDataForGrid)row).RoleName == "Reviewer");
+                        JobHost.Field<Button>(roleForm, "m_addBtn").PerformClick();
+                        JobHost.Field<Button>(roleForm, "m_ok").PerformClick();
+                    } }))
+                    {
+                        JobHost.Field<Button>(members, "m_addBtn").PerformClick();
+                    }
+                    JobHost.Field<Button>(editForm, "okButton").PerformClick();
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.RoutingControl, "m_editBtn").PerformClick();
+                }
+                Assert.True(form.SaveForm());
+            }));
+
+            RoutingMember reviewer = ChangeOrderStore.For(JobHost.Store).ChangeOrderMembers[co.Id].Single(m => m.UserId == JobHost.Reviewer.Id);
+            Assert.Equal(new long[] { 3 }, reviewer.RoleIds);
+        }
+
+        /// <summary>Selects the first row that matches, as a click on it does.</summary>
+        private static void Select(GridView view, Func<object, bool> match)
+        {
+            int row = Enumerable.Range(0, view.RowCount).First(r => match(view.GetRow(r)));
+            view.ClearSelection();
+            view.FocusedRowHandle = row;
+            view.SelectRow(row);
+        }
     }
 }
