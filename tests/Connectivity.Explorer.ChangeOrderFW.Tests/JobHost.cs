@@ -10,6 +10,7 @@ using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.ChangeOrder;
 using PdmServer.Store;
+using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 
 namespace Connectivity.Explorer.ChangeOrderFW.Tests
@@ -124,6 +125,15 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             {
                 return ExplorerApp.Application.RunCommand(ExplorerApp.Application.CommandConfiguration.GetCommand(commandId), context);
             }
+        }
+
+        /// <summary>Selects the rows that match, as a click and control-clicks on them do.</summary>
+        public static void SelectRows(GridView view, Func<object, bool> match)
+        {
+            List<int> rows = Enumerable.Range(0, view.RowCount).Where(r => match(view.GetRow(r))).ToList();
+            view.ClearSelection();
+            view.FocusedRowHandle = rows[0];
+            rows.ForEach(view.SelectRow);
         }
 
         /// <summary>A control or value the object keeps in a field of its own.</summary>

@@ -147,5 +147,46 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }
             return -1;
         }
+
+        [Fact]
+        public void RoutingDefinition_WithAUserNotAllowedInItsRolesIsHeldBack()
+        {
+            using (Form host = new Form())
+            {
+                ChangeOrderGlobalAdminPage page = ShowPage<ChangeOrderGlobalAdminPage>(host);
+                using (new DialogScript(new Action<Form>[] { f =>
+                {
+                    using (new DialogScript(new Action<Form>[] { e =>
+                    {
+                        JobHost.Field<TextBox>(e, "m_NameTextEdit").Text = "Self approval";
+                        EditRoutingControl members = JobHost.Field<EditRoutingControl>(e, "editRoutingControl1");
+                        JobHost.SelectRows(JobHost.Field<GridView>(members, "m_coParticipantsGridView"), row => ((RoutingDataForGrid)row).UserName == "Engineer");
+                        using (new DialogScript(new Action<Form>[] { roleForm =>
+                        {
+                            JobHost.SelectRows(JobHost.Field<GridView>(roleForm, "m_availableRoleGridView"), row => ((RoutingRoleDataForGrid)row).RoleId == 2 || ((RoutingRoleDataForGrid)row).RoleId == 4);
+                            JobHost.Field<Button>(roleForm, "m_addBtn").PerformClick();
+                            JobHost.Field<Button>(roleForm, "m_ok").PerformClick();
+                        } }))
+                        {
+                            JobHost.Field<Button>(members, "m_addBtn").PerformClick();
+                        }
+                        // The warning is answered No: the routing is not added and the dialog stays open.
+                        using (new DialogScript(new Action<Form>[] { warning => warning.DialogResult = DialogResult.No }))
+                        {
+                            JobHost.Field<Button>(e, "m_doneBtn").PerformClick();
+                        }
+                        Assert.Equal(Resource.IDS_MESSAGE_WARNING, DialogScript.Captions.Last());
+                        Assert.True(e.Visible);
+                    } }))
+                    {
+                        JobHost.Field<Button>(f, "m_addBtn").PerformClick();
+                    }
+                } }))
+                {
+                    JobHost.Field<Button>(JobHost.Field<RoutingDefinitionControl>(page, "routingDefinitionControl"), "m_routingsButton").PerformClick();
+                }
+                Assert.DoesNotContain(ChangeOrderStore.For(JobHost.Store).Routings, r => r.Name == "Self approval");
+            }
+        }
     }
 }

@@ -198,10 +198,10 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
                 using (new DialogScript(new Action<Form>[] { editForm =>
                 {
                     EditRoutingControl members = JobHost.Field<EditRoutingControl>(editForm, "editRoutingControl1");
-                    Select(JobHost.Field<GridView>(members, "m_coParticipantsGridView"), row => ((RoutingDataForGrid)row).UserName == "Reviewer");
+                    JobHost.SelectRows(JobHost.Field<GridView>(members, "m_coParticipantsGridView"), row => ((RoutingDataForGrid)row).UserName == "Reviewer");
                     using (new DialogScript(new Action<Form>[] { roleForm =>
                     {
-                        Select(JobHost.Field<GridView>(roleForm, "m_availableRoleGridView"), row => ((RoutingRoleDataForGrid)row).RoleName == "Reviewer");
+                        JobHost.SelectRows(JobHost.Field<GridView>(roleForm, "m_availableRoleGridView"), row => ((RoutingRoleDataForGrid)row).RoleName == "Reviewer");
                         JobHost.Field<Button>(roleForm, "m_addBtn").PerformClick();
                         JobHost.Field<Button>(roleForm, "m_ok").PerformClick();
                     } }))
@@ -218,15 +218,6 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
 
             RoutingMember reviewer = ChangeOrderStore.For(JobHost.Store).ChangeOrderMembers[co.Id].Single(m => m.UserId == JobHost.Reviewer.Id);
             Assert.Equal(new long[] { 3 }, reviewer.RoleIds);
-        }
-
-        /// <summary>Selects the first row that matches, as a click on it does.</summary>
-        private static void Select(GridView view, Func<object, bool> match)
-        {
-            int row = Enumerable.Range(0, view.RowCount).First(r => match(view.GetRow(r)));
-            view.ClearSelection();
-            view.FocusedRowHandle = row;
-            view.SelectRow(row);
         }
     }
 }
