@@ -10,6 +10,7 @@ using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.ChangeOrder;
 using PdmServer.Store;
+using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 
 namespace Connectivity.Explorer.ChangeOrderFW.Tests
@@ -126,6 +127,15 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }
         }
 
+        /// <summary>Selects the rows that match, as a click and control-clicks on them do.</summary>
+        public static void SelectRows(GridView view, Func<object, bool> match)
+        {
+            List<int> rows = Enumerable.Range(0, view.RowCount).Where(r => match(view.GetRow(r))).ToList();
+            view.ClearSelection();
+            view.FocusedRowHandle = rows[0];
+            rows.ForEach(view.SelectRow);
+        }
+
         /// <summary>A control or value the object keeps in a field of its own.</summary>
         public static T Field<T>(object owner, string name)
         {
@@ -142,6 +152,9 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
     internal sealed class DialogScript : IDisposable
     {
         public static readonly List<string> Captions = new List<string>();
+
+        /// <summary>The first failure of a step; the script's end throws it on the test's side.</summary>
+        private static Exception Failure;
         private static readonly Stack<DialogScript> s_running = new Stack<DialogScript>();
         private readonly Queue<Action<Form>> m_steps;
         private readonly HashSet<Form> m_seen = new HashSet<Form>();
@@ -164,9 +177,16 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }
             m_seen.Add(form);
             Captions.Add(form.Text);
-            if (m_steps.Count > 0)
+            try
             {
-                m_steps.Dequeue()(form);
+                if (m_steps.Count > 0)
+                {
+                    m_steps.Dequeue()(form);
+                }
+            }
+            catch (Exception failure)
+            {
+                Failure = Failure ?? failure;
             }
             if (!form.IsDisposed && form.Visible)
             {
@@ -178,6 +198,12 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             s_running.Pop();
             m_timer.Dispose();
+            Exception failure = Failure;
+            Failure = null;
+            if (failure != null)
+            {
+                throw new Exception("A dialog step failed", failure);
+            }
         }
     }
 }

@@ -1,10 +1,15 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
+using Connectivity.Application.VaultBase;
 using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
+using Connectivity.Request.Foundation.Numbering;
 using Connectivity.Services.ChangeOrder;
+using PdmServer.Store;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 using FileVersion = Connectivity.Services.Document.FileVersion;
@@ -93,6 +98,126 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
                 JobHost.Field<Button>(f, "m_okButton").PerformClick();
             }));
             Assert.Equal(second.Id, ((ChangeOrderExplorerObject)ExplorerApp.Application.NavigatedObject).ChangeOrder.Id);
+        }
+
+        [Fact]
+        public void CutAndPaste_MoveTextBetweenFieldsOfTheDialog()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Cut job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                TextBox title = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_txtTitle");
+                TextBox description = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_boxDescription");
+                // The context the client makes while the dialog is the active window.
+                ExplorerCommandContext context = JobHost.Select();
+                context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
+                title.Focus();
+                title.SelectAll();
+                Assert.True(JobHost.Run("CO.EditCut", context));
+                Assert.Equal(string.Empty, title.Text);
+                description.Focus();
+                Assert.True(JobHost.Run("CO.EditPaste", context));
+                Assert.Equal("Cut job", description.Text);
+            }));
+        }
+
+        [Fact]
+        public void AddComment_WithItsEmailIsSavedWithTheChangeOrder()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Comment job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 2;
+                using (new DialogScript(new Action<Form>[] { dialog =>
+                {
+                    Button ok = JobHost.Field<Button>(dialog, "m_OkButton");
+                    // An empty title is refused with a message and the dialog stays open.
+                    using (new DialogScript(new Action<Form>[0]))
+                    {
+                        ok.PerformClick();
+                    }
+                    Assert.Equal(Resource.IDS_ROUTINGFORM_ERROR_MESSAGE_TITLE, DialogScript.Captions.Last());
+                    Assert.True(dialog.Visible);
+
+                    JobHost.Field<CommentActionControl>(dialog, "m_commentActionControl").Title.Text = "Looks good";
+                    TextEdit emailTo = JobHost.Field<TextEdit>(JobHost.Field<EmailTabControl>(dialog, "m_emailTabControl"), "m_emailToTextEdit");
+                    emailTo.EditValue = "engineer at example";
+                    Assert.False(ok.Enabled);
+                    emailTo.EditValue = "engineer@example.com";
+                    Assert.True(ok.Enabled);
+                    ok.PerformClick();
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.CommentsControl, "m_addCommentButton").PerformClick();
+                }
+                MessageEmail email = form.ChangeOrder.MsgBoard(ConnectionManager.Instance.Connection).MessageEmails.Single();
+                Assert.Equal(new[] { "engineer@example.com" }, email.Recipients);
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Contains(ChangeOrderStore.For(JobHost.Store).Messages[co.Id], m => m.Title == "Looks good");
+        }
+
+        [Fact]
+        public void PickNumber_FromASchemeGivesTheSavedNumber()
+        {
+            JobHost.Store.AddNumberingScheme("Engineering change", "CO", new FixedTxtField { FixedTxtVal = "ECN-" }, new AutogenField { Len = 4, From = 100 });
+            ChangeOrder co = JobHost.NewChangeOrder("Number job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                using (new DialogScript(new Action<Form>[] { dialog =>
+                {
+                    ComboBox schemes = JobHost.Field<ComboBox>(dialog, "m_schemesComboBox");
+                    schemes.SelectedItem = schemes.Items.Cast<INumberingScheme>().Single(n => n.Name == "Engineering change");
+                    JobHost.Field<Button>(dialog, "m_okBtn").PerformClick();
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.GeneralControl, "m_schemesBtn").PerformClick();
+                }
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Equal("ECN-0100", ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).Number);
+        }
+
+        [Fact]
+        public void EditRouting_GivesAParticipantARoleOnTheChangeOrder()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Routing job");
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 4;
+                using (new DialogScript(new Action<Form>[] { editForm =>
+                {
+                    EditRoutingControl members = JobHost.Field<EditRoutingControl>(editForm, "editRoutingControl1");
+                    JobHost.SelectRows(JobHost.Field<GridView>(members, "m_coParticipantsGridView"), row => ((RoutingDataForGrid)row).UserName == "Reviewer");
+                    using (new DialogScript(new Action<Form>[] { roleForm =>
+                    {
+                        JobHost.SelectRows(JobHost.Field<GridView>(roleForm, "m_availableRoleGridView"), row => ((RoutingRoleDataForGrid)row).RoleName == "Reviewer");
+                        JobHost.Field<Button>(roleForm, "m_addBtn").PerformClick();
+                        JobHost.Field<Button>(roleForm, "m_ok").PerformClick();
+                    } }))
+                    {
+                        JobHost.Field<Button>(members, "m_addBtn").PerformClick();
+                    }
+                    JobHost.Field<Button>(editForm, "okButton").PerformClick();
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.RoutingControl, "m_editBtn").PerformClick();
+                }
+                Assert.True(form.SaveForm());
+            }));
+
+            RoutingMember reviewer = ChangeOrderStore.For(JobHost.Store).ChangeOrderMembers[co.Id].Single(m => m.UserId == JobHost.Reviewer.Id);
+            Assert.Equal(new long[] { 3 }, reviewer.RoleIds);
         }
     }
 }
