@@ -43,8 +43,6 @@ namespace dataStandard.InvAddIn
 
         public ICheckInCaller CheckInCaller => _checkInCaller;
 
-        public object Automation => null;
-
         public void Activate(ApplicationAddInSite addInSiteObject, bool firstTime)
         {
             _inventorApplication = addInSiteObject.Application;
@@ -96,10 +94,6 @@ namespace dataStandard.InvAddIn
             _ribbonTabs.Clear();
             _alreadyShownDocuments.Clear();
             _inventorApplication = null;
-        }
-
-        public void ExecuteCommand(int commandID)
-        {
         }
 
         public void DeactivateMyViewSave()

@@ -5,7 +5,5 @@ namespace Inventor
     {
         void Activate(ApplicationAddInSite AddInSiteObject, bool FirstTime);
         void Deactivate();
-        void ExecuteCommand(int CommandID);
-        object Automation { get; }
     }
 }
