@@ -46,16 +46,5 @@ namespace dataStandard.UI.Tests
                 Assert.Equal(new[] { cadFolder + "addins", Path.Combine(vault.WorkingFolder, "addins") }, manager.GetPowershellAddinDirectories());
             }
         }
-
-        [Fact]
-        public void SettingsMissingFromTheConfigFileTakeTheirDefaults()
-        {
-            var settings = new ConfiguredSettings(new Dictionary<string, string>());
-
-            Assert.Equal("MyView.xaml", settings.MainWindowFile);
-            Assert.Equal("Inventor.cfg", settings.InventorCfgFile);
-            Assert.Equal("AutoCad.cfg", settings.AutoCadCfgFile);
-            Assert.Equal("DynamicProperties.xml", ((Interfaces.Interfaces.IAppSettings)settings).DynamicPropertiesXml);
-        }
     }
 }

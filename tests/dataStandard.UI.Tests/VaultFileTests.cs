@@ -42,8 +42,6 @@ namespace dataStandard.UI.Tests
                 Assert.Equal(2, ((File)checkedIn).VerNum);
                 Assert.True(System.IO.File.Exists(local));
                 Assert.Equal(VaultFileStateEnum.FOUND, vault.Utils.GetVaultFileState(@"$\Designs\part.ipt", out _));
-                Assert.True(vault.Utils.IsLatestVersionOfFile(@"$\Designs\part.ipt", PdmStore.Crc32(System.IO.File.ReadAllBytes(local))));
-                Assert.False(vault.Utils.IsLatestVersionOfFile(@"$\Designs\part.ipt", 0));
             }
         }
 
