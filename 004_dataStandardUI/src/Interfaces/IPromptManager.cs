@@ -5,6 +5,5 @@ namespace dataStandard.Interfaces.Interfaces
     public interface IPromptManager
     {
         Window ParentWindow { get; set; }
-        MessageBoxResult ShowPrompt(PromptEnum prompt);
     }
 }
