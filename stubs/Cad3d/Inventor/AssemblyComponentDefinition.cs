@@ -9,9 +9,9 @@ namespace Inventor
             Occurrences = new ComponentOccurrences(document);
         }
 
-        public bool IsiAssemblyMember { get; set; }
+        public bool IsiAssemblyMember { get; }
 
-        public bool IsiAssemblyFactory { get; set; }
+        public bool IsiAssemblyFactory { get; }
 
         public ComponentOccurrences Occurrences { get; }
     }

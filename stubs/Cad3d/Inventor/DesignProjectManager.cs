@@ -3,6 +3,6 @@ namespace Inventor
 {
     public class DesignProjectManager
     {
-        public DesignProject ActiveDesignProject { get; set; } = new DesignProject();
+        public DesignProject ActiveDesignProject { get; } = new DesignProject();
     }
 }

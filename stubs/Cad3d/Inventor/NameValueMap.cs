@@ -21,12 +21,6 @@ namespace Inventor
                 if (index is int i) return _items[i - 1].Value;
                 return _items[Find((string)index, true)].Value;
             }
-            set
-            {
-                var at = Find((string)index, false);
-                if (at < 0) Add((string)index, value);
-                else _items[at] = new KeyValuePair<string, object>((string)index, value);
-            }
         }
 
         public string Name(int index) => _items[index - 1].Key;

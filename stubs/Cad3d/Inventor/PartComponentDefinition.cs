@@ -13,9 +13,9 @@ namespace Inventor
 
         public bool IsContentMember { get; set; }
 
-        public bool IsiPartMember { get; set; }
+        public bool IsiPartMember { get; }
 
-        public bool IsiPartFactory { get; set; }
+        public bool IsiPartFactory { get; }
 
         public iPartMember iPartMember { get; } = new iPartMember();
 

@@ -3,6 +3,6 @@ namespace Inventor
 {
     public class iPartMember
     {
-        public bool CustomMember { get; set; }
+        public bool CustomMember { get; }
     }
 }
