@@ -16,7 +16,7 @@ namespace Inventor
         {
             if (Items.Any(c => c.InternalName == InternalName))
                 throw new ArgumentException("Command already defined: " + InternalName);
-            var button = new ButtonDefinition(DisplayName, InternalName, Classification, ClientId, DescriptionText, ToolTipText, StandardIcon, LargeIcon, ButtonDisplay);
+            var button = new ButtonDefinition(DisplayName, InternalName, ClientId, StandardIcon, LargeIcon);
             button.Owner = this;
             Items.Add(button);
             return button;

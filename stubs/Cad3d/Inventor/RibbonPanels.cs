@@ -5,7 +5,7 @@ namespace Inventor
     {
         public RibbonPanel Add(string DisplayName, string InternalName, string ClientId)
         {
-            var panel = new RibbonPanel(DisplayName, InternalName, ClientId);
+            var panel = new RibbonPanel();
             Items.Add(panel);
             return panel;
         }
