@@ -28,7 +28,7 @@ namespace CreateObject.WPF
         private string Generate()
         {
             var fields = new List<string>();
-            // Only CALCULATED and NUMSCHEMA fields with a non-empty value are passed, in their
+            // Only free-text and predefined-list fields with a non-empty value are passed, in their
             // order in NumSchmFields; blank ones are dropped, not sent as empty strings.
             foreach (var field in _dsNumSchemeCtrlViewModel.NumSchmFields)
                 if (field.FieldTyp == FieldType.FREETXT || field.FieldTyp == FieldType.PREDEFLIST)
