@@ -44,10 +44,6 @@ namespace CreateObject
             ServiceLocator.Instance.Register<IErrorReporter>(new ErrorReporter());
         }
 
-        public void OnShutdown(IApplication application)
-        {
-        }
-
         public void OnLogOn(IApplication application)
         {
             VaultServices.Instance = new VaultServices(application);

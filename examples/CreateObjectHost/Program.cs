@@ -33,9 +33,9 @@ namespace CreateObjectHost
             foreach (var command in host.Commands)
                 Console.WriteLine("  command " + command.Id + " \"" + command.Label + "\" on " + string.Join(", ", Array.ConvertAll(command.NavigationTypes, t => t.EntityClassSubType)));
             Step("Log on", () => host.LogOn(connection));
-            Step("Edit folder " + folder.FullName, () => host.RunCommand("CreateObject.EditFolder", SelectionTypeId.Folder, folder.Id, folder.Name));
-            Step("New custom object like " + entity.Name, () => host.RunCommand("CreateObject.CreateCustomObject", new SelectionTypeId("CUSTENT"), entity.Id, entity.Name));
-            Step("Edit custom object " + entity.Name, () => host.RunCommand("CreateObject.EditCustomObject", new SelectionTypeId("CUSTENT"), entity.Id, entity.Name));
+            Step("Edit folder " + folder.FullName, () => host.RunCommand("CreateObject.EditFolder", SelectionTypeId.Folder, folder.Id));
+            Step("New custom object like " + entity.Name, () => host.RunCommand("CreateObject.CreateCustomObject", new SelectionTypeId("CUSTENT"), entity.Id));
+            Step("Edit custom object " + entity.Name, () => host.RunCommand("CreateObject.EditCustomObject", new SelectionTypeId("CUSTENT"), entity.Id));
             Step("Log off", host.LogOff);
         }
 

@@ -1,5 +1,4 @@
 using System;
-using Autodesk.Connectivity.Explorer.Extensibility;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Common.Vault;
 using PdmServer.Store;
@@ -10,7 +9,7 @@ namespace Common.Tests
     /// A signed-in connection on a server store of its own, and the facade on its web services
     /// (the facade's constructor from the application shows a WPF message box on failure, so it is not run here).
     /// </summary>
-    internal class TestServer : IApplication
+    internal class TestServer
     {
         public TestServer()
         {

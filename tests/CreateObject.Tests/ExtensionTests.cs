@@ -38,8 +38,8 @@ namespace CreateObject.Tests
             Record.Exception(() => host.Load(new CreateObjectExtension()));
             var id = typeId == "FLDR" ? server.Folder.Id : server.Task.Id;
 
-            var stopped = Record.Exception(() => host.RunCommand(commandId, new SelectionTypeId(typeId), id, "selected"));
-            var wrongObject = Record.Exception(() => host.RunCommand(commandId, new SelectionTypeId(typeId), 999999, "missing"));
+            var stopped = Record.Exception(() => host.RunCommand(commandId, new SelectionTypeId(typeId), id));
+            var wrongObject = Record.Exception(() => host.RunCommand(commandId, new SelectionTypeId(typeId), 999999));
 
             Assert.Contains(dialog + ".InitializeProperties", stopped.StackTrace);
             Assert.IsType<System.Web.Services.Protocols.SoapException>(wrongObject);

@@ -50,18 +50,6 @@ namespace CreateObject.WPF
             set { _binding.ConverterCulture = value; }
         }
 
-        public IValueConverter Converter
-        {
-            get { return _binding.Converter; }
-            set { _binding.Converter = value; }
-        }
-
-        public BindingMode Mode
-        {
-            get { return _binding.Mode; }
-            set { _binding.Mode = value; }
-        }
-
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
             return _binding.ProvideValue(serviceProvider);

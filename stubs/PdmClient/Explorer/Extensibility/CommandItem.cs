@@ -17,8 +17,6 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
 
         public SelectionTypeId[] NavigationTypes { get; set; }
 
-        public bool MultiSelectEnabled { get; set; }
-
         public event EventHandler<CommandItemEventArgs> Execute;
 
         /// <summary>

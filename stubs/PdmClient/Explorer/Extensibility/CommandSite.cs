@@ -17,8 +17,6 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
 
         public CommandSiteLocation Location { get; set; }
 
-        public bool DeployAsPulldownMenu { get; set; }
-
         public List<CommandItem> Commands { get; } = new List<CommandItem>();
 
         public void AddCommand(CommandItem command)

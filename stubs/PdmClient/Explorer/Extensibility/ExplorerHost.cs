@@ -10,7 +10,6 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
         private class Selection : ISelection
         {
             public long Id { get; set; }
-            public string Label { get; set; }
             public SelectionTypeId TypeId { get; set; }
         }
 
@@ -46,18 +45,13 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
             Connection = null;
         }
 
-        public void Shutdown()
-        {
-            _extension.OnShutdown(this);
-        }
-
         /// <summary>
         /// Runs the command on one selected object, as the client does when the object's type is one the command is shown for.
         /// </summary>
-        public bool RunCommand(string commandId, SelectionTypeId typeId, long id, string label)
+        public bool RunCommand(string commandId, SelectionTypeId typeId, long id)
         {
             var command = Commands.FirstOrDefault(c => c.Id == commandId && (c.NavigationTypes == null || c.NavigationTypes.Contains(typeId)));
-            command?.Run(new Context { Application = this, CurrentSelectionSet = new[] { new Selection { Id = id, Label = label, TypeId = typeId } } });
+            command?.Run(new Context { Application = this, CurrentSelectionSet = new[] { new Selection { Id = id, TypeId = typeId } } });
             return command != null;
         }
     }

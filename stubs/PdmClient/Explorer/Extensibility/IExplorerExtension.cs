@@ -7,8 +7,6 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
     {
         void OnStartup(IApplication application);
 
-        void OnShutdown(IApplication application);
-
         void OnLogOn(IApplication application);
 
         void OnLogOff(IApplication application);

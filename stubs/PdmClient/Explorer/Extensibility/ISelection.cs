@@ -5,8 +5,6 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
     {
         long Id { get; }
 
-        string Label { get; }
-
         SelectionTypeId TypeId { get; }
     }
 }
