@@ -97,7 +97,7 @@ namespace CreateObject.Tests
             Assert.Equal("ABC", property.Value);
             property.EnforceListValues = true;
             property.ListValues = new[] { "XYZ" };
-            Assert.NotEmpty(property["Value"]);
+            Assert.Equal("The value must be one of: XYZ", property["Value"]);
             Assert.True(property.IsDirty);
         }
     }

@@ -151,16 +151,24 @@ namespace CreateObject.WPF
             if (string.IsNullOrEmpty(text))
                 return IsObligatory ? Message("VAL1", "A value is required.") : string.Empty;
             if (EnforceListValues && _listValues != null && !_listValues.Any(v => string.Equals(v?.ToString(), text)))
-                return Message("VAL2", "The value is not in the list.");
+                return string.Format(Message("VAL2", "The value must be one of: {0}"), string.Join(",", _listValues));
             if (text.Length < MinimumLength)
                 return string.Format(Message("VAL3", "At least {0} characters are required."), MinimumLength);
             if (text.Length > MaximumLength)
                 return string.Format(Message("VAL4", "At most {0} characters are allowed."), MaximumLength);
-            if (_value is DateTime date && (date.Date < MinimumDate.Date || date.Date > MaximumDate.Date))
-                return string.Format(Message("VAL5", "The date must lie between {0} and {1}."), MinimumDate.Date, MaximumDate.Date);
-            if ((MinimumValue != int.MinValue || MaximumValue != int.MaxValue)
-                && (!double.TryParse(text, out var number) || number < MinimumValue || number > MaximumValue))
-                return string.Format(Message("VAL7", "The value must lie between {0} and {1}."), MinimumValue, MaximumValue);
+            if (_value is DateTime date && date.Date < MinimumDate.Date)
+                return string.Format(Message("VAL5", "The date must not be before {0}."), MinimumDate.Date);
+            if (_value is DateTime laterDate && laterDate.Date > MaximumDate.Date)
+                return string.Format(Message("VAL6", "The date must not be after {0}."), MaximumDate.Date);
+            if (MinimumValue != int.MinValue || MaximumValue != int.MaxValue)
+            {
+                if (!double.TryParse(text, out var number))
+                    return Message("VAL10", "The value does not fit the type of the property.");
+                if (number < MinimumValue)
+                    return string.Format(Message("VAL7", "The value must be at least {0}."), MinimumValue);
+                if (number > MaximumValue)
+                    return string.Format(Message("VAL8", "The value must be at most {0}."), MaximumValue);
+            }
             if (CustomValidation != null && !CustomValidation.Invoke(_value).Select(o => o?.BaseObject).OfType<bool>().LastOrDefault())
                 return CustomValidationErrorMessage ?? Message("VAL11", "The value is not valid.");
             ApplyCase(text);
