@@ -60,8 +60,6 @@ namespace CreateObject.WPF
 
         public bool IsValid => _properties.IsValid;
 
-        public IPropertyCollection Properties => _properties;
-
         /// <summary>
         /// Scripts and views read the properties by name through $Prop / Prop[...].
         /// </summary>
