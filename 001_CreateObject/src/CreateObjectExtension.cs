@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Autodesk.Connectivity.Explorer.Extensibility;
@@ -8,7 +7,6 @@ using Common.Powershell;
 using Common.Vault;
 using CreateObject.Dialogs.FolderDialogs;
 using CreateObject.Dialogs.ObjectDialogs;
-using log4net;
 
 namespace CreateObject
 {
@@ -19,7 +17,6 @@ namespace CreateObject
     /// </summary>
     public class CreateObjectExtension : IExplorerExtension
     {
-        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         internal static readonly SelectionTypeId CustomObject = new SelectionTypeId("CUSTENT");
 
         public void OnStartup(IApplication application)
@@ -34,7 +31,6 @@ namespace CreateObject
         private static void RegisterConfiguration()
         {
             var settings = new DsSettings(Assembly.GetExecutingAssembly().Location + ".config");
-            ServiceLocator.Instance.Register<IAppSettings>(settings);
             ServiceLocator.Instance.Register<IVdsConfigurationPath>(new VdsConfigurationManager(settings, FsUtils.Instance));
         }
 
