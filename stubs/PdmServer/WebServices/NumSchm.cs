@@ -7,7 +7,6 @@ namespace Autodesk.Connectivity.WebServices
         public string Name { get; set; }
         public string SysName { get; set; }
         public bool IsAct { get; set; }
-        public bool IsDflt { get; set; }
         public NumSchmField[] FieldArray { get; set; }
     }
 }
