@@ -1,7 +1,6 @@
 using System;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Common.Vault;
-using PdmServer.Store;
 
 namespace Common.Tests
 {
@@ -18,8 +17,6 @@ namespace Common.Tests
         }
 
         public Connection Connection { get; }
-
-        public PdmStore Store => Connection.WebServiceManager.Store;
 
         public VaultServices Services { get; }
     }

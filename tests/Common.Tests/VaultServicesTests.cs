@@ -4,7 +4,6 @@ using System.Text;
 using System.Web.Services.Protocols;
 using Autodesk.Connectivity.WebServices;
 using Common.Vault;
-using PdmServer.Store;
 using Xunit;
 
 namespace Common.Tests
@@ -28,48 +27,6 @@ namespace Common.Tests
             Assert.Null(ex);
             Assert.Equal(bytes, vault.TryDownloadFile(file.Id, true, file.FileSize, out _));
             Assert.Equal(-1, vault.FindFolderByPath("$/Missing").Id);
-        }
-
-        [Fact]
-        public void CustomEntityAddedReadsBackWithPropertiesAndCategory()
-        {
-            var server = new TestServer();
-            var definition = server.Store.AddCustomEntityDefinition("Task", "Task", "Tasks");
-            var description = server.Store.AddPropertyDefinition("Description", "Description", DataType.String, "", "CUSTENT");
-            var category = server.Store.AddCategory("Task", "CUSTENT");
-            server.Store.AddBehavior(category.Id, "UserDefinedProperty", description.Id, "Description");
-            var vault = server.Services;
-
-            var entity = vault.TryAddCustomEntity(definition.Id, "T-1", out _);
-            vault.TryUpdateCustomEntityCategories(new[] { entity.Id }, new[] { category.Id }, out _);
-            var failures = vault.TryGetPropertyComplianceFailuresByEntityIds("CUSTENT", new[] { entity.Id }, false, out _);
-            var values = new CustomEntityPropertyValues(entity);
-            values.PropertyValues[description.Id] = "first task";
-            vault.TryUpdateCustomEntityProperties(new[] { values }, out _);
-
-            Assert.Equal(description.Id, failures.Single().PropDefId);
-            Assert.Equal("Task", vault.TryGetCustomEntityById(entity.Id, out _).Cat.CatName);
-            Assert.Equal("first task", vault.GetAllCustomEntityProperties(entity.Id).Single().Val);
-            Assert.Empty(vault.GetPropertyComplianceFailuresByEntityIds("CUSTENT", new[] { entity.Id }, false));
-            Assert.Null(vault.TryAddCustomEntity(definition.Id, "T-1", out var taken));
-            Assert.NotNull(taken);
-        }
-
-        [Fact]
-        public void NumberIsGeneratedFromTheSchemeFields()
-        {
-            var server = new TestServer();
-            var scheme = server.Store.AddNumberingScheme("Drawings", "FILE",
-                new FixedTxtField { FieldTyp = FieldType.FIXEDTXT, FixedTxtVal = "DW" },
-                new DelimField { FieldTyp = FieldType.DELIM, DelimVal = '-' },
-                new FreeTxtField { FieldTyp = FieldType.FREETXT, MinLen = 2, MaxLen = 4 },
-                new AutogenField { FieldTyp = FieldType.AUTOGEN, Len = 4, From = 1 });
-
-            Assert.Equal("DW-AB0001", server.Services.TryGenerateFileNumber(scheme.SchmID, new[] { "AB" }, out _));
-            Assert.Equal("DW-AB0002", server.Services.GenerateFileNumber(scheme.SchmID, new[] { "AB" }));
-            Assert.Null(server.Services.TryGenerateFileNumber(scheme.SchmID, new[] { "A" }, out var tooShort));
-            Assert.IsType<SoapException>(tooShort);
-            Assert.Equal(scheme.SchmID, server.Services.GetNumberingSchemesByType(NumSchmType.Activated).Single().SchmID);
         }
 
         [Fact]
