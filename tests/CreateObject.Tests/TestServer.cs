@@ -21,30 +21,28 @@ namespace CreateObject.Tests
         {
             Connection = new Connection("server-" + Guid.NewGuid(), "Vault", 7, "tester");
             VaultServices.Instance = new VaultServices(Connection.WebServiceManager);
-            ConfigurationDirectory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(ConfigurationDirectory);
-            var config = Path.Combine(ConfigurationDirectory, "CreateObject.dll.config");
+            var configurationDirectory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(configurationDirectory);
+            var config = Path.Combine(configurationDirectory, "CreateObject.dll.config");
             System.IO.File.WriteAllText(config, "<configuration><configSections><sectionGroup name=\"applicationSettings\" type=\"System.Configuration.ApplicationSettingsGroup, System\">"
                 + "<section name=\"CreateObject.Properties.Settings\" type=\"System.Configuration.ClientSettingsSection, System\"/></sectionGroup></configSections>"
-                + "<applicationSettings><CreateObject.Properties.Settings><setting name=\"ViewsDirectory\" serializeAs=\"String\"><value>" + ConfigurationDirectory + "</value></setting>"
+                + "<applicationSettings><CreateObject.Properties.Settings><setting name=\"ViewsDirectory\" serializeAs=\"String\"><value>" + configurationDirectory + "</value></setting>"
                 + "</CreateObject.Properties.Settings></applicationSettings></configuration>");
             ServiceLocator.Instance.Register<IVdsConfigurationPath>(new VdsConfigurationManager(new DsSettings(config), FsUtils.Instance));
 
-            Description = Store.AddPropertyDefinition("Description", "Description", DataType.String, "none", "FLDR", "CUSTENT");
+            var description = Store.AddPropertyDefinition("Description", "Description", DataType.String, "none", "FLDR", "CUSTENT");
             Project = Store.AddCategory("Project", "FLDR");
-            Store.AddBehavior(Project.Id, "UserDefinedProperty", Description.Id, "Description");
+            Store.AddBehavior(Project.Id, "UserDefinedProperty", description.Id, "Description");
             Folder = VaultServices.Instance.AddFolder("Projects", Store.Root.Id, false);
 
             TaskDefinition = Store.AddCustomEntityDefinition("Task", "Task", "Tasks");
             TaskCategory = Store.AddCategory("Task", "CUSTENT");
-            Store.AddBehavior(TaskCategory.Id, "UserDefinedProperty", Description.Id, "Description");
+            Store.AddBehavior(TaskCategory.Id, "UserDefinedProperty", description.Id, "Description");
             Task = VaultServices.Instance.AddCustomEntity(TaskDefinition.Id, "T-1");
         }
 
         public Connection Connection { get; }
         public PdmStore Store => Connection.WebServiceManager.Store;
-        public string ConfigurationDirectory { get; }
-        public PropDef Description { get; }
         public Cat Project { get; }
         public Folder Folder { get; }
         public CustEntDef TaskDefinition { get; }
