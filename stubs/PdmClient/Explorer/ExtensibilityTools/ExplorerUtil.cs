@@ -9,11 +9,12 @@ namespace Autodesk.Connectivity.Explorer.ExtensibilityTools
 {
     public class ExplorerUtil : IExplorerUtil
     {
+        private readonly IApplication _application;
         private readonly Connection _connection;
 
         public ExplorerUtil(IApplication application)
         {
-            Application = application;
+            _application = application;
         }
 
         public ExplorerUtil(Connection connection)
@@ -21,14 +22,12 @@ namespace Autodesk.Connectivity.Explorer.ExtensibilityTools
             _connection = connection;
         }
 
-        public IApplication Application { get; }
-
         /// <summary>
         /// Sets the values on the file's latest version, checking it out and in again with a new version, and its links to other files, when it is not checked out.
         /// </summary>
         public void UpdateFileProperties(File file, Dictionary<PropDef, object> properties)
         {
-            var connection = _connection ?? Application.Connection;
+            var connection = _connection ?? _application.Connection;
             var store = connection.WebServiceManager.Store;
             var latest = store.GetLatestFile(file.MasterId);
             var checkedOutHere = !latest.CheckedOut;
