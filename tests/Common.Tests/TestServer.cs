@@ -1,8 +1,6 @@
 using System;
-using Autodesk.Connectivity.Explorer.Extensibility;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Common.Vault;
-using PdmServer.Store;
 
 namespace Common.Tests
 {
@@ -10,7 +8,7 @@ namespace Common.Tests
     /// A signed-in connection on a server store of its own, and the facade on its web services
     /// (the facade's constructor from the application shows a WPF message box on failure, so it is not run here).
     /// </summary>
-    internal class TestServer : IApplication
+    internal class TestServer
     {
         public TestServer()
         {
@@ -19,8 +17,6 @@ namespace Common.Tests
         }
 
         public Connection Connection { get; }
-
-        public PdmStore Store => Connection.WebServiceManager.Store;
 
         public VaultServices Services { get; }
     }
