@@ -143,7 +143,7 @@ namespace dataStandard.InvAddIn
                 }
                 else
                 {
-                    handlingCode = new MyViewCallerSave(_inventorApplication, _alreadyShownDocuments, _checkInCaller, CreateDialog(),
+                    handlingCode = new MyViewCallerSave(_inventorApplication, _alreadyShownDocuments, _checkInCaller, new MyViewDialog(),
                         UILocalizationBuilder.Instance.UIlocalization).Execute(documentObject, context, beforeOrAfter);
                 }
                 var topLevelSaveFileName = context.GetItem<string>("TopLevelSaveFileName");
@@ -170,7 +170,7 @@ namespace dataStandard.InvAddIn
             try
             {
                 var shownBefore = _alreadyShownDocuments.Count;
-                var myViewCallerSaveAs = new MyViewCallerSaveAs(_inventorApplication, _alreadyShownDocuments, _checkInCaller, CreateDialog(),
+                var myViewCallerSaveAs = new MyViewCallerSaveAs(_inventorApplication, _alreadyShownDocuments, _checkInCaller, new MyViewDialog(),
                     UILocalizationBuilder.Instance.UIlocalization);
                 handlingCode = myViewCallerSaveAs.Execute(saveCopyAs, context);
                 if (_alreadyShownDocuments.Count > shownBefore)
@@ -226,11 +226,6 @@ namespace dataStandard.InvAddIn
                 dialog = new MyViewDesignAcceleratorDialog(manager);
             return new MyViewCallerSaveMulti(_inventorApplication, _alreadyShownDocuments, _checkInCaller, dialog,
                 UILocalizationBuilder.Instance.UIlocalization).Execute(documents, timing);
-        }
-
-        private static IMyViewDialog CreateDialog()
-        {
-            return new MyViewDialog(new VdsConfigurationManager(new MyViewSettings(), new FileImpl()));
         }
     }
 }
