@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Connectivity.Application.VaultBase;
+using Connectivity.Common;
 using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Framework;
 using Connectivity.Services.ChangeOrder;
@@ -48,6 +50,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
                     });
                     new ChangeOrderModule().Load(ExplorerApp.Application);
                     VaultExplorerAppBase.Instance.SignIn(new Connection("jobs", "Vault", Admin.Id, Admin.Name));
+                    s_store.AddWorkgroup("Here", true);
+                    s_store.AddWorkgroup("Elsewhere", false);
                     ExplorerApp.Application.ExplorerForm.Show();
                 }
                 return s_store;
@@ -121,9 +125,19 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         public static bool Run(string commandId, ExplorerCommandContext context, params Action<Form>[] dialogSteps)
         {
             DialogScript.Captions.Clear();
-            using (new DialogScript(dialogSteps))
+            // The client's UI thread has the WinForms context, so background work reports back on it.
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
             {
-                return ExplorerApp.Application.RunCommand(ExplorerApp.Application.CommandConfiguration.GetCommand(commandId), context);
+                using (new DialogScript(dialogSteps))
+                {
+                    return ExplorerApp.Application.RunCommand(ExplorerApp.Application.CommandConfiguration.GetCommand(commandId), context);
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(testContext);
             }
         }
 
@@ -146,7 +160,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
     /// <summary>
     /// Acts on the windows a job opens, in the order they open, on the thread that shows them: each
     /// step gets the window and then the window is closed unless the step closed it. Windows beyond
-    /// the steps are closed at once. Captions holds the caption of every window seen. A script
+    /// the steps are closed at once; progress windows close by themselves. Captions holds the caption of every window seen. A script
     /// started inside a step acts alone until it ends.
     /// </summary>
     internal sealed class DialogScript : IDisposable
@@ -158,7 +172,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         private static readonly Stack<DialogScript> s_running = new Stack<DialogScript>();
         private readonly Queue<Action<Form>> m_steps;
         private readonly HashSet<Form> m_seen = new HashSet<Form>();
-        private readonly Timer m_timer = new Timer { Interval = 50 };
+        private readonly System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer { Interval = 50 };
 
         public DialogScript(Action<Form>[] steps)
         {
@@ -170,18 +184,19 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
 
         private void Tick(object sender, EventArgs e)
         {
-            Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !m_seen.Contains(f));
+            Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !m_seen.Contains(f) && !(f is CommonProgressDlg));
             if (form == null || s_running.Peek() != this)
             {
                 return;
             }
             m_seen.Add(form);
             Captions.Add(form.Text);
+            Action<Form> step = m_steps.Count > 0 ? m_steps.Dequeue() : null;
             try
             {
-                if (m_steps.Count > 0)
+                if (step != null)
                 {
-                    m_steps.Dequeue()(form);
+                    step(form);
                 }
             }
             catch (Exception failure)

@@ -1,8 +1,10 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
 using Connectivity.Application.VaultBase;
+using Connectivity.ClientShared.Doc.Presentation.API.Dialogs;
 using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
@@ -218,6 +220,21 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
 
             RoutingMember reviewer = ChangeOrderStore.For(JobHost.Store).ChangeOrderMembers[co.Id].Single(m => m.UserId == JobHost.Reviewer.Id);
             Assert.Equal(new long[] { 3 }, reviewer.RoleIds);
+        }
+
+        [Fact]
+        public void ManageOwnership_GivesTheChangeOrderToAnotherWorkgroup()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Ownership job");
+            Wkgrp elsewhere = JobHost.Store.Workgroups.Single(w => w.Name == "Elsewhere");
+            DataTable results = null;
+
+            Assert.True(JobHost.Run("CO.ManageOwnership", JobHost.Select(new ChangeOrderExplorerObject(co)),
+                f => { ((ManageOwnershipForm)f).AssignedWorkgroup = elsewhere; f.DialogResult = DialogResult.OK; },
+                f => results = ((ManageOwnershipStatusDialog)f).Results));
+
+            Assert.Equal(1, results.Rows.Count);
+            Assert.Equal(elsewhere.Id, JobHost.Store.EntOwns.Single(o => o.EntId == co.EntityMasterId).WkgrpId);
         }
     }
 }
