@@ -155,19 +155,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
             }
 
             // determine whether item super class or file super class or both
-            bool itemSuperObj = false;
-            bool fileSuperObj = false;
-            // A selection with any item marks only the item class; a file-only selection sets both
-            // flags.
-            if (itemRevs.Count > 0)
-            {
-                itemSuperObj = true;
-            }
-            else if (fileVersions.Count > 0)
-            {
-                itemSuperObj = true;
-                fileSuperObj = true;
-            }
+            bool itemSuperObj = itemRevs.Count > 0;
+            bool fileSuperObj = fileVersions.Count > 0;
 
             // Start the dialog
             ManageOwnershipForm form = new ManageOwnershipForm(ConnectionManager.Instance.Connection, dispData, itemSuperObj, fileSuperObj);

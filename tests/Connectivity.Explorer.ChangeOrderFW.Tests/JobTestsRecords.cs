@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
+using Connectivity.ClientShared.Doc.Presentation.API.Dialogs;
 using Connectivity.Services.ChangeOrder;
 using Xunit;
 
@@ -39,6 +40,34 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }));
 
             Assert.Equal("Released", JobHost.Store.GetLatestFile(file.MasterId).LfCycStateName);
+        }
+
+        [Fact]
+        public void ManageOwnership_GivesTheSelectedItemsAndFilesToAnotherWorkgroup()
+        {
+            File file = JobHost.NewFile("Owned.ipt");
+            var item = JobHost.NewItem("OWN-1");
+            ChangeOrder co = JobHost.NewChangeOrder("Records ownership job", c =>
+            {
+                c.FileVersionIds.Add(file.Id);
+                c.AssociatedFileMasterIds.Add(file.MasterId);
+                c.ItemIterationIds.Add(item.Id);
+                c.AssociatedItemMasterIds.Add(item.MasterId);
+            });
+            Wkgrp elsewhere = JobHost.Store.Workgroups.Single(w => w.Name == "Elsewhere");
+            bool pairingOffered = false;
+
+            Assert.True(JobHost.Run("CO.AssociateManageOwnership", JobHost.SelectRecords(co, "Owned.ipt", "OWN-1"), f =>
+            {
+                ManageOwnershipForm form = (ManageOwnershipForm)f;
+                pairingOffered = JobHost.Field<CheckBox>(form, "m_pairItemsAndFiles").Visible;
+                form.AssignedWorkgroup = elsewhere;
+                form.DialogResult = DialogResult.OK;
+            }));
+
+            Assert.True(pairingOffered);
+            Assert.Equal(elsewhere.Id, JobHost.Store.EntOwns.Single(o => o.EntId == file.MasterId).WkgrpId);
+            Assert.Equal(elsewhere.Id, JobHost.Store.EntOwns.Single(o => o.EntId == item.MasterId).WkgrpId);
         }
     }
 }
