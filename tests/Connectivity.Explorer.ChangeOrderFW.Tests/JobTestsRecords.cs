@@ -1,7 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
 using Connectivity.ClientShared.Doc.Presentation.API.Dialogs;
+using Connectivity.Explorer.ChangeOrderObjects;
+using Connectivity.Explorer.Framework;
 using Connectivity.Services.ChangeOrder;
 using Xunit;
 
@@ -68,6 +71,34 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             Assert.True(pairingOffered);
             Assert.Equal(elsewhere.Id, JobHost.Store.EntOwns.Single(o => o.EntId == file.MasterId).WkgrpId);
             Assert.Equal(elsewhere.Id, JobHost.Store.EntOwns.Single(o => o.EntId == item.MasterId).WkgrpId);
+        }
+
+        [Fact]
+        public void AddRelatedItems_AddsTheUnreleasedChildrenOfTheSelectedItem()
+        {
+            var child = JobHost.NewItem("REL-2");
+            var parent = JobHost.NewItem("REL-1");
+            parent.ChildMasterIds = new[] { child.MasterId };
+            ChangeOrder co = JobHost.NewChangeOrder("Related items job", c => { c.ItemIterationIds.Add(parent.Id); c.AssociatedItemMasterIds.Add(parent.MasterId); });
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 1;
+                // A right click on the parent's row in the records tab.
+                ExplorerCommandContext context = JobHost.Select();
+                context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
+                context.CurrentSelectionSet = context.ActiveControl.SelectionSet;
+                context.CurrentSelectionSet.OverrideSelection = JobHost.Field<List<ICOAssociatedRecord>>(form.TabControl.RecordsTabControl, "m_associatedCORecords").Single();
+                Assert.True(JobHost.Run("CO.AddRelatedItem", context, related =>
+                {
+                    JobHost.Field<Button>(related, "m_autoAddButton").PerformClick();
+                    JobHost.Field<Button>(related, "m_okButton").PerformClick();
+                }));
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Contains(child.MasterId, ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).AssociatedItemMasterIds);
         }
     }
 }

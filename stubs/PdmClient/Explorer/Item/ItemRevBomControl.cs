@@ -23,6 +23,9 @@ namespace Connectivity.Explorer.Item
 
         public bool IsRestoredOrder { get; set; }
 
+        /// <summary>The revision whose bill the control is part of, when it shows a sub-bill; not the control's container.</summary>
+        public new ItemRevision Parent { get; set; }
+
         public bool TipBomDisplayed { get; set; }
 
         public void UpdateDataSourceAfterChangeCheckType(IList<IExplorerObject> updatedExplorerObjects)
