@@ -236,5 +236,29 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             Assert.Equal(1, results.Rows.Count);
             Assert.Equal(elsewhere.Id, JobHost.Store.EntOwns.Single(o => o.EntId == co.EntityMasterId).WkgrpId);
         }
+
+        [Fact]
+        public void Markup_OfAFileIsAttachedToTheChangeOrder()
+        {
+            File file = JobHost.NewFile("Markup.ipt");
+            ChangeOrder co = JobHost.NewChangeOrder("Markup job", c => { c.FileVersionIds.Add(file.Id); c.AssociatedFileMasterIds.Add(file.MasterId); });
+
+            Assert.True(JobHost.Run("CO.Markup", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 3;
+                // The file shown in the viewer, marked up there.
+                FileViewMarkupControl viewer = JobHost.Field<FileViewMarkupControl>(form.TabControl.FilesControl, "m_markupControl");
+                viewer.ShowFile(new FileVersion(JobHost.Store, file));
+                viewer.CreateMarkup();
+                using (new DialogScript(new Action<Form>[0]))
+                {
+                    Assert.True(form.SaveForm());
+                }
+            }));
+
+            ChangeOrder saved = ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true);
+            Assert.Contains(JobHost.Store.Files.Single(v => v.Name.StartsWith("Markup-markup-")).MasterId, saved.AttachedFileMasterIds);
+        }
     }
 }
