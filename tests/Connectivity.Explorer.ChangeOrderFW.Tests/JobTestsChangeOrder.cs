@@ -260,5 +260,27 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             ChangeOrder saved = ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true);
             Assert.Contains(JobHost.Store.Files.Single(v => v.Name.StartsWith("Markup-markup-")).MasterId, saved.AttachedFileMasterIds);
         }
+
+        [Fact]
+        public void Detach_OfAFileTiedToAnItemIsRefused()
+        {
+            File file = JobHost.NewFile("Tied.ipt");
+            var item = JobHost.NewItem("TIE-1", file.Id);
+            ChangeOrder co = JobHost.NewChangeOrder("Detach job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
+
+            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 3;
+                FileAttachmentControl files = form.TabControl.FilesControl.FileAndViewControl.FileAttachmentControl;
+                JobHost.Field<ListView>(files, "m_list").Items.Cast<ListViewItem>().Single(i => ((FileVersionAndPin)i.Tag).File.Name == "Tied.ipt").Selected = true;
+                using (new DialogScript(new Action<Form>[0]))
+                {
+                    files.DetachSelectedFiles();
+                }
+                Assert.Equal(Resource.DetachFileTitle, DialogScript.Captions.Last());
+                Assert.Contains(files.Files, v => v.File.Name == "Tied.ipt");
+            }));
+        }
     }
 }
