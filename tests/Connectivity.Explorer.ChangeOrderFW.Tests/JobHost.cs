@@ -150,6 +150,12 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             rows.ForEach(view.SelectRow);
         }
 
+        /// <summary>Runs Edit on the change order and acts on its dialog.</summary>
+        public static bool Edit(ChangeOrder co, Action<CODetailForm> step)
+        {
+            return Run("CO.Edit", Select(new ChangeOrderExplorerObject(co)), f => step((CODetailForm)f));
+        }
+
         /// <summary>A control or value the object keeps in a field of its own.</summary>
         public static T Field<T>(object owner, string name)
         {
@@ -160,8 +166,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
     /// <summary>
     /// Acts on the windows a job opens, in the order they open, on the thread that shows them: each
     /// step gets the window and then the window is closed unless the step closed it. Windows beyond
-    /// the steps are closed at once; progress windows close by themselves. Captions holds the caption of every window seen. A script
-    /// started inside a step acts alone until it ends.
+    /// the steps are closed at once; progress windows close by themselves. Captions holds the
+    /// caption of every window seen. A script started inside a step acts alone until it ends.
     /// </summary>
     internal sealed class DialogScript : IDisposable
     {

@@ -60,9 +60,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             var item = JobHost.NewItem("EDT-1");
             ChangeOrder co = JobHost.NewChangeOrder("Edit job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_txtTitle").Text = "Edited title";
                 Assert.True(form.SaveForm());
             }));
@@ -107,9 +106,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             ChangeOrder co = JobHost.NewChangeOrder("Cut job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 TextBox title = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_txtTitle");
                 TextBox description = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_boxDescription");
                 // The context the client makes while the dialog is the active window.
@@ -130,9 +128,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             ChangeOrder co = JobHost.NewChangeOrder("Comment job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 2;
                 using (new DialogScript(new Action<Form>[] { dialog =>
                 {
@@ -170,9 +167,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             JobHost.Store.AddNumberingScheme("Engineering change", "CO", new FixedTxtField { FixedTxtVal = "ECN-" }, new AutogenField { Len = 4, From = 100 });
             ChangeOrder co = JobHost.NewChangeOrder("Number job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 using (new DialogScript(new Action<Form>[] { dialog =>
                 {
                     ComboBox schemes = JobHost.Field<ComboBox>(dialog, "m_schemesComboBox");
@@ -193,9 +189,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             ChangeOrder co = JobHost.NewChangeOrder("Routing job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 4;
                 using (new DialogScript(new Action<Form>[] { editForm =>
                 {
@@ -268,9 +263,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             var item = JobHost.NewItem("TIE-1", file.Id);
             ChangeOrder co = JobHost.NewChangeOrder("Detach job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 3;
                 FileAttachmentControl files = form.TabControl.FilesControl.FileAndViewControl.FileAttachmentControl;
                 JobHost.Field<ListView>(files, "m_list").Items.Cast<ListViewItem>().Single(i => ((FileVersionAndPin)i.Tag).File.Name == "Tied.ipt").Selected = true;

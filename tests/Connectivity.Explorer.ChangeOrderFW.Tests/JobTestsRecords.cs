@@ -81,9 +81,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             parent.ChildMasterIds = new[] { child.MasterId };
             ChangeOrder co = JobHost.NewChangeOrder("Related items job", c => { c.ItemIterationIds.Add(parent.Id); c.AssociatedItemMasterIds.Add(parent.MasterId); });
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 1;
                 // A right click on the parent's row in the records tab.
                 ExplorerCommandContext context = JobHost.Select();
