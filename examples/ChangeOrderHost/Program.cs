@@ -53,6 +53,9 @@ namespace ChangeOrderHost
 
         private static void Seed(PdmStore store, User admin, User engineer, User reviewer)
         {
+            // Two workgroups, so that ownership can be handed on.
+            store.AddWorkgroup("Here", true);
+            store.AddWorkgroup("Elsewhere", false);
             Folder folder = store.AddFolder("Designs", store.Root.Id, false);
             File bracket = store.AddFile(folder.Id, "Bracket.ipt", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 1 });
             File plate = store.AddFile(folder.Id, "Plate.ipt", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 2 });
