@@ -72,6 +72,30 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         }
 
         [Fact]
+        public void EditAndSave_AFileAddedInTheRecordsTabReadsBack()
+        {
+            File file = JobHost.NewFile("EditAdd.ipt");
+            ChangeOrder co = JobHost.NewChangeOrder("Edit files job");
+
+            Assert.True(JobHost.Edit(co, form =>
+            {
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 1;
+                using (new DialogScript(new Action<Form>[] { search =>
+                {
+                    ((AdvancedSearchForm)search).Search("EditAdd");
+                    JobHost.Field<ListView>(search, "m_results").Items[0].Selected = true;
+                    search.DialogResult = DialogResult.OK;
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.RecordsTabControl, "AddButton").PerformClick();
+                }
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Equal(new[] { file.MasterId }, ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).AssociatedFileMasterIds);
+        }
+
+        [Fact]
         public void PrintSummary_AsksForTheSectionsThenForThePrinter()
         {
             ChangeOrder co = JobHost.NewChangeOrder("Print job");
