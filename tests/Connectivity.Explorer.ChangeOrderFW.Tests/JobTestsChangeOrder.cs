@@ -1,8 +1,10 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
 using Connectivity.Application.VaultBase;
+using Connectivity.ClientShared.Doc.Presentation.API.Dialogs;
 using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
@@ -58,9 +60,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             var item = JobHost.NewItem("EDT-1");
             ChangeOrder co = JobHost.NewChangeOrder("Edit job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_txtTitle").Text = "Edited title";
                 Assert.True(form.SaveForm());
             }));
@@ -68,6 +69,30 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             ChangeOrder saved = ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true);
             Assert.Equal("Edited title", saved.Title);
             Assert.Equal(new[] { item.MasterId }, saved.AssociatedItemMasterIds);
+        }
+
+        [Fact]
+        public void EditAndSave_AFileAddedInTheRecordsTabReadsBack()
+        {
+            File file = JobHost.NewFile("EditAdd.ipt");
+            ChangeOrder co = JobHost.NewChangeOrder("Edit files job");
+
+            Assert.True(JobHost.Edit(co, form =>
+            {
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 1;
+                using (new DialogScript(new Action<Form>[] { search =>
+                {
+                    ((AdvancedSearchForm)search).Search("EditAdd");
+                    JobHost.Field<ListView>(search, "m_results").Items[0].Selected = true;
+                    search.DialogResult = DialogResult.OK;
+                } }))
+                {
+                    JobHost.Field<Button>(form.TabControl.RecordsTabControl, "AddButton").PerformClick();
+                }
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Equal(new[] { file.MasterId }, ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).AssociatedFileMasterIds);
         }
 
         [Fact]
@@ -105,9 +130,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             ChangeOrder co = JobHost.NewChangeOrder("Cut job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 TextBox title = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_txtTitle");
                 TextBox description = JobHost.Field<TextBox>(form.TabControl.GeneralControl, "m_boxDescription");
                 // The context the client makes while the dialog is the active window.
@@ -128,9 +152,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             ChangeOrder co = JobHost.NewChangeOrder("Comment job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 2;
                 using (new DialogScript(new Action<Form>[] { dialog =>
                 {
@@ -168,9 +191,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             JobHost.Store.AddNumberingScheme("Engineering change", "CO", new FixedTxtField { FixedTxtVal = "ECN-" }, new AutogenField { Len = 4, From = 100 });
             ChangeOrder co = JobHost.NewChangeOrder("Number job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 using (new DialogScript(new Action<Form>[] { dialog =>
                 {
                     ComboBox schemes = JobHost.Field<ComboBox>(dialog, "m_schemesComboBox");
@@ -191,9 +213,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         {
             ChangeOrder co = JobHost.NewChangeOrder("Routing job");
 
-            Assert.True(JobHost.Run("CO.Edit", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            Assert.True(JobHost.Edit(co, form =>
             {
-                CODetailForm form = (CODetailForm)f;
                 JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 4;
                 using (new DialogScript(new Action<Form>[] { editForm =>
                 {
@@ -218,6 +239,66 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
 
             RoutingMember reviewer = ChangeOrderStore.For(JobHost.Store).ChangeOrderMembers[co.Id].Single(m => m.UserId == JobHost.Reviewer.Id);
             Assert.Equal(new long[] { 3 }, reviewer.RoleIds);
+        }
+
+        [Fact]
+        public void ManageOwnership_GivesTheChangeOrderToAnotherWorkgroup()
+        {
+            ChangeOrder co = JobHost.NewChangeOrder("Ownership job");
+            Wkgrp elsewhere = JobHost.Store.Workgroups.Single(w => w.Name == "Elsewhere");
+            DataTable results = null;
+
+            Assert.True(JobHost.Run("CO.ManageOwnership", JobHost.Select(new ChangeOrderExplorerObject(co)),
+                f => { ((ManageOwnershipForm)f).AssignedWorkgroup = elsewhere; f.DialogResult = DialogResult.OK; },
+                f => results = ((ManageOwnershipStatusDialog)f).Results));
+
+            Assert.Equal(1, results.Rows.Count);
+            Assert.Equal(elsewhere.Id, JobHost.Store.EntOwns.Single(o => o.EntId == co.EntityMasterId).WkgrpId);
+        }
+
+        [Fact]
+        public void Markup_OfAFileIsAttachedToTheChangeOrder()
+        {
+            File file = JobHost.NewFile("Markup.ipt");
+            ChangeOrder co = JobHost.NewChangeOrder("Markup job", c => { c.FileVersionIds.Add(file.Id); c.AssociatedFileMasterIds.Add(file.MasterId); });
+
+            Assert.True(JobHost.Run("CO.Markup", JobHost.Select(new ChangeOrderExplorerObject(co)), f =>
+            {
+                CODetailForm form = (CODetailForm)f;
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 3;
+                // The file shown in the viewer, marked up there.
+                FileViewMarkupControl viewer = JobHost.Field<FileViewMarkupControl>(form.TabControl.FilesControl, "m_markupControl");
+                viewer.ShowFile(new FileVersion(JobHost.Store, file));
+                viewer.CreateMarkup();
+                using (new DialogScript(new Action<Form>[0]))
+                {
+                    Assert.True(form.SaveForm());
+                }
+            }));
+
+            ChangeOrder saved = ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true);
+            Assert.Contains(JobHost.Store.Files.Single(v => v.Name.StartsWith("Markup-markup-")).MasterId, saved.AttachedFileMasterIds);
+        }
+
+        [Fact]
+        public void Detach_OfAFileTiedToAnItemIsRefused()
+        {
+            File file = JobHost.NewFile("Tied.ipt");
+            var item = JobHost.NewItem("TIE-1", file.Id);
+            ChangeOrder co = JobHost.NewChangeOrder("Detach job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
+
+            Assert.True(JobHost.Edit(co, form =>
+            {
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 3;
+                FileAttachmentControl files = form.TabControl.FilesControl.FileAndViewControl.FileAttachmentControl;
+                JobHost.Field<ListView>(files, "m_list").Items.Cast<ListViewItem>().Single(i => ((FileVersionAndPin)i.Tag).File.Name == "Tied.ipt").Selected = true;
+                using (new DialogScript(new Action<Form>[0]))
+                {
+                    files.DetachSelectedFiles();
+                }
+                Assert.Equal(Resource.DetachFileTitle, DialogScript.Captions.Last());
+                Assert.Contains(files.Files, v => v.File.Name == "Tied.ipt");
+            }));
         }
     }
 }
