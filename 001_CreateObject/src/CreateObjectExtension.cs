@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using Autodesk.Connectivity.Explorer.Extensibility;
 using Common;
 using Common.Powershell;
@@ -17,8 +18,6 @@ namespace CreateObject
     /// </summary>
     public class CreateObjectExtension : IExplorerExtension
     {
-        internal static readonly SelectionTypeId CustomObject = new SelectionTypeId("CUSTENT");
-
         public void OnStartup(IApplication application)
         {
             RegisterConfiguration();
@@ -51,26 +50,41 @@ namespace CreateObject
             VaultServices.Instance = null;
         }
 
+        /// <summary>
+        /// The command sites and commands stand in the menu file of the menus folder that the
+        /// settings name; each command opens the dialog the file names for it. The client asks for
+        /// them before start-up, so the configuration is registered here first.
+        /// </summary>
         public IEnumerable<CommandSite> CommandSites()
         {
-            var editFolder = Command("CreateObject.EditFolder", "Edit Folder...", SelectionTypeId.Folder,
-                selection => new EditFolderDialog(null, selection.Id).Execute());
-            var createCustomObject = Command("CreateObject.CreateCustomObject", "New Custom Object...", CustomObject,
-                selection => new CreateCustomObjectDialog(VaultServices.Instance.GetCustomEntityById(selection.Id).CustEntDefId).Execute());
-            var editCustomObject = Command("CreateObject.EditCustomObject", "Edit Custom Object...", CustomObject,
-                selection => new EditCustomObjectDialog(selection.Id).Execute());
-
-            var folderMenu = new CommandSite("CreateObject.FolderContextMenu", "Data Standard") { Location = CommandSiteLocation.FolderContextMenu };
-            folderMenu.AddCommand(editFolder);
-            var customObjectMenu = new CommandSite("CreateObject.CustomObjectContextMenu", "Data Standard") { Location = new CommandSiteLocation("CustomEntityContextMenu", CommandSiteLocationType.ContextMenu) };
-            customObjectMenu.AddCommand(createCustomObject);
-            customObjectMenu.AddCommand(editCustomObject);
-            return new[] { folderMenu, customObjectMenu };
+            RegisterConfiguration();
+            var menus = XDocument.Load(ServiceLocator.Instance.Get<IVdsConfigurationPath>().GetMenuDirectoryFile(MenuFile));
+            return menus.Root.Elements("CommandSite").Select(siteElement =>
+            {
+                var site = new CommandSite((string)siteElement.Attribute("Id"), (string)siteElement.Attribute("Label")) { Location = ((string)siteElement.Attribute("Location")).ToCommandSiteLocation() };
+                foreach (var command in siteElement.Elements("Command"))
+                    site.AddCommand(Command(command));
+                return site;
+            }).ToList();
         }
 
-        private static CommandItem Command(string id, string label, SelectionTypeId typeId, System.Action<ISelection> open)
+        private const string MenuFile = "Menus.xml";
+
+        private static readonly Dictionary<string, System.Action<ISelection>> Dialogs = new Dictionary<string, System.Action<ISelection>>
         {
-            var command = new CommandItem(id, label) { NavigationTypes = new[] { typeId } };
+            ["EditFolderDialog"] = selection => new EditFolderDialog(null, selection.Id).Execute(),
+            ["CreateCustomObjectDialog"] = selection => new CreateCustomObjectDialog(VaultServices.Instance.GetCustomEntityById(selection.Id).CustEntDefId).Execute(),
+            ["EditCustomObjectDialog"] = selection => new EditCustomObjectDialog(selection.Id).Execute(),
+        };
+
+        private static CommandItem Command(XElement element)
+        {
+            var command = new CommandItem((string)element.Attribute("Id"), (string)element.Attribute("Label"))
+            {
+                NavigationTypes = new[] { ((string)element.Attribute("SelectionType")).ToSelectionTypeId() },
+                PaintStyle = ((string)element.Attribute("PaintStyle")).ToPaintStyle()
+            };
+            var open = Dialogs[(string)element.Attribute("Dialog")];
             command.Execute += (sender, e) =>
             {
                 var selection = e.Context.CurrentSelectionSet.FirstOrDefault();

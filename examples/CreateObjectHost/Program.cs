@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Autodesk.Connectivity.Explorer.Extensibility;
 using Autodesk.Connectivity.WebServices;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
@@ -28,6 +31,7 @@ namespace CreateObjectHost
             var definition = store.AddCustomEntityDefinition("Task", "Task", "Tasks");
             var entity = connection.WebServiceManager.CustomEntityService.AddCustomEntity(definition.Id, "T-1");
 
+            PointMenusAtShippedFolder();
             var host = new ExplorerHost();
             Step("Load the extension", () => host.Load(new CreateObjectExtension()));
             foreach (var command in host.Commands)
@@ -37,6 +41,19 @@ namespace CreateObjectHost
             Step("New custom object like " + entity.Name, () => host.RunCommand("CreateObject.CreateCustomObject", new SelectionTypeId("CUSTENT"), entity.Id));
             Step("Edit custom object " + entity.Name, () => host.RunCommand("CreateObject.EditCustomObject", new SelectionTypeId("CUSTENT"), entity.Id));
             Step("Log off", host.LogOff);
+        }
+
+        /// <summary>
+        /// Names the menus folder (shipped in Vault.Custom, copied beside the assembly by the build)
+        /// in the settings file beside CreateObject.dll, as an installation does.
+        /// </summary>
+        private static void PointMenusAtShippedFolder()
+        {
+            var settingsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CreateObject.dll.config");
+            var settings = XDocument.Load(settingsFile);
+            settings.Descendants("setting").Single(s => (string)s.Attribute("name") == "MenusDirectory").Element("value").Value =
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Vault.Custom", "addinVault", "Menus");
+            settings.Save(settingsFile);
         }
 
         private static void Step(string name, Action step)

@@ -17,6 +17,8 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
 
         public SelectionTypeId[] NavigationTypes { get; set; }
 
+        public PaintStyle PaintStyle { get; set; }
+
         public event EventHandler<CommandItemEventArgs> Execute;
 
         /// <summary>
