@@ -27,11 +27,6 @@ namespace DevExpress.XtraBars
             m_menu.Show(screenPoint);
         }
 
-        public void HidePopup()
-        {
-            m_menu.Close();
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing)

@@ -18,11 +18,6 @@ namespace DevExpress.XtraTreeList.Nodes
             get { return Nodes.Count > 0; }
         }
 
-        public TreeListNode ParentNode
-        {
-            get { return Parent as TreeListNode; }
-        }
-
         public TreeList TreeList
         {
             get { return TreeView as TreeList; }

@@ -171,12 +171,6 @@ namespace Connectivity.Explorer.ChangeOrderObjects
             return items;
         }
 
-        /// <summary>The saved item-related property values of an item within a change order.</summary>
-        public List<PropertyItem> GetItemPropertyItems(long changeOrderId, long itemMasterId)
-        {
-            return GetPropertyItems(new List<long> { ItemValueKey(changeOrderId, itemMasterId) }, null);
-        }
-
         public RoutingMembers GetRoutingMembersByChangeOrderId(long changeOrderId)
         {
             List<RoutingMember> members;

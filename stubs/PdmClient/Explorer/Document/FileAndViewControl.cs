@@ -11,7 +11,6 @@ namespace Connectivity.Explorer.Document
         private readonly FileAttachmentControl m_fileAttachmentControl = new FileAttachmentControl();
         private readonly TabControl m_tabs = new TabControl();
         private readonly List<TabPageControl> m_tabPageControls = new List<TabPageControl>();
-        private bool m_initialed;
 
         public FileAndViewControl()
         {
@@ -32,20 +31,9 @@ namespace Connectivity.Explorer.Document
             get { return m_fileAttachmentControl; }
         }
 
-        public IList<TabPageControl> TabPageControls
-        {
-            get { return m_tabPageControls; }
-        }
-
-        /// <summary>Whether the viewer tabs were set up; false has them set up again on the next file.</summary>
+        /// <summary>Whether the viewer tabs were set up; the tabs here are set up once, so nothing is kept.</summary>
         public void SetInitialed(bool initialed)
         {
-            m_initialed = initialed;
-        }
-
-        public bool Initialed
-        {
-            get { return m_initialed; }
         }
 
         /// <summary>Adds a viewer tab and tells the listeners, so they can wire it.</summary>

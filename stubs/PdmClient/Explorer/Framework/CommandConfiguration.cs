@@ -1,5 +1,4 @@
 // Stand-in for the PDM desktop client's command configuration: the registered commands and the menus that list them.
-using System;
 using System.Collections.Generic;
 
 namespace Connectivity.Explorer.Framework
@@ -24,27 +23,6 @@ namespace Connectivity.Explorer.Framework
             ExplorerCommand command;
             m_commands.TryGetValue(commandId, out command);
             return command;
-        }
-
-        /// <summary>
-        /// The commands bound to the explorer object type by their AssociatedObjectType attributes, in the order they
-        /// were added; those bound to previews only are left out of other views.
-        /// </summary>
-        public IList<KeyValuePair<string, ExplorerCommand>> GetCommandsFor(Type explorerObjectType, bool inPreview)
-        {
-            List<KeyValuePair<string, ExplorerCommand>> bound = new List<KeyValuePair<string, ExplorerCommand>>();
-            foreach (KeyValuePair<string, ExplorerCommand> command in m_commands)
-            {
-                foreach (AssociatedObjectTypeAttribute binding in command.Value.GetType().GetCustomAttributes(typeof(AssociatedObjectTypeAttribute), true))
-                {
-                    if (binding.Type != null && binding.Type.IsAssignableFrom(explorerObjectType) && (inPreview || !binding.AppliesToPreviewViewOnly))
-                    {
-                        bound.Add(command);
-                        break;
-                    }
-                }
-            }
-            return bound;
         }
 
         /// <summary>Adds commands to a menu; the first command of a menu is its default.</summary>

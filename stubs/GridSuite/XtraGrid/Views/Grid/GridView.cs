@@ -309,20 +309,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        /// <summary>Holds back the rebuilding of the grid until the matching EndUpdate.</summary>
-        public void BeginUpdate()
-        {
-            m_updateCount++;
-        }
-
-        public void EndUpdate()
-        {
-            if (m_updateCount > 0 && --m_updateCount == 0)
-            {
-                LayoutChanged();
-            }
-        }
-
         /// <summary>What lies under a point given in the grid's client coordinates.</summary>
         public GridHitInfo CalcHitInfo(Point point)
         {
