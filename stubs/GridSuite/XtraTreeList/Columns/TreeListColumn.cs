@@ -1,10 +1,7 @@
-// Stand-in for a column of the grid suite's tree list; the WinForms tree shows one text per node.
+// Stand-in for a column of the grid suite's tree list: the comment controls import its namespace and use no member.
 namespace DevExpress.XtraTreeList.Columns
 {
     public class TreeListColumn
     {
-        public string FieldName { get; set; }
-
-        public string Caption { get; set; }
     }
 }
