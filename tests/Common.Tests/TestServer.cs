@@ -1,6 +1,10 @@
 using System;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Common.Vault;
+using Xunit;
+
+// The tests share process-wide singletons (service locator, localization, caches), so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Common.Tests
 {

@@ -6,6 +6,10 @@ using dataStandard.Interfaces.Interfaces;
 using dataStandard.UI;
 using dataStandard.UI.NumberingScheme;
 using PdmServer.Store;
+using Xunit;
+
+// The tests share process-wide singletons (service locator, localization, caches), so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace dataStandard.UI.Tests
 {
