@@ -26,7 +26,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
 		public void Load(ExplorerApplication application)
 		{
 			// Commands with [AssociatedObjectType] are offered for the object types they name; the
-			// others are bound by their ids to the menus below.
+			// others, and those that act on records or files rather than on the selected change
+			// order, are bound by their ids to the menus below.
 			CommandConfiguration commands = application.CommandConfiguration;
 			commands.AddCommand("CO.Open", new OpenCOCommand());
 			commands.AddCommand("CO.Edit", new EditCOCommand());
@@ -34,14 +35,15 @@ namespace Connectivity.Explorer.ChangeOrderFW
 			commands.AddCommand("CO.Print", new PrintCOCommand());
 			commands.AddCommand("Vault.GoTo.CO", new GoToCOObjectCommand());
 			commands.AddCommand("CO.AddRelatedItem", new COAddRelatedItemCommand());
+			commands.AddCommand("CO.AddRelatedFile", new COAddRelatedFileCommand());
 			commands.AddCommand("CO.FileCheckin", new COFileCheckinCommand());
 			commands.AddCommand("CO.FileChangeLifecycleState", new COFileChangeLifecycleStateCommand());
 			commands.AddCommand("CO.ManageOwnership", new ManageOwnershipCommand());
 			commands.AddCommand("CO.AssociateManageOwnership", new COAssociateManageOwnershipCommand());
 			commands.AddCommand("CO.EditCut", new EditCOCutCommand());
 			commands.AddCommand("CO.EditPaste", new EditCOPasteCommand());
-			commands.AddMenuCommands(ViewContextMenu, "CO.Open", "CO.ManageOwnership");
-			commands.AddMenuCommands(RecordsContextMenu, "CO.AssociateManageOwnership");
+			commands.AddMenuCommands(ViewContextMenu, "CO.Open", "CO.ManageOwnership", "Vault.GoTo.CO");
+			commands.AddMenuCommands(RecordsContextMenu, "CO.AssociateManageOwnership", "CO.FileCheckin", "CO.AddRelatedItem", "CO.AddRelatedFile");
 			commands.AddMenuCommands(EditMenu, "CO.EditCut", "CO.EditPaste");
 
 			// The records grid finds the item-related properties by the provider's name.

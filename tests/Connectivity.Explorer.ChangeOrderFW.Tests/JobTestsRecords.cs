@@ -83,13 +83,8 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
 
             Assert.True(JobHost.Edit(co, form =>
             {
-                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 1;
                 // A right click on the parent's row in the records tab.
-                ExplorerCommandContext context = JobHost.Select();
-                context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
-                context.CurrentSelectionSet = context.ActiveControl.SelectionSet;
-                context.CurrentSelectionSet.OverrideSelection = JobHost.Field<List<ICOAssociatedRecord>>(form.TabControl.RecordsTabControl, "m_associatedCORecords").Single();
-                Assert.True(JobHost.Run("CO.AddRelatedItem", context, related =>
+                Assert.True(JobHost.Run("CO.AddRelatedItem", RightClickOnTheOnlyRecord(form), related =>
                 {
                     JobHost.Field<Button>(related, "m_autoAddButton").PerformClick();
                     JobHost.Field<Button>(related, "m_okButton").PerformClick();
@@ -98,6 +93,40 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }));
 
             Assert.Contains(child.MasterId, ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).AssociatedItemMasterIds);
+        }
+
+        [Fact]
+        public void AddRelatedFiles_AddsTheCheckedFileThatTheSelectedOneUses()
+        {
+            File part = JobHost.NewFile("Used.ipt");
+            File assembly = JobHost.Store.AddFile(JobHost.Folder.Id, "User.iam", "", System.DateTime.Now, new[] { new FileAssocParam { CldFileId = part.Id } },
+                FileClassification.None, false, new byte[] { 1 });
+            ChangeOrder co = JobHost.NewChangeOrder("Related files job", c => { c.FileVersionIds.Add(assembly.Id); c.AssociatedFileMasterIds.Add(assembly.MasterId); });
+
+            Assert.True(JobHost.Edit(co, form =>
+            {
+                // A right click on the assembly's row in the records tab.
+                Assert.True(JobHost.Run("CO.AddRelatedFile", RightClickOnTheOnlyRecord(form), related =>
+                {
+                    TreeView tree = JobHost.Field<TreeView>(JobHost.Field<Control>(related, "m_fileRelationshipGrid"), "m_tree");
+                    tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Tag.ToString() == "Used.ipt").Checked = true;
+                    JobHost.Field<Button>(related, "m_okButton").PerformClick();
+                }));
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Contains(part.MasterId, ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).AssociatedFileMasterIds);
+        }
+
+        /// <summary>The records tab of the dialog shown, and a context of a right click on its one record.</summary>
+        private static ExplorerCommandContext RightClickOnTheOnlyRecord(CODetailForm form)
+        {
+            JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 1;
+            ExplorerCommandContext context = JobHost.Select();
+            context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
+            context.CurrentSelectionSet = context.ActiveControl.SelectionSet;
+            context.CurrentSelectionSet.OverrideSelection = JobHost.Field<List<ICOAssociatedRecord>>(form.TabControl.RecordsTabControl, "m_associatedCORecords").Single();
+            return context;
         }
     }
 }
