@@ -59,9 +59,18 @@ namespace ChangeOrderHost
             Folder folder = store.AddFolder("Designs", store.Root.Id, false);
             File bracket = store.AddFile(folder.Id, "Bracket.ipt", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 1 });
             File plate = store.AddFile(folder.Id, "Plate.ipt", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 2 });
-            store.AddFile(folder.Id, "Spec.pdf", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 3 });
+            File spec = store.AddFile(folder.Id, "Spec.pdf", "", DateTime.Now, null, FileClassification.None, false, new byte[] { 3 });
+            // An assembly that uses both parts, so that adding related files has something to offer.
+            File frame = store.AddFile(folder.Id, "Frame.iam", "", DateTime.Now,
+                new[] { new FileAssocParam { CldFileId = bracket.Id, Typ = AssociationType.Dependency }, new FileAssocParam { CldFileId = plate.Id, Typ = AssociationType.Dependency } },
+                FileClassification.None, false, new byte[] { 4 });
+            // Checked out to the signed-in user, so that it can be checked in from its change order.
+            store.CheckOut(plate.Id, admin.Id, "C:\\Work\\Designs\\Plate.ipt", Environment.MachineName, "");
+            store.AddNumberingScheme("Change orders", "CO", new FixedTxtField { FixedTxtVal = "ECO-" }, new AutogenField { Len = 4, From = 1 });
             Item bracketItem = AddItem(store, "100001", "Bracket", bracket.Id);
             Item plateItem = AddItem(store, "100002", "Plate", plate.Id);
+            // A child of the bracket, so that adding related items has something to offer.
+            bracketItem.ChildMasterIds = new[] { AddItem(store, "100003", "Bracket specification", spec.Id).MasterId };
 
             ChangeOrderStore changeOrders = ChangeOrderStore.For(store);
             Workflow workflow = changeOrders.Workflows.Find(w => w.IsDefault);
@@ -75,6 +84,8 @@ namespace ChangeOrderHost
             first.Description = "The bracket bends under load.";
             first.ItemIterationIds.Add(bracketItem.Id);
             first.AssociatedItemMasterIds.Add(bracketItem.MasterId);
+            first.FileVersionIds.Add(frame.Id);
+            first.AssociatedFileMasterIds.Add(frame.MasterId);
             ChangeOrder second = changeOrders.AddChangeOrder("CO-0002", "New plate material", engineer.Name);
             second.FileVersionIds.Add(plate.Id);
             second.AssociatedFileMasterIds.Add(plate.MasterId);
@@ -171,7 +182,8 @@ namespace ChangeOrderHost
 
         /// <summary>
         /// A right click inside a change-order dialog shows the commands for its active control: the
-        /// records commands and the edit menu.
+        /// records commands and the edit menu. A right click in the records tab of the preview shows
+        /// the records commands for the records selected there.
         /// </summary>
         private class DialogMenuFilter : IMessageFilter
         {
@@ -180,17 +192,29 @@ namespace ChangeOrderHost
             public bool PreFilterMessage(ref System.Windows.Forms.Message m)
             {
                 Control control = m.Msg == WM_RBUTTONUP ? Control.FromHandle(m.HWnd) : null;
-                if (control == null || !(control.FindForm() is CODetailForm))
+                CODetailForm form = control != null ? control.FindForm() as CODetailForm : null;
+                COPreviewTabControl preview = null;
+                for (Control parent = control; preview == null && parent != null; parent = parent.Parent)
+                {
+                    preview = parent as COPreviewTabControl;
+                }
+                ExplorerCommandContext context = new ExplorerCommandContext(false);
+                if (form != null)
+                {
+                    context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
+                    context.DynamicContext["COForm"] = form;
+                }
+                else if (preview != null && preview.SelectionSet != null)
+                {
+                    context.ActiveControl = preview;
+                }
+                else
                 {
                     return false;
                 }
-                CODetailForm form = (CODetailForm)control.FindForm();
-                ExplorerCommandContext context = new ExplorerCommandContext(false);
-                context.ActiveControl = new CODetailForm.CODetailFormControlObject(form);
                 context.CurrentSelectionSet = context.ActiveControl.SelectionSet;
-                context.DynamicContext["COForm"] = form;
                 ContextMenuStrip menu = new ContextMenuStrip();
-                AddCommandItems(menu.Items, context, ChangeOrderModule.RecordsContextMenu, ChangeOrderModule.EditMenu);
+                AddCommandItems(menu.Items, context, form != null ? new[] { ChangeOrderModule.RecordsContextMenu, ChangeOrderModule.EditMenu } : new[] { ChangeOrderModule.RecordsContextMenu });
                 menu.Show(Cursor.Position);
                 return false;
             }

@@ -67,6 +67,11 @@ namespace Connectivity.Explorer.DocumentPS
         /// <summary>Fills the tree from the gatherer: each initial file with what it depends on (all levels when configured so) and what uses it.</summary>
         public void StartUp(FileRelationshipGatherer gatherer, RelationshipGridColumns columns, IEntityLookAndFeelCustomizer customizer)
         {
+            // Mono leaves the dock of a control added under a suspended layout undone until its parent resizes.
+            if (Parent != null)
+            {
+                Parent.PerformLayout();
+            }
             m_gatherer = gatherer;
             m_columns = columns;
             m_customizer = customizer;
