@@ -145,6 +145,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
             {
                 if (FileVerList != null)
                 {
+                    dlg.SetAuxFilesTitle(Resource.IDS_ATTACHEDFILESDIALOG_CO_FILES_TITLE);
+                    dlg.SetAuxFilesBtnText(Resource.IDS_ATTACHEDFILESDIALOG_CO_FILES_BUTTON);
                     dlg.SetAuxFiles(FileVerList);
                 }
                 dlg.EnableAddFiles(m_mode != OpenMode.READONLY_MODE);

@@ -309,10 +309,11 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 List<FileVersionAndPin> picked = new List<FileVersionAndPin>();
                 foreach (object selected in search.SelectionSet.Objects)
                 {
+                    FileVersionExplorerObject versionObject = selected as FileVersionExplorerObject;
                     FileExplorerObject fileObject = selected as FileExplorerObject;
-                    if (fileObject != null)
+                    if (versionObject != null || fileObject != null)
                     {
-                        picked.Add(new FileVersionAndPin(fileObject.File.FileVersion, m_enablePinning));
+                        picked.Add(new FileVersionAndPin(versionObject != null ? versionObject.FileVersion : fileObject.File.FileVersion, m_enablePinning));
                     }
                 }
                 m_fileAndViewControl.FileAttachmentControl.AttachFiles(picked);
@@ -346,7 +347,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 {
                     fileList.Items.Add(file.Name);
                 }
-                Button okButton = new Button { Text = m_auxFilesButton.Text, DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+                Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
                 picker.Text = m_auxFilesLabel.Text;
                 picker.Controls.Add(fileList);
                 picker.Controls.Add(okButton);

@@ -395,6 +395,24 @@ namespace Connectivity.Explorer.ChangeOrderFW {
         }
 
         /// <summary>
+        /// Looks up a localized string similar to Change Order Files....
+        /// </summary>
+        internal static string IDS_ATTACHEDFILESDIALOG_CO_FILES_BUTTON {
+            get {
+                return ResourceManager.GetString("IDS_ATTACHEDFILESDIALOG_CO_FILES_BUTTON", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Files of the change order.
+        /// </summary>
+        internal static string IDS_ATTACHEDFILESDIALOG_CO_FILES_TITLE {
+            get {
+                return ResourceManager.GetString("IDS_ATTACHEDFILESDIALOG_CO_FILES_TITLE", resourceCulture);
+            }
+        }
+
+        /// <summary>
         /// Looks up a localized string similar to Attached Files - New Comment.
         /// </summary>
         internal static string IDS_ATTACHEDFILESDIALOG_TITLE_FOR_NEW_COMMENT {

@@ -66,6 +66,8 @@ namespace ChangeOrderHost
                 FileClassification.None, false, new byte[] { 4 });
             // Checked out to the signed-in user, so that it can be checked in from its change order.
             store.CheckOut(plate.Id, admin.Id, "C:\\Work\\Designs\\Plate.ipt", Environment.MachineName, "");
+            // A property of change orders, so that the Properties grid of the general tab has a row.
+            store.AddPropertyDefinition("Cost", "Cost", DataType.String, "", "CO");
             store.AddNumberingScheme("Change orders", "CO", new FixedTxtField { FixedTxtVal = "ECO-" }, new AutogenField { Len = 4, From = 1 });
             Item bracketItem = AddItem(store, "100001", "Bracket", bracket.Id);
             Item plateItem = AddItem(store, "100002", "Plate", plate.Id);

@@ -121,6 +121,17 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             return context;
         }
 
+        /// <summary>A step for the search dialog: finds the text and picks the first found.</summary>
+        public static Action<Form> FindAndPick(string text)
+        {
+            return search =>
+            {
+                ((AdvancedSearchForm)search).Search(text);
+                Field<ListView>(search, "m_results").Items[0].Selected = true;
+                search.DialogResult = DialogResult.OK;
+            };
+        }
+
         /// <summary>Runs the registered command as the host does; false when its OnUpdate left it disabled.</summary>
         public static bool Run(string commandId, ExplorerCommandContext context, params Action<Form>[] dialogSteps)
         {

@@ -80,12 +80,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             Assert.True(JobHost.Edit(co, form =>
             {
                 JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 1;
-                using (new DialogScript(new Action<Form>[] { search =>
-                {
-                    ((AdvancedSearchForm)search).Search("EditAdd");
-                    JobHost.Field<ListView>(search, "m_results").Items[0].Selected = true;
-                    search.DialogResult = DialogResult.OK;
-                } }))
+                using (new DialogScript(new[] { JobHost.FindAndPick("EditAdd") }))
                 {
                     JobHost.Field<Button>(form.TabControl.RecordsTabControl, "AddButton").PerformClick();
                 }
@@ -93,6 +88,41 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             }));
 
             Assert.Equal(new[] { file.MasterId }, ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).AssociatedFileMasterIds);
+        }
+
+        [Fact]
+        public void EditAndSave_AFileAttachedInTheFilesTabReadsBack()
+        {
+            File file = JobHost.NewFile("Attached.pdf");
+            ChangeOrder co = JobHost.NewChangeOrder("Attach job");
+
+            Assert.True(JobHost.Edit(co, form =>
+            {
+                JobHost.Field<TabControl>(form.TabControl, "m_tabControl").SelectedIndex = 3;
+                using (new DialogScript(new[] { JobHost.FindAndPick("Attached") }))
+                {
+                    JobHost.Field<Button>(form.TabControl.FilesControl, "m_attachButton").PerformClick();
+                }
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.Equal(new[] { file.MasterId }, ChangeOrderMgr.Instance.GetChangeOrderById(co.Id, true).AttachedFileMasterIds);
+        }
+
+        [Fact]
+        public void EditAndSave_AValueOfAChangeOrderPropertyReadsBack()
+        {
+            JobHost.Store.AddPropertyDefinition("Cost", "Cost", DataType.String, "", "CO");
+            ChangeOrder co = JobHost.NewChangeOrder("Property job");
+
+            Assert.True(JobHost.Edit(co, form =>
+            {
+                DataGridView grid = JobHost.Field<DataGridView>(form.TabControl.GeneralControl.UDPControl, "m_grid");
+                grid.Rows[0].Cells["Value"].Value = "1200";
+                Assert.True(form.SaveForm());
+            }));
+
+            Assert.True(JobHost.Edit(co, form => Assert.Equal("1200", form.TabControl.GeneralControl.UDPControl.PropertyItems.Single().Value)));
         }
 
         [Fact]

@@ -23,6 +23,9 @@ namespace Connectivity.Explorer.Framework
             m_grid.AllowUserToDeleteRows = false;
             m_grid.RowHeadersVisible = false;
             m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            m_grid.AutoGenerateColumns = false;
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "Name", HeaderText = "Name", DataPropertyName = "Name", ReadOnly = true });
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "Value", HeaderText = "Value", DataPropertyName = "Value" });
             m_grid.DataSource = m_rows;
             m_grid.CellValueChanged += OnCellValueChanged;
             Controls.Add(m_grid);
@@ -51,11 +54,11 @@ namespace Connectivity.Explorer.Framework
             set { m_propertyDefinitions = value; Fill(); }
         }
 
-        /// <summary>The values; an edit changes the item of its definition, or adds one.</summary>
+        /// <summary>The values, kept in a list of the control's own; an edit changes the item of its definition, or adds one.</summary>
         public List<PropertyItem> PropertyItems
         {
             get { return m_propertyItems; }
-            set { m_propertyItems = value; IsDirty = false; Fill(); }
+            set { m_propertyItems = value != null ? new List<PropertyItem>(value) : null; IsDirty = false; Fill(); }
         }
 
         private void Fill()
@@ -66,11 +69,6 @@ namespace Connectivity.Explorer.Framework
             {
                 PropertyItem item = ItemOf(definition.Id);
                 m_rows.Add(new PropertyValueModel(definition.Id, definition.DisplayName ?? definition.SystemName, item != null ? item.Value : null));
-            }
-            if (m_grid.Columns.Contains("PropertyDefinitionId"))
-            {
-                m_grid.Columns["PropertyDefinitionId"].Visible = false;
-                m_grid.Columns["Name"].ReadOnly = true;
             }
             m_filling = false;
         }
