@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Connectivity.Explorer.ChangeOrderObjects;
 using Connectivity.Explorer.Document;
@@ -73,6 +75,25 @@ namespace ChangeOrderHost
                 Add(new FileVersionExplorerObject(version), file.Comm, version.File.ControlledByChangeOrder ? "in a change order" : string.Empty);
             }
             OnSelectionChanged();
+        }
+
+        /// <summary>
+        /// Lists the server's objects again, as the client does after a data change, and selects the
+        /// object that was selected before, or else the first changed object that is listed (a
+        /// change order saved under a new number).
+        /// </summary>
+        public void Refill(IEnumerable<IExplorerObject> changed)
+        {
+            IExplorerObject before = m_selection.GetSingleSelection();
+            Fill();
+            foreach (IExplorerObject obj in new[] { before }.Concat(changed))
+            {
+                SetSelection(obj, null);
+                if (m_list.SelectedItems.Count > 0)
+                {
+                    return;
+                }
+            }
         }
 
         private void Add(IExplorerObject obj, string title, string state)

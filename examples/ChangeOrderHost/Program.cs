@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
@@ -44,7 +45,7 @@ namespace ChangeOrderHost
             application.ExplorerForm.Text = application.Title;
             application.ExplorerForm.MainMenuStrip = BuildMenu(application);
             application.ExplorerForm.Controls.Add(application.ExplorerForm.MainMenuStrip);
-            application.DataChange += delegate { view.Fill(); };
+            application.DataChange += (sender, e) => view.Refill(e.ChangeList.Updates.Select(update => update.Object));
             application.ExplorerForm.FormClosing += delegate { VaultExplorerAppBase.Instance.SignOut(); };
             Application.AddMessageFilter(new DialogMenuFilter());
             view.Fill();
@@ -158,7 +159,7 @@ namespace ChangeOrderHost
         /// <summary>The settings dialog of the given rights: every registered page of that kind, initialized.</summary>
         private static void ShowAdminPages(AdminToolRightsTypeEnum rights)
         {
-            using (Form dialog = new Form { Text = rights.ToString(), Width = 760, Height = 560 })
+            using (Form dialog = new Form { Text = rights.ToString(), Width = 760, Height = 800 })
             {
                 TabControl tabs = new TabControl { Dock = DockStyle.Fill };
                 foreach (AdminTab page in ExplorerApp.Application.AdminTabs)
@@ -189,12 +190,20 @@ namespace ChangeOrderHost
         /// </summary>
         private class DialogMenuFilter : IMessageFilter
         {
+            private const int WM_RBUTTONDOWN = 0x204;
             private const int WM_RBUTTONUP = 0x205;
 
             public bool PreFilterMessage(ref System.Windows.Forms.Message m)
             {
-                Control control = m.Msg == WM_RBUTTONUP ? Control.FromHandle(m.HWnd) : null;
+                Control control = m.Msg == WM_RBUTTONDOWN || m.Msg == WM_RBUTTONUP ? Control.FromHandle(m.HWnd) : null;
                 CODetailForm form = control != null ? control.FindForm() as CODetailForm : null;
+                // In a text box of the dialog the module's menu stands alone: the text box gets
+                // neither half of the click, so it keeps its selection and opens no menu of its own.
+                bool inTextBox = form != null && control is TextBoxBase;
+                if (m.Msg == WM_RBUTTONDOWN)
+                {
+                    return inTextBox;
+                }
                 COPreviewTabControl preview = null;
                 for (Control parent = control; preview == null && parent != null; parent = parent.Parent)
                 {
@@ -218,7 +227,7 @@ namespace ChangeOrderHost
                 ContextMenuStrip menu = new ContextMenuStrip();
                 AddCommandItems(menu.Items, context, form != null ? new[] { ChangeOrderModule.RecordsContextMenu, ChangeOrderModule.EditMenu } : new[] { ChangeOrderModule.RecordsContextMenu });
                 menu.Show(Cursor.Position);
-                return false;
+                return inTextBox;
             }
         }
     }
