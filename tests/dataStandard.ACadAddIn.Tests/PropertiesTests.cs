@@ -73,6 +73,12 @@ namespace dataStandard.ACadAddIn.Tests
 
             Assert.False(properties.IsValid);
             Assert.Equal("not valid", ((System.ComponentModel.IDataErrorInfo)properties.Properties.Single(p => p.Name == "Title"))["Value"]);
+
+            var sheet = (AutoCadProperty)properties.Properties.Single(p => p.Name == "Sheet");
+            sheet.ListValues = new object[] { "1", "2" };
+            sheet.EnforceListValues = true;
+            sheet.Value = "2";
+            Assert.Equal("", ((System.ComponentModel.IDataErrorInfo)sheet)["Value"]);
         }
     }
 }

@@ -119,7 +119,7 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
                 }
             }
 
-            MyCultureOverride.Use(() => _setAction(Name, Value != null ? Value.ToString() : string.Empty));
+            MyCultureOverride.Use(() => _setAction?.Invoke(Name, Value != null ? Value.ToString() : string.Empty));
         }
 
         public virtual int Id
@@ -412,9 +412,9 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
                     {
                         if (EnforceListValues)
                         {
-                            // Membership uses object equality with the list entries, and entries
-                            // taken from the vault list are strings.
-                            if (!ListValues.Contains(_tempValue))
+                            // Membership uses object equality or equal text with the list entries,
+                            // because entries taken from the vault list are strings.
+                            if (!ListValues.Any(a => Equals(a, _tempValue) || (a != null && a.ToString() == _tempValue.ToString())))
                             {
                                 ValidationText = string.Format(_uIlocalization.UIString["VAL2"], string.Join(",", ListValues.Select(a => a.ToString())));
                                 break;
