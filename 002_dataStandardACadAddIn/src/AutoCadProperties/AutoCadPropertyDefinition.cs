@@ -124,11 +124,11 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
 
         public bool Validate(object objVal)
         {
-            if (!ValidateRequiresValue(RequiresValue.ToString(), objVal))
+            if (!ValidateRequiresValue((RequiresValue ?? false).ToString(), objVal))
                 return false;
 
-            // The range is checked only when at least one bound is set.
-            if (_minimum != Double.MinValue || _maximum != Double.MaxValue)
+            // The range is checked only for a non-null value and when at least one bound is set.
+            if (objVal != null && (_minimum != Double.MinValue || _maximum != Double.MaxValue))
             {
                 TypeCode typeCode = System.Type.GetTypeCode(objVal.GetType());
 
@@ -161,7 +161,7 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
 
             // IsMatch succeeds on a partial match, so "\d+" accepts "ab1" unless the pattern is
             // anchored.
-            if (!string.IsNullOrEmpty(_sRegex) && !Regex.IsMatch(objVal.ToString(), _sRegex))
+            if (objVal != null && !string.IsNullOrEmpty(_sRegex) && !Regex.IsMatch(objVal.ToString(), _sRegex))
             {
                 Log.DebugFormat("{0} is not matching with the regular expression {1}", objVal.ToString(), _sRegex);
                 return false;
