@@ -155,7 +155,7 @@ namespace dataStandard.ACadAddIn.PathHandler
 
                         // Collapses doubled separators, e.g. a workspace ending in "\\" followed
                         // by "\\Sub" in the template.
-                        _sPath = sPath.Replace("\\\\", "\\");
+                        _sPath = (sPath.StartsWith("\\\\") ? "\\" : string.Empty) + sPath.Replace("\\\\", "\\");
                         Log.DebugFormat("Setting path in get: {0}", sPath);
                     }
                 }
