@@ -76,7 +76,7 @@ namespace dataStandard.InvAddIn.InventorHelpers
 
             var supportedFileTypes = zwSupportedFileTypes.Split(',');
 
-            var ext = documentObject.GetFileExtension().Substring(1).ToUpper();
+            var ext = documentObject.GetFileExtension()?.Substring(1).ToUpper();
             if (!supportedFileTypes.Contains(ext, StringComparer.InvariantCultureIgnoreCase) || string.IsNullOrEmpty(ext))
             {
                 return false;
