@@ -273,7 +273,7 @@ namespace dataStandard.InvAddIn
 
         private void CreateCustomPropertiesForNotExistingProperties(IPropertyDefinitionInformation propDefs, IPathAndFileNameHandler pathAndFileNameHandler)
         {
-            log.Info("FilePropertySets : " + _customPropSet.DisplayName);
+            log.Info("FilePropertySets : " + _customPropSet?.DisplayName);
 
             // With the short constructors propDefs and the handler are null. Then no defined
             // defaults are created, and VDS_Category and VDS_NumSchm are not created either.
