@@ -183,7 +183,7 @@ namespace dataStandard.InvAddIn
                 OnPropertyChanged("Value");
             }
         }
-        public virtual string Name { get { return this._property.Name; } }
+        public virtual string Name { get { return this._property?.Name; } }
 
         public virtual string DispName { get { return _dispName; } }
 
