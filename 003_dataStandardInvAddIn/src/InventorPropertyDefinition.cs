@@ -67,9 +67,8 @@ namespace dataStandard.InvAddIn
             // The range meaning depends on the value type. DateTime compares Ticks, a string
             // compares its length (min 1, max 20 allows 1 to 20 characters), and anything else is
             // converted to double.
-            if (_minimum > double.MinValue || _maximum < double.MaxValue)
+            if (objVal != null && (_minimum > double.MinValue || _maximum < double.MaxValue))
             {
-                // objVal must not be null once a bound is set.
                 var typeCode = Type.GetTypeCode(objVal.GetType());
                 switch (typeCode)
                 {
@@ -103,7 +102,7 @@ namespace dataStandard.InvAddIn
             if (!string.IsNullOrEmpty(_sRegex))
             {
                 // The pattern must be anchored to test the whole value, e.g. "\d" accepts "A1B".
-                if (!Regex.IsMatch(objVal.ToString(), _sRegex))
+                if (!Regex.IsMatch(Convert.ToString(objVal), _sRegex))
                     return false;
             }
 
@@ -120,7 +119,7 @@ namespace dataStandard.InvAddIn
             // "true" or "false" in any case is parsed as a flag, and "false" always passes. Any
             // other value is handed to the PowerShell check. A whitespace-only value counts as
             // missing.
-            if (!bool.TryParse(requiresValue.ToString(), out result))
+            if (!bool.TryParse((requiresValue ?? false).ToString(), out result))
             {
                 bValid = VaultPowerShell.Instance().ValidatePScriptRequiresValue(requiresValue);
             }
