@@ -48,7 +48,7 @@ namespace dataStandard.UI
             }
             else if (value is Type type)
             {
-                builder.Append(type.GUID);
+                builder.Append(type.GUID).Append(type.AssemblyQualifiedName);
             }
             else if (value is IEnumerable enumerable)
             {
