@@ -19,8 +19,7 @@ namespace dataStandard.UI
 
 		[DllImport("shlwapi.dll", CharSet = CharSet.Auto, SetLastError = true)]
 		private static extern IntPtr PathAddBackslash(
-			[In] [Out] StringBuilder destination,
-			int size
+			[In] [Out] StringBuilder destination
 			);
 
 		[DllImport("shlwapi.dll", CharSet = CharSet.Auto)]
@@ -74,7 +73,7 @@ namespace dataStandard.UI
 			// The buffer gets MaxPath capacity so the native call can append the separator in
 			// place. The returned pointer is not used; only the buffer text is.
 			var sb = new StringBuilder(pathName, MaxPath);
-			IntPtr destination = PathAddBackslash(sb, MaxPath);
+			IntPtr destination = PathAddBackslash(sb);
 			return sb.ToString();
 		}
 

@@ -61,8 +61,14 @@ namespace dataStandard.UI
         /// <remarks>
         /// For more information, see <see href="http://msdn2.microsoft.com/en-us/library/bb773559.aspx">PathAddBackslash</see>
         /// </remarks>
-        [DllImport("shlwapi.dll", CharSet = CharSet.Auto, SetLastError = true)]
-        internal static extern string PathAddBackslash([In, Out] StringBuilder destination, int size);
+        internal static string PathAddBackslash([In, Out] StringBuilder destination, int size)
+        {
+            // The native result points at the terminating null inside the caller's buffer.
+            return PathAddBackslashNative(destination) == IntPtr.Zero ? null : string.Empty;
+        }
+
+        [DllImport("shlwapi.dll", EntryPoint = "PathAddBackslash", CharSet = CharSet.Auto, SetLastError = true)]
+        private static extern IntPtr PathAddBackslashNative([In, Out] StringBuilder destination);
 
         /// <summary>
         /// Abbreviates a path for display using environment variables.

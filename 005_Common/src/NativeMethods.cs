@@ -13,8 +13,8 @@ internal static class NativeMethods
   // Takes directory name, returns name with trailing backslash added if needed
   [DllImport("shlwapi.dll", 
   CharSet = CharSet.Auto, SetLastError = true)]
-  internal static extern string PathAddBackslash(
-      [In, Out] StringBuilder destination, int size);
+  internal static extern System.IntPtr PathAddBackslash(
+      [In, Out] StringBuilder destination);
 
   /// <summary>
   /// Replaces leading path parts with environment variable names and returns false when nothing was

@@ -17,7 +17,7 @@ namespace Common
         public static string PathAddBackslashNative(this string pathName)
            {
             var pathString = new StringBuilder( pathName, MaxPath);
-            var result = NativeMethods.PathAddBackslash(pathString, MaxPath);
+            var result = NativeMethods.PathAddBackslash(pathString);
             return pathString.ToString();
            }
 
