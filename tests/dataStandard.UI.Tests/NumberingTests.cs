@@ -33,6 +33,16 @@ namespace dataStandard.UI.Tests
 
                 Assert.Equal("AB-0001", generator.GenerateFileNumber());
                 Assert.Equal("AB-0002", generator.GenerateFileNumber());
+
+                var gapped = vault.Store.AddNumberingScheme("Gapped", "FILE",
+                    new FreeTxtField { Name = "Prefix", FieldTyp = FieldType.FreeText, MaxLen = 5 },
+                    new FreeTxtField { Name = "Project", FieldTyp = FieldType.FreeText, MinLen = 2, MaxLen = 5 });
+                viewModel = new DSNumSchemeCtrlViewModel { NumberingSchemeId = gapped.SchmID };
+                foreach (var field in new NumSchmService().GetNumSchmFields(gapped))
+                    viewModel.NumSchmFields.Add(field);
+                viewModel.NumSchmFields.Last().Value = "AB";
+
+                Assert.Equal("AB", new VaultNumberGenerator(vault.Services, viewModel).GenerateFileNumber());
             }
         }
 

@@ -28,15 +28,12 @@ namespace CreateObject.WPF
         private string Generate()
         {
             var fields = new List<string>();
-            // Only free-text and predefined-list fields with a non-empty value are passed, in their
-            // order in NumSchmFields; blank ones are dropped, not sent as empty strings.
+            // Only free-text and predefined-list fields are passed, in their order in
+            // NumSchmFields; blank ones are sent as empty strings, so later values keep their place.
             foreach (var field in _dsNumSchemeCtrlViewModel.NumSchmFields)
                 if (field.FieldTyp == FieldType.FREETXT || field.FieldTyp == FieldType.PREDEFLIST)
                 {
-                    if (!string.IsNullOrEmpty(field.Value))
-                    {
-                        fields.Add(field.Value);
-                    }
+                    fields.Add(field.Value ?? string.Empty);
                 }
 
             return VaultServices.Instance.TryGenerateFileNumber(_dsNumSchemeCtrlViewModel.NumberingSchemeId, fields.ToArray(), out var exception);

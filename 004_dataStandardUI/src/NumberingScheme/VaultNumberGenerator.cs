@@ -40,10 +40,12 @@ namespace dataStandard.UI.NumberingScheme
             foreach (var f in _numSchemeCtrlViewModel.NumSchmFields)
             {
                 // Only free text and list values are sent, in scheme order, and empty ones are
-                // dropped. For example, free "A", delimiter, list "", free "B" gives ["A","B"].
+                // sent as empty strings. For example, free "A", delimiter, list "", free "B" gives ["A","","B"].
                 if (f.FieldTyp == Autodesk.Connectivity.WebServices.FieldType.FreeText || f.FieldTyp == Autodesk.Connectivity.WebServices.FieldType.PredefinedList)
                     if (!string.IsNullOrEmpty(f.Value))  
                         agrs.Add(f.Value);  
+                    else
+                        agrs.Add(string.Empty);
             }
 
             return _vaultServices.GenerateFileNumber(_numSchemeCtrlViewModel.NumberingSchemeId,  agrs.ToArray());
