@@ -70,8 +70,12 @@ namespace dataStandard.UI
         /// </summary>
         public File FindLatestFileByPath(string vaultPath)
         {
-            // Runs before the plain backslash replacement; otherwise "\." would be lost as "/.".
-            var filePath = vaultPath.Replace(@"\.", @"/");
+            // Runs before the plain backslash replacement; "\.\" current-folder segments collapse to "\".
+            var filePath = vaultPath;
+            while (filePath.Contains(@"\.\"))
+            {
+                filePath = filePath.Replace(@"\.\", @"\");
+            }
             filePath = filePath.Replace(@"\", @"/");
             var files = _vaultService.VaultWebServiceManager.DocumentService.FindLatestFilesByPaths(new[] { filePath });
             // The server answers a path that names no file with a file of Id -1.
@@ -111,9 +115,9 @@ namespace dataStandard.UI
 
         public Folder GetParentFolder(string path)
         {
-            // Unlike FindLatestFileByPath, "\." is removed here, not turned into a slash, before
-            // the backslashes are replaced.
-            var filePath = path.Replace(@"\.", @"");
+            // A "\." current-folder segment is removed here, also at the end, before the
+            // backslashes are replaced; a dot-prefixed name keeps its dot.
+            var filePath = System.Text.RegularExpressions.Regex.Replace(path, @"\\\.(?=\\|$)", @"");
             filePath = filePath.Replace(@"\", @"/");
 
             return (Folder)new Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.Folder(_vaultService.Connection,
