@@ -104,6 +104,7 @@ namespace dataStandard.UI.ViewModel
         public void lb_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (null == _list) return;
+            if (_list.Items.Count == 0) return;
             if (!(_list.DataContext is IMultiSelectViewModel vm)) return;
             var type = _list.GetValue(SharedSelectionGroup.ShareSelectionProperty) as string;
 
@@ -114,9 +115,9 @@ namespace dataStandard.UI.ViewModel
             // SharedSelectionChanged.
             if (initialType == type)
                 _list.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-                                            new Action(() => { _list.SelectedItem = _list.Items[0]; }));
+                                            new Action(() => { if (_list.Items.Count > 0) _list.SelectedItem = _list.Items[0]; }));
 
-            // Removed after the first collection change, whether or not the kinds matched.
+            // Removed after the first collection change that brings items, whether or not the kinds matched.
             if (!(_list.Items is INotifyCollectionChanged items)) return;
             items.CollectionChanged -= this.lb_CollectionChanged;
         }
