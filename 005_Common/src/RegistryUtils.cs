@@ -80,9 +80,9 @@ namespace Common
             var path = IntPtr.Size == 8
                 ? Registrylocation + @"Wow6432Node\CLSID\" + name
                 : Registrylocation + @"CLSID\" + name;
-            // DeleteSubKey throws if the key does not exist or has subkeys.
+            // The key and its subkeys are removed; a missing key is ignored.
             if (recreate)
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(path);
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(path, false);
             return
                 new RegistrykeyImpl(
                     Microsoft.Win32.Registry.CurrentUser.CreateSubKey(path, RegistryKeyPermissionCheck.ReadWriteSubTree));
@@ -103,7 +103,8 @@ namespace Common
 
         public IRegistryKey LocalMachineOpenSubkey(string name, bool writable)
         {
-            return new RegistrykeyImpl(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(name, writable));
+            var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(name, writable);
+            return key != null ? new RegistrykeyImpl(key) : null;
         }
     }
 }
