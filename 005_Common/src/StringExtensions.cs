@@ -89,7 +89,7 @@ namespace Common
                 case "StandardToolbar":
                     return CommandSiteLocation.StandardToolbar;
                 case "AdvancedToolbar":
-                    return CommandSiteLocation.HelpMenu;
+                    return CommandSiteLocation.AdvancedToolbar;
                 case "BehaviorsToolbar":
                     return CommandSiteLocation.BehaviorsToolbar;
                 case "ItemBomToolbar":

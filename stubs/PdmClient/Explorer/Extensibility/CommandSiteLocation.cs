@@ -4,6 +4,7 @@ namespace Autodesk.Connectivity.Explorer.Extensibility
     public class CommandSiteLocation
     {
         public static readonly CommandSiteLocation StandardToolbar = new CommandSiteLocation("StandardToolbar", CommandSiteLocationType.Toolbar);
+        public static readonly CommandSiteLocation AdvancedToolbar = new CommandSiteLocation("AdvancedToolbar", CommandSiteLocationType.Toolbar);
         public static readonly CommandSiteLocation BehaviorsToolbar = new CommandSiteLocation("BehaviorsToolbar", CommandSiteLocationType.Toolbar);
         public static readonly CommandSiteLocation ItemBomToolbar = new CommandSiteLocation("ItemBomToolbar", CommandSiteLocationType.Toolbar);
         public static readonly CommandSiteLocation FileMenu = new CommandSiteLocation("FileMenu", CommandSiteLocationType.Menu);
