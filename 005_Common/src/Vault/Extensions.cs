@@ -35,7 +35,7 @@ namespace Common.Vault
                 var extension = Path.GetExtension(file.Name);
                 if (extension != null)
                 {
-                    return extension.IsExtensionCadFile();
+                    return extension.ToLowerInvariant().IsExtensionCadFile();
                 }
             }
 
