@@ -358,7 +358,14 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
             catch (Exception ex)
             {
                 string sErrorCode = Autodesk.DataManagement.Client.Framework.Library.ExceptionParser.GetErrorCode(ex).Trim();
-                Workflow workflow = COServices.Instance.GetDefaultWorkflow(ConnectionManager.Instance.Connection);
+                Workflow workflow = null;
+                try
+                {
+                    workflow = COServices.Instance.GetDefaultWorkflow(ConnectionManager.Instance.Connection);
+                }
+                catch (Exception)
+                {
+                }
                 // The dialog stays open, and server calls made before the failure are not undone.
                 VDF.Forms.Library.ShowError(ex);
             }
