@@ -475,6 +475,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
                 try
                 {                    
                     DragDropEffects da = m_allRoutingGrid.DoDragDrop(m_allRoutingGridView.GetRow(m_allRoutingGridView.FocusedRowHandle), DragDropEffects.All);                    
+                    m_allRoutingGridDrag = false;
                 }
                 catch(Exception)
                 {
@@ -491,6 +492,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
                 try
                 {
                     DragDropEffects da = m_activeRoutingGridControl.DoDragDrop(m_activeRoutingGridView.GetRow(m_activeRoutingGridView.FocusedRowHandle), DragDropEffects.All);
+                    m_activatedRoutingGridDrag = false;
                 }
                 catch(Exception )
                 {
