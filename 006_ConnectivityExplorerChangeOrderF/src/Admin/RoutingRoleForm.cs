@@ -52,6 +52,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
             // This shallow copy is taken after sorting. Cancel restores which roles were assigned
             // and their order, not any change to a role object itself.
             m_bakupRoles = new List<Connectivity.Services.ChangeOrder.RoutingRoleDataForGrid>(m_currentRoles);
+            FormClosing += new FormClosingEventHandler(RoutingRoleForm_FormClosing);
         }
         #endregion
         #region Data Members
@@ -387,6 +388,15 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
 
             DialogResult = DialogResult.Cancel;
             Close();
+        }
+
+        private void RoutingRoleForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (DialogResult != DialogResult.OK)
+            {
+                m_currentRoles.Clear();
+                m_currentRoles.AddRange(m_bakupRoles);
+            }
         }
 
         private void m_help_Click(object sender, System.EventArgs e)
