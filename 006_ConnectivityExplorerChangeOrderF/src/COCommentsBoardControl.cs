@@ -388,9 +388,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
             }
             set
             {
-                // The value is always wrapped, even when it is null. The matching node is focused
+                // A non-null value is wrapped; null clears the stored message. The matching node is focused
                 // only when the driver exists, so at design time the message is just stored.
-                m_selectionMessage = new MessageExplorerObject(value);
+                m_selectionMessage = value == null ? null : new MessageExplorerObject(value);
                 if (m_treeListDriver != null)
                 {
                     if (m_selectionMessage != null)
@@ -405,7 +405,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         }
                     }
 
-                    if (SelectedRowMessage != null)
+                    if (SelectedRowMessage != null && m_selectionMessage != null)
                         SelectedRowMessage(m_selectionMessage.Message);   
                 }
             }
@@ -434,7 +434,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
             this.SelectionSet.Objects.Clear();
             this.SelectionSet.Objects.Add(m_selectionMessage);
-            SelectedRowMessage(m_selectionMessage.Message);
+            if (SelectedRowMessage != null)
+                SelectedRowMessage(m_selectionMessage.Message);
         }
         /// <summary>
         /// Occur when the filter is changed by the user
