@@ -177,6 +177,10 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     string desc = m_changeOrder.Description.Replace("\r\n", "\n");
                     m_boxDescription.Text = desc.Replace("\n", "\r\n");
                 }
+                else
+                {
+                    m_boxDescription.Text = string.Empty;
+                }
                 if( m_changeOrder.StateName != null)
                 {
                     // A deadline already in the past becomes the lower bound, so the stored value

@@ -26,14 +26,17 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
         public void Preview_FillsTheTabsOfTheSelectedChangeOrder()
         {
             var item = JobHost.NewItem("PRV-1");
-            ChangeOrder co = JobHost.NewChangeOrder("Preview job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); });
+            ChangeOrder co = JobHost.NewChangeOrder("Preview job", c => { c.ItemIterationIds.Add(item.Id); c.AssociatedItemMasterIds.Add(item.MasterId); c.Description = null; });
+            ChangeOrder described = JobHost.NewChangeOrder("Described", c => c.Description = "Old text");
 
             TabControl tabs = JobHost.Field<TabControl>(JobHost.Preview, "m_tabControl");
             tabs.SelectedIndex = 0;
+            ExplorerApp.Application.ShowPreview(new ChangeOrderExplorerObject(described));
             ExplorerApp.Application.ShowPreview(new ChangeOrderExplorerObject(co));
             COPreviewTabControl preview = (COPreviewTabControl)ExplorerApp.Application.ExplorerForm.PreviewControl;
 
             Assert.Equal("Preview job", JobHost.Field<TextBox>(preview.GeneralControl, "m_txtTitle").Text);
+            Assert.Equal("", JobHost.Field<TextBox>(preview.GeneralControl, "m_boxDescription").Text);
             tabs.SelectedIndex = 1;
             Assert.Equal(new[] { item.MasterId }, preview.RecordsTabControl.ItemRevList.Select(r => r.MasterID));
             tabs.SelectedIndex = 4;
