@@ -716,9 +716,11 @@ namespace Connectivity.Explorer.ChangeOrderFW
          }
 
          // This guard stops a second populate from starting while one is in progress. It is
-         // cleared only in the PopulateComplete handler, so if the driver never raises that event,
-         // later populates are skipped.
+         // cleared in the PopulateComplete handler, or here if loading throws, so if the driver
+         // never raises that event, later populates are skipped.
          m_isPopulating = true;
+         try
+         {
             PropertyProvider cachedProvider = Connectivity.Explorer.Framework.ExplorerApp.PropertyManager.GetProviderCache(typeof(ICOAssociatedRecord));
          m_coAssociatedRecordsGridDriver.SetContext(cachedProvider, null, true);
          if (cachedProvider != null)
@@ -732,6 +734,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
          List<ICOAssociatedRecord> records = currentViewer.GetAssociatedRecords(m_currentCO, m_associatedCORecords, m_forceRefresh);
          m_coAssociatedRecordsGridDriver.AddObjects(records);
             m_coAssociatedRecordsGridDriver.Apply();
+         }
+         catch
+         {
+            m_isPopulating = false;
+            throw;
+         }
       }
 
       #region Task #18241: Adding Item-related User Defined Properties
