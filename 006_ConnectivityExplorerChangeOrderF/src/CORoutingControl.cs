@@ -242,12 +242,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 // Later sorts record the focused row object before the order changes. This relies
                 // on m_routingList holding the rows in the order that matched the row handles
                 // before this sort.
-                this.routingMemberGridView.BeginSelection();
                 int focusPos = this.routingMemberGridView.FocusedRowHandle;
                 // FocusedRowHandle is negative when no data row is focused, and then no row is
                 // remembered.
                 if (focusPos >= 0)
                 {
+                    this.routingMemberGridView.BeginSelection();
                     m_focusRow = m_routingList[focusPos];
                 }
                 m_routingList.Clear();
@@ -275,6 +275,13 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 }
                 this.routingMemberGridView.EndSelection();
                 m_focusRow = null;
+            }
+            else if (m_routingList.Count == 0)
+            {
+                for (int i = 0; i < this.routingMemberGridView.RowCount; i++)
+                {
+                    m_routingList.Add(this.routingMemberGridView.GetRow(i) as RoutingDataForGrid);
+                }
             }
         }
 
@@ -349,7 +356,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         private void m_routingComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             // check to see if we even need to bother with this event
-            if (m_selectedRouting.Name == m_routingComboBox.Text)
+            if (m_selectedRouting != null && m_selectedRouting.Name == m_routingComboBox.Text)
             {
                 return;
             }
