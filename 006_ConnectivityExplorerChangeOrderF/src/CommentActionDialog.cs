@@ -416,6 +416,7 @@ public class CommentActionDialog : ExplorerDialog
             if (m_commentActionControl.Mode == CommentActionControl.OpenMode.READONLY_MODE)
             {
                 this.DialogResult = DialogResult.Cancel;
+                return;
             }
 
             // Setting DialogResult on a modal dialog closes it, so invalid e-mail data ends the

@@ -40,6 +40,13 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
                 board.CreateMessage(reply.Message);
                 board.AddMessageEmail(reply.MessageEmail);
 
+                CommentActionDialog view = new CommentActionDialog { Message = parent };
+                view.Mode = CommentActionControl.OpenMode.READONLY_MODE;
+                using (new DialogScript(new Action<Form>[] { shown => JobHost.Field<Button>(shown, "m_OkButton").PerformClick() }))
+                {
+                    Assert.Equal(DialogResult.Cancel, view.ShowDialog());
+                }
+
                 CommentActionDialog edit = new CommentActionDialog { Message = parent };
                 edit.Mode = CommentActionControl.OpenMode.EDIT_MODE;
                 Assert.Equal(Resource.IDS_ADDCOMMENTSDIALOG_EDIT, edit.Text);
