@@ -149,9 +149,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 }
             }
 
-            // Role definitions are built only once per control. Clear does not empty
-            // m_RoutingRoleDefGrid, so a later call with other definitions or another mode keeps
-            // the first set.
+            // Role definitions are built only once until Clear empties m_RoutingRoleDefGrid, so a
+            // later call without Clear, with other definitions or another mode, keeps the first set.
             if (m_RoutingRoleDefGrid.Count == 0)
             {
                 foreach (RoutingRoleDef def in defs)
@@ -193,13 +192,15 @@ namespace Connectivity.Explorer.ChangeOrderFW
         /// </summary>
         public void Clear()
         {
-            // The working lists are emptied, but the original snapshot, original member ids and
-            // role definitions are kept. m_userList is the caller's list, so clearing it empties
+            // The working lists, original snapshot and role definitions are emptied, but the
+            // original member ids are kept. m_userList is the caller's list, so clearing it empties
             // that list too. Only the available grid is refreshed.
             m_coList.Clear();
             m_routingList.Clear();
             m_addMembers.Clear();
             m_deleteMembers.Clear();
+            m_orgRoleMap.Clear();
+            m_RoutingRoleDefGrid.Clear();
             m_userList.Clear();
             m_coList.Clear();
             m_coParticipantsGridView.RefreshData();
@@ -440,8 +441,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
             {
                 bool noRoleChanges = false;
 
-                // The snapshot is taken only on the first call. Clear does not empty m_orgRoleMap,
-                // so a reused control keeps diffing against the first members loaded.
+                // The snapshot is taken only on the first call after construction or Clear, which
+                // empties m_orgRoleMap.
                 if (m_orgRoleMap.Count == 0)
                 {
                     noRoleChanges = true;
