@@ -323,7 +323,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
                 // At least one role must remain. Example: 3 roles, delete one, 2 remain and Delete
                 // stays enabled; 2 roles leave 1 and it is disabled.
-                deleteButton.Enabled = selectedRolesGridView.RowCount > 1;
+                deleteButton.Enabled = false;
+                ConfigureDeleteButton();
             }
         }
 
