@@ -1124,7 +1124,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 return;
             }
 
-            //Subscribe on the SelectedIndexChanged event when the opening of the grouping is completed (TComm 15696) 
+            //Subscribe on the SelectedIndexChanged event when the opening of the grouping is completed 
             m_tabControl.SelectedIndexChanged += new EventHandler(m_tabControl_SelectedIndexChanged);
 
             //Create extension tab pages
@@ -1201,7 +1201,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             }
         }
 
-        //handle the selected tab changed key (TCom 15696)
+        //handle the selected tab changed key
         void m_tabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
             int iTag = m_tabControl.SelectedIndex;

@@ -107,7 +107,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
       private bool m_blnDirty = false;
       private bool m_subscribedToClose = false;
-      #region Task #18241: Adding Item-related User Defined Properties
+      #region Adding Item-related User Defined Properties
       private bool m_initialized = false;
       private bool m_forceRefresh = false;
       private bool m_isPopulating = false;
@@ -118,17 +118,17 @@ namespace Connectivity.Explorer.ChangeOrderFW
       #endregion
       private System.Windows.Forms.Button AddButton;
       private System.Windows.Forms.Button RemoveButton;
-      #region Task #18536: Items Tab UI Changes
+      #region Items Tab UI Changes
       private System.Windows.Forms.ComboBox m_providersComboBox;
       private Boolean m_recordDataChanged = false;
       private Label label1;
       private ICOAssociatedRecordViewer m_currentViewer = null;
       private ICOAssociatedRecordViewer m_allRecordsViewer = null;
       #endregion
-      #region UI Upgrade for TFS task #24156
+      #region UI Upgrade
       private PopupMessageBar m_popupMessageBar = null; // message bar control
       #endregion
-      #region Restricted Editing Support in CO related to TFS task #25351
+      #region Restricted Editing Support in CO
       private bool m_isEditAllowedInApprovedCO = false;
       #endregion
       private CORecordsTabControlGridDriver m_coAssociatedRecordsGridDriver;
@@ -151,19 +151,19 @@ namespace Connectivity.Explorer.ChangeOrderFW
          m_coAssociatedRecordsGridDriver = new CORecordsTabControlGridDriver(COAssociatedRecordsGrid, SERVICE_NAME);
          COAssociatedRecordsGrid.Tag = m_coAssociatedRecordsGridDriver;
          m_coAssociatedRecordsGridDriver.SelectionSet = m_coAssociatedRecordsSelectionSet;
-         #region Task #18241: Adding Item-related User Defined Properties
+         #region Adding Item-related User Defined Properties
          m_coAssociatedRecordsGridDriver.PopulateComplete += new EventHandler(COAssociatedItemsGridDriver_PopulateComplete);
          COAssociatedRecordsGridView.ValidatingEditor += new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(COAssociatedItemsGridView_ValidatingEditor);
          #endregion
          COAssociatedRecordsGridView.ShowingEditor += new System.ComponentModel.CancelEventHandler(COAssociatedItemsGridView_ShowingEditor);
          COAssociatedRecordsGridView.ShownEditor += new System.EventHandler(COAssociatedRecordsGridView_ShownEditor);
-         #region Task #18241: Adding Item-related User Defined Properties
+         #region Adding Item-related User Defined Properties
          COAssociatedRecordsGridView.CustomRowCellEdit += new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(COAssociatedItemsGridView_CustomRowCellEdit);
          #endregion
-         #region Task #19746: Tooltips are required in CO Items tab
+         #region Tooltips are required in CO Items tab
          COAssociatedRecordsGridView.SelectionChanged += new DevExpress.Data.SelectionChangedEventHandler(COAssociatedItemsGridView_SelectionChanged);
          #endregion
-         #region Task #18241: Adding Item-related User Defined Properties
+         #region Adding Item-related User Defined Properties
          COAssociatedRecordsGridView.CellValueChanging += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(COAssociatedItemsGridView_CellValueChanging);
          COAssociatedRecordsGridView.FocusedColumnChanged += new FocusedColumnChangedEventHandler(COAssociatedItemsGridView_FocusedColumnChanged);
          #endregion
@@ -319,14 +319,14 @@ namespace Connectivity.Explorer.ChangeOrderFW
             // a single subscription.
             if ((m_currentCO == null) && (value != null))
             {
-               #region Task #18241: Adding Item-related User Defined Properties
+               #region Adding Item-related User Defined Properties
                ExplorerApp.Application.DataChange += new EventHandler<DataChangeEventArgs>(OnDataChange);
                #endregion
             }
             m_currentCO = value;
          }
       }
-      #region Task #18241: Adding Item-related User Defined Properties
+      #region Adding Item-related User Defined Properties
       public Dictionary<string, object> UpdatedPropertyHash
       {
          get
@@ -401,7 +401,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
      
 
-      #region Task #18241: Adding Item-related User Defined Properties
+      #region Adding Item-related User Defined Properties
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public Dictionary<string, object> EditedPropertyHash
       {
@@ -416,7 +416,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
       }
       #endregion
 
-      #region Task #18536: Items Tab UI Changes
+      #region Items Tab UI Changes
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public Boolean RecordDataChanged
       {
@@ -490,7 +490,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
          }
       }
 
-      #region TFS task #21798
+      #region Clear
       public void Clear()
       {
          // if tab is not initialized, all the items should be cleared already
@@ -510,7 +510,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
       #region Private methods
 
-      #region Restricted Editing Support in CO related to TFS task #25351
+      #region Restricted Editing Support in CO
       /// <summary>
       /// Whether to set the editing mode in the associated items for current user in current approved CO. 
       /// </summary>
@@ -554,7 +554,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                //get all associated records stored in the database, forceRefresh is true.
                m_allRecordsViewer.GetAssociatedRecords(m_currentCO, m_associatedCORecords, m_forceRefresh);
 
-               #region Task #18536: Items Tab UI Changes
+               #region Items Tab UI Changes
                //reset the list.
                m_originalRecordIDs[RecordType.File] = new List<long>();
                m_originalRecordIDs[RecordType.Item] = new List<long>();
@@ -575,7 +575,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                }
                #endregion
 
-               #region Restricted Editing Support in CO related to TFS task #25351
+               #region Restricted Editing Support in CO
                // The permission check runs only once per initialization. Clear must be called for
                // the check to run again for another request.
                m_isEditAllowedInApprovedCO = this.IsRestrictedEditAllowedForCurrentUser();
@@ -728,7 +728,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             cachedProvider.ReloadDefinitions();
          }
 
-         this.ConfigureUI(m_mode); //Task #18241: Adding Item-related User Defined Properties
+         this.ConfigureUI(m_mode);
 
          //no caching, get them from db each time the current view changes.
          List<ICOAssociatedRecord> records = currentViewer.GetAssociatedRecords(m_currentCO, m_associatedCORecords, m_forceRefresh);
@@ -742,7 +742,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
          }
       }
 
-      #region Task #18241: Adding Item-related User Defined Properties
+      #region Adding Item-related User Defined Properties
       private void ConfigItemRelatedProperties(ComponentMode mode)
       {
          PropertyProvider itemRelatedUDPProvider = GetItemRelatedUDPProvider();
@@ -967,7 +967,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             Populate();
          }
       }
-      #region Task #18536: Items Tab UI Changes
+      #region Items Tab UI Changes
       public void AddRecords()
       {
          if (m_currentViewer == null)
@@ -1022,7 +1022,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
          ExplorerApp.Application.DataChange -= new EventHandler<DataChangeEventArgs>(OnDataChange);
       }
       #endregion
-      #region Restricted Editing Support in CO related to TFS task #25351
+      #region Restricted Editing Support in CO
       /// <summary>
       /// Whether to set restricted editing mode for current user.
       /// </summary>
@@ -1037,14 +1037,14 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
       private void AddButton_Click(object sender, EventArgs e)
       {
-         #region Task #18536: Items Tab UI Changes
+         #region Items Tab UI Changes
          AddRecords();
          #endregion
       }
 
       private void RemoveButton_Click(object sender, EventArgs e)
       {
-         #region Task #18536: Items Tab UI Changes
+         #region Items Tab UI Changes
          if (m_currentViewer == null)
          {
             return;
@@ -1095,7 +1095,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             OnRecordsChanged(itemRevList, fileVersionList);   // notify all interested parties about change in records
          }
       }
-      #region Task #18241: Adding Item-related User Defined Properties
+      #region Adding Item-related User Defined Properties
       private bool ValidateCell(PropertyDefinition propDef, Type valueType, object editValue)
       {
          // The value is validated by parsing its text form with the current culture. A null value
@@ -1217,7 +1217,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
          IExplorerObject obj = m_coAssociatedRecordsGridDriver.GetFocusedObject();
          // Files have no editable custom fields, so editing is blocked on file rows.
          if (obj is COAssociatedRecordFile)
-         { // TFS Task #25218
+         {
             e.Cancel = true;
          }
       }
@@ -1231,7 +1231,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             editor.ForeColor = ForeColor;
          }
       }
-      #region Task #18241: Adding Item-related User Defined Properties
+      #region Adding Item-related User Defined Properties
       private PropertyProvider GetItemRelatedUDPProvider()
       {
             MultiPropertyProvider multiProvider = Connectivity.Explorer.Framework.ExplorerApp.PropertyManager.GetProviderCache(typeof(ICOAssociatedRecord)) as MultiPropertyProvider;
@@ -1313,7 +1313,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                string restoreKey = itemRecord.CurrentItemRev.MasterID.ToString() + " " + propDef.SystemName;
                if (m_editedPropertyHash.ContainsKey(restoreKey))
                {
-                  //some time editor continuously saved editing value, though user didn't edit the value. 18692
+                  //some time editor continuously saved editing value, though user didn't edit the value.
                   m_editedPropertyHash[restoreKey] = e.Value;
                }
                else
@@ -1438,12 +1438,11 @@ namespace Connectivity.Explorer.ChangeOrderFW
          }
       }
       #endregion
-      #region Task #19746: Tooltips are required in CO Items tab
+      #region Tooltips are required in CO Items tab
       private void COAssociatedItemsGridView_SelectionChanged(object sender, SelectionChangedEventArgs e)
       {
          if (m_mode == ComponentMode.EDIT_MODE)
          {
-            // TFS task #21816
             if (CurrentCO.StateName != "Closed" &&
                 CurrentCO.StateName != "Cancelled" &&
                 (CurrentCO.StateName != "Approved" || m_isEditAllowedInApprovedCO))
@@ -1462,7 +1461,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
          m_blnDirty = true;
       }
       #endregion
-      #region Task #18241: Adding Item-related User Defined Properties
+      #region Adding Item-related User Defined Properties
       private void OnDataChange(object sender, DataChangeEventArgs e)
       {
          if ((CurrentCO == null) || (m_associatedCORecords == null) )
@@ -1517,7 +1516,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
          List<long> iterationIds = new List<long>();
          List<long> fileRevIDs = new List<long>();
 
-         #region TFS task #21798 Item Lifecycle propogation
+         #region Item Lifecycle propogation
          // For open requests, the ids come from the update notifications. For closed or cancelled
          // requests, the ids are reloaded from the request stored in the database, because the
          // request does not propagate newer iterations in those states.

@@ -466,7 +466,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             int idx = -1;
             int itemToSelect = -1;
 
-            // Mantis 4557: sort the list 
+            // sort the list 
             routingList.Sort(delegate(Routing x, Routing y)
                 {
                     return string.Compare(x.Name, y.Name, true, System.Globalization.CultureInfo.InvariantCulture);
@@ -517,7 +517,6 @@ namespace Connectivity.Explorer.ChangeOrderFW
         {
             RoutingMembers dataSet = m_CODataMgr.GetRoutingMembersByRoutingId(routingId);
             GetRoutingMembersById(dataSet.Members, dataSet.RoleDefs);
-            // Mantis: 0004785
             // if this form is new then we need to update the grid
             m_allMembers = dataSet;
             RefreshData(m_allMembers);

@@ -211,7 +211,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             }
             catch (Exception e)
             {
-                // Based on Issue 189, we cannot dettermine the attachments for a CO have become unavailable. 
+                // We cannot dettermine the attachments for a CO have become unavailable. 
                 // so try to catch the error code "180", and will show the WFA message for user checking and attaching "reachable" files 
 
                 string errorCode = VltExceptionParser.GetErrorCode(e).Trim();

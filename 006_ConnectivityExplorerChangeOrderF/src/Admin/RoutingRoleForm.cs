@@ -325,7 +325,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
             m_availableRoleGrid.DataSource = m_availableRoles;
             if (m_currentRoles.Count == 0)
             {
-                //Workaround for bug 112123 -a bug in DevExpress control https://www.devexpress.com/Support/Center/Question/Details/A2649
+                //Workaround for a bug in DevExpress control https://www.devexpress.com/Support/Center/Question/Details/A2649
                 m_selectedRoleGrid.DataSource = m_availableRoles;
                 m_selectedRoleGrid.DataSource = null;
             }
