@@ -204,14 +204,14 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
 
         public IEnumerator<IProperty> GetEnumerator()
         {
-            return _properties.Cast<IProperty>().GetEnumerator();
+            return _properties.GetEnumerator();
         }
 
         public IEnumerable<IProperty> Properties
         {
             get
             {
-                return _properties.Cast<IProperty>();
+                return _properties;
             }
         }
 

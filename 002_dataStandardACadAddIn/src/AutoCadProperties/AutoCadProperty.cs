@@ -601,7 +601,7 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
         private string GetLocalizedString(string id)
         {
             if (_uIlocalization == null) return null;
-            return _uIlocalization.UIString.ContainsKey(id) ? _uIlocalization.UIString[id] : (string)null;
+            return _uIlocalization.UIString.ContainsKey(id) ? _uIlocalization.UIString[id] : null;
         }
 
 

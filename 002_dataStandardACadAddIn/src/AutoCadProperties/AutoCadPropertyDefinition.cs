@@ -185,15 +185,15 @@ namespace dataStandard.ACadAddIn.AutoCadProperties
         private bool ValidateRequiresValue(object requiresValue, object value)
         {
             bool valid = true;
-            bool bRequiresValueSuccessfullyParsed;
+            bool bRequiresValue;
 
-            if (!Boolean.TryParse(requiresValue.ToString(), out bRequiresValueSuccessfullyParsed))
+            if (!Boolean.TryParse(requiresValue.ToString(), out bRequiresValue))
             {
                 valid = VaultPowerShell.Instance().ValidatePScriptRequiresValue(requiresValue);
             }
             else
             {
-                if ((bRequiresValueSuccessfullyParsed))
+                if ((bRequiresValue))
                 {
                     if (value == null || string.IsNullOrEmpty(value.ToString().Trim()))
                         valid =false;

@@ -60,16 +60,16 @@ namespace dataStandard.ACadAddIn.EventHandlers
 
         protected override bool DoPostMyViewStuff()
         {
-            var photoSketchViewModel = _myViewDialog.ViewModel as MainViewModel;
-            if (photoSketchViewModel != null)
+            var mainViewModel = _myViewDialog.ViewModel as MainViewModel;
+            if (mainViewModel != null)
             {
-                WriteCategoryPropertiesToXmlFile(photoSketchViewModel);
-                photoSketchViewModel.ExecutePostCloseDialogFunction();
+                WriteCategoryPropertiesToXmlFile(mainViewModel);
+                mainViewModel.ExecutePostCloseDialogFunction();
             }
 
             _autocadProperties.Save();
             _database.SummaryInfo = _autocadProperties.SummaryInfo;
-            photoSketchViewModel?.CleanUp();
+            mainViewModel?.CleanUp();
 
             return true;
         }
@@ -140,20 +140,20 @@ namespace dataStandard.ACadAddIn.EventHandlers
 
         protected override bool DoPostMyViewStuff()
         {
-            var photoSketchViewModel = _myViewDialog.ViewModel as MainViewModel;
-            if (photoSketchViewModel != null && !EditMode)
+            var mainViewModel = _myViewDialog.ViewModel as MainViewModel;
+            if (mainViewModel != null && !EditMode)
             {
-                WriteCategoryPropertiesToXmlFile(photoSketchViewModel);
+                WriteCategoryPropertiesToXmlFile(mainViewModel);
                 // Document numbers are generated only for new drawings, so an edit keeps the
                 // existing ones.
-                GenerateNumbers(photoSketchViewModel);
-                photoSketchViewModel.ExecutePostCloseDialogFunction();
+                GenerateNumbers(mainViewModel);
+                mainViewModel.ExecutePostCloseDialogFunction();
             }
             // The folder is created first so the new file has a place to go, even when the save is
             // then refused.
             if (!Directory.Exists(_autocadPathAndFileNameHandler.Path))
             {
-                DirectoryInfo di = Directory.CreateDirectory(_autocadPathAndFileNameHandler.Path);
+                Directory.CreateDirectory(_autocadPathAndFileNameHandler.Path);
             }
             // Existing files are never overwritten for new drawings. The alert and false stop the
             // save before any properties are written.
@@ -167,7 +167,7 @@ namespace dataStandard.ACadAddIn.EventHandlers
             // summary.
             _autocadProperties.Save();
             _database.SummaryInfo = _autocadProperties.SummaryInfo;
-            photoSketchViewModel?.CleanUp();
+            mainViewModel?.CleanUp();
 
             return true;
         }

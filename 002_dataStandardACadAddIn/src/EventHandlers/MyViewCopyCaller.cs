@@ -59,7 +59,7 @@ namespace dataStandard.ACadAddIn.EventHandlers
             // does directory exist?
             if (!Directory.Exists(_autocadPathAndFileNameHandler.Path))
             {
-                DirectoryInfo di = Directory.CreateDirectory(_autocadPathAndFileNameHandler.Path);
+                Directory.CreateDirectory(_autocadPathAndFileNameHandler.Path);
             }
 
             // check for file existence before saving

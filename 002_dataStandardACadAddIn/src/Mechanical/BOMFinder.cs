@@ -17,7 +17,7 @@ namespace dataStandard.ACadAddIn.Mechanical
         public bool HasBOM()
         {
 
-            dynamic oMechanicalAddIn = Application.AcadApplication;
+            dynamic oAcadApp = Application.AcadApplication;
 
             dynamic oMcadSymbolBbMgr;
             
@@ -25,7 +25,7 @@ namespace dataStandard.ACadAddIn.Mechanical
             // later member calls reach the caller.
             try
             {
-                oMcadSymbolBbMgr = oMechanicalAddIn.GetInterfaceObject("SymBBAuto.McadSymbolBBMgr");
+                oMcadSymbolBbMgr = oAcadApp.GetInterfaceObject("SymBBAuto.McadSymbolBBMgr");
             }
             catch (Exception e)
             {

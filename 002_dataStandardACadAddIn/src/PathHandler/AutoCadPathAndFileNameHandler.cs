@@ -46,7 +46,7 @@ namespace dataStandard.ACadAddIn.PathHandler
 
         #region Constructor
         public AutoCadPathAndFileNameHandler(Document doc,
-            IPropertyDefinitionInformation invPropDefs,
+            IPropertyDefinitionInformation propDefs,
             string sInitialPath, string sInitialFileName, bool editMode, bool copyMode)
         {
             Log.DebugFormat("Enter GenerateFilenameAndPath. sInitialPath={0}", sInitialPath);
@@ -58,7 +58,7 @@ namespace dataStandard.ACadAddIn.PathHandler
                 if (doc == null)
                     throw new ArgumentNullException("doc");
 
-                _autocadPropertyDefinitionInformation = invPropDefs;
+                _autocadPropertyDefinitionInformation = propDefs;
                 _bEditMode = editMode;
                 _copyMode = copyMode;
 
@@ -128,7 +128,7 @@ namespace dataStandard.ACadAddIn.PathHandler
         }
         #endregion
         #region ViewModel Methods
-        void PropertiesValidChanged(AutoCadProperties.AutoCadProperties autoCadProperty)
+        void PropertiesValidChanged(AutoCadProperties.AutoCadProperties autoCadProperties)
         {
             OnPropertyChanged("FileName");
             OnPropertyChanged("Path");

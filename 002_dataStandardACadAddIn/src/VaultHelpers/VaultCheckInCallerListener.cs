@@ -20,7 +20,7 @@ namespace dataStandard.ACadAddIn.VaultHelpers
             _document = document;
             // UserData is a Hashtable, so a second listener for the same document throws on this
             // duplicate key.
-            _document.UserData.Add("checkInCall",this);
+            _document.UserData.Add(CSPerDocConsts.CheckInCalledVarName,this);
             _document.CommandWillStart +=
                 Document_CommandWillStart;
             _document.ModelessOperationWillStart +=
@@ -38,16 +38,16 @@ namespace dataStandard.ACadAddIn.VaultHelpers
 
         private void Document_CommandWillStart(object sender, CommandEventArgs e)
         {
-            IsCheckInCalledBeforeSave(e.GlobalCommandName);
+            NoteCheckInCalledBeforeSave(e.GlobalCommandName);
         }
 
         private void Document_ModelessOperationWillStart(
             object sender, ModelessOperationEventArgs e)
         {
-            IsCheckInCalledBeforeSave(e.Context);
+            NoteCheckInCalledBeforeSave(e.Context);
         }
 
-        private void IsCheckInCalledBeforeSave(string command)
+        private void NoteCheckInCalledBeforeSave(string command)
         {
             // Substring and case-sensitive match, so any command or context name containing
             // VLTCHECKIN counts.
