@@ -142,7 +142,7 @@ namespace dataStandard.InvAddIn
             }
         }
 
-        private void PropertiesValidChanged(IPropertyCollection inventorProperty)
+        private void PropertiesValidChanged(IPropertyCollection propertyCollection)
         {
             OnPropertyChanged(@"FileName");
             OnPropertyChanged(@"Path");

@@ -175,41 +175,41 @@ namespace dataStandard.InvAddIn
                 return initialValue;
             }
 
-            string sJok = initialValue.ToString();
+            string result = initialValue.ToString();
 
             try
             {
-                int posLeft = sJok.IndexOf('{');
-                int posRight = sJok.IndexOf('}');
+                int posLeft = result.IndexOf('{');
+                int posRight = result.IndexOf('}');
                 string prevString = null; 
                 // The loop ends when no braces are left, when the first '}' comes before the first
                 // '{', or when a pass changes nothing. Any exception ends it and returns the
                 // string as substituted so far.
-                while (posLeft != -1 && posRight != -1 && posRight > posLeft && prevString != sJok)
+                while (posLeft != -1 && posRight != -1 && posRight > posLeft && prevString != result)
                 {
-                    prevString = sJok;
+                    prevString = result;
 
                     string repl = null;
-                    string parsedString = sJok.Substring(posLeft, posRight - posLeft+1);
+                    string parsedString = result.Substring(posLeft, posRight - posLeft+1);
 
                     if (parsedString.StartsWith(PropTag))
                     {
-                        string serviceName = null;
+                        string propertyName = null;
                         string memberName = null;
-                        string url = parsedString.Substring(PropTag.Length).TrimEnd('}');
-                        if (url.StartsWith("["))       // service name at front
+                        string tagBody = parsedString.Substring(PropTag.Length).TrimEnd('}');
+                        if (tagBody.StartsWith("["))       // name in brackets at front
                         {
                             int index;
-                            if ((index = url.LastIndexOf("]")) != -1)      // find tag at the end
+                            if ((index = tagBody.LastIndexOf("]")) != -1)      // find tag at the end
                             {
                                 // LastIndexOf means the name runs to the last ']', so
                                 // "[A]B].Value" yields the name "A]B". The +2 skips both brackets,
                                 // leaving ".Value".
-                                serviceName = url.Substring(1, index - 1);
-                                url = url.Substring(serviceName.Length + 2);
-                                if (url.StartsWith("."))
+                                propertyName = tagBody.Substring(1, index - 1);
+                                tagBody = tagBody.Substring(propertyName.Length + 2);
+                                if (tagBody.StartsWith("."))
                                 {
-                                    memberName = url.Substring(1);
+                                    memberName = tagBody.Substring(1);
                                 }
                             }
                         }
@@ -217,9 +217,9 @@ namespace dataStandard.InvAddIn
                         // case-sensitively, and only against properties already in _properties.
                         // Definitions created earlier in the same pass can be referenced; later
                         // ones cannot. "{Prop[Title].Value}-A" with Title "Shaft" gives "Shaft-A".
-                        if (serviceName != null && memberName == "Value")
+                        if (propertyName != null && memberName == "Value")
                         {
-                            IProperty param = _properties.FirstOrDefault(p => p.Name == serviceName);
+                            IProperty param = _properties.FirstOrDefault(p => p.Name == propertyName);
                             if (param != null)
                             {
                                 repl = param.Value.ToString();
@@ -236,18 +236,18 @@ namespace dataStandard.InvAddIn
                     else if (parsedString.StartsWith(UIStringTag))
                     {
                         int indexOf;
-                        string serviceName = null;
-                        string url = parsedString.Substring(UIStringTag.Length).TrimEnd('}');
-                        if (url.StartsWith("["))       // service name at front
+                        string uiStringKey = null;
+                        string tagBody = parsedString.Substring(UIStringTag.Length).TrimEnd('}');
+                        if (tagBody.StartsWith("["))       // name in brackets at front
                         {
-                            if ((indexOf = url.LastIndexOf("]")) != -1)      // find tag at the end
+                            if ((indexOf = tagBody.LastIndexOf("]")) != -1)      // find tag at the end
                             {
-                                serviceName = url.Substring(1, indexOf - 1);
+                                uiStringKey = tagBody.Substring(1, indexOf - 1);
                                 // A missing key or null localization gives no replacement, so the
                                 // rest of the string is truncated.
-                                if (_uIlocalization != null && _uIlocalization.UIString.ContainsKey(serviceName))
+                                if (_uIlocalization != null && _uIlocalization.UIString.ContainsKey(uiStringKey))
                                 {
-                                    repl = _uIlocalization.UIString[serviceName];
+                                    repl = _uIlocalization.UIString[uiStringKey];
                                 }
                             }
                         }
@@ -257,18 +257,18 @@ namespace dataStandard.InvAddIn
                     // so later text and tags are lost. "X-{Prop[Missing].Value}-A" becomes "X-".
                     // If repl is the tag itself, the string is unchanged, prevString stops the
                     // loop, and the tag stays.
-                    sJok = !string.IsNullOrEmpty(repl) ? 
-                        sJok.Replace(parsedString, repl) :  // there was a replacement
-                        sJok.Remove(posLeft);               // no replacement: delete to avoid loop
-                    posLeft = sJok.IndexOf('{');
-                    posRight = sJok.IndexOf('}');
+                    result = !string.IsNullOrEmpty(repl) ? 
+                        result.Replace(parsedString, repl) :  // there was a replacement
+                        result.Remove(posLeft);               // no replacement: delete to avoid loop
+                    posLeft = result.IndexOf('{');
+                    posRight = result.IndexOf('}');
                 }
             }
             catch (System.Exception ex)
             {
                 log.ErrorFormat("Exception in InventorProperties.EvaluateInitialValue: {0}", ex.Message);
             }
-            return sJok;
+            return result;
         }
 
         private void CreateCustomPropertiesForNotExistingProperties(IPropertyDefinitionInformation propDefs, IPathAndFileNameHandler pathAndFileNameHandler)

@@ -36,7 +36,7 @@ namespace dataStandard.InvAddIn
         /// <summary>
         /// Stays empty when the document has no SkipForProperties element.
         /// </summary>
-        private string _sSkipForProperties = string.Empty; // fill from InventorPropertyDefinitionInformation.xml
+        private string _sSkipForProperties = string.Empty; // fill from Inventor.cfg
 
         /// <summary>
         /// Path, file name and supported type settings stay null when their element is missing.
@@ -61,7 +61,7 @@ namespace dataStandard.InvAddIn
         }
 
         /// <summary>
-        /// Vault Properties as defined in InventorPropertyDefinitionInformation.xml
+        /// Vault Properties as defined in Inventor.cfg
         /// </summary>
         public IDictionary<string, IPropertyDefinition> Definitions { get { return _propDefs; } }
 
@@ -96,7 +96,7 @@ namespace dataStandard.InvAddIn
 
         private void FillPropertyDefinitionsFromConfigFile(XmlDocument xmlDoc)
         {
-            // fill settings from config file InventorPropertyDefinitionInformation.xml
+            // fill settings from config file Inventor.cfg
             try
             {
                 // test root node Configuration as XmlElement

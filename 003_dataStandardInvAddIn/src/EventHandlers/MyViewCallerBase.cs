@@ -207,8 +207,8 @@ namespace dataStandard.InvAddIn.EventHandlers
     {
       try
       {
-        EDMSecurityProxy edmServiceProxy = new EDMSecurityProxy();
-        securityInfo = edmServiceProxy.SecurityInfo;
+        EDMSecurityProxy edmSecurityProxy = new EDMSecurityProxy();
+        securityInfo = edmSecurityProxy.SecurityInfo;
         _vaultServices = new VaultServices(securityInfo);
       }
       catch (Exception ex)

@@ -145,9 +145,9 @@ namespace dataStandard.InvAddIn.EventHandlers
             }
 
             // This runs after both confirm and cancel, and only for a multi-select view model.
-            if (_myViewDialog.ViewModel is UI.ViewModel.MultiSelectViewModel mvmultiViewModel)
+            if (_myViewDialog.ViewModel is UI.ViewModel.MultiSelectViewModel multiSelectViewModel)
             {
-                mvmultiViewModel.CleanUp();
+                multiSelectViewModel.CleanUp();
             }
 
             return returnValue;

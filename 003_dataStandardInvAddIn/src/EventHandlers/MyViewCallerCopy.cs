@@ -119,8 +119,7 @@ namespace dataStandard.InvAddIn.EventHandlers
       {
         return false;
       }
-      bool copyDrawings = _nameValueMap.GetItem<bool>("CopyDrawings");
-      return copyDrawings;
+      return _nameValueMap.GetItem<bool>("CopyDrawings");
     }
 
     protected override bool ShouldSkipMyView()

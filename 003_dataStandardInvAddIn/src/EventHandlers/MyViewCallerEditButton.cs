@@ -119,15 +119,13 @@ namespace dataStandard.InvAddIn.EventHandlers
         false,
         false);
 
-      var aPropertyCollection = new InventorProperties(
+      _inventorProperties = new InventorProperties(
           _inventorDocument,
           InventorPropertyDefinitionInformation.Instance,
           _inventorPathAndFileNameHandler,
           UIlocalization,
           _editMode,
           false);
-
-      _inventorProperties = aPropertyCollection;
 
       _inventorPathAndFileNameHandler.PropertyCollection = _inventorProperties;
     }

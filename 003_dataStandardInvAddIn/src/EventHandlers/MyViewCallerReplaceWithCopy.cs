@@ -116,8 +116,7 @@ namespace dataStandard.InvAddIn.EventHandlers
                 return false;
             }
             
-            var result = _nameValueMap.GetItem<bool>("CopyDrawings");
-            return result;
+            return _nameValueMap.GetItem<bool>("CopyDrawings");
         }
 
         protected override bool ShouldSkipMyView()

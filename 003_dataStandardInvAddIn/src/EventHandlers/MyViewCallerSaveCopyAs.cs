@@ -111,9 +111,8 @@ namespace dataStandard.InvAddIn.EventHandlers
                 _inventorDocument, InventorPropertyDefinitionInformation.Instance, _initialPath, _editMode, false, true, false);
             
             _inventorPathAndFileNameHandler.OriginalFullFileName = _inventorDocument.FullFileName;
-            var def = new InventorProperties(_inventorDocument, InventorPropertyDefinitionInformation.Instance,
+            _inventorProperties = new InventorProperties(_inventorDocument, InventorPropertyDefinitionInformation.Instance,
                 _inventorPathAndFileNameHandler, UIlocalization, true, false);
-            _inventorProperties = def;
             _inventorPathAndFileNameHandler.PropertyCollection = _inventorProperties;
             // Must run after _inventorProperties is assigned, since it adds to that collection; it
             // also fills _translatorAddIns, which the format lookups below rely on.

@@ -138,8 +138,8 @@ namespace dataStandard.InvAddIn.EventHandlers
                     return;
                 }
 
-                var number = new VaultNumberGenerator(multiSelectViewModel.VaultServices, numSchCtrl);
-                var generatedNumber = number.GenerateFileNumber();
+                var numberGenerator = new VaultNumberGenerator(multiSelectViewModel.VaultServices, numSchCtrl);
+                var generatedNumber = numberGenerator.GenerateFileNumber();
 
                 if (!string.IsNullOrEmpty(generatedNumber))
                 {

@@ -92,8 +92,7 @@ namespace dataStandard.InvAddIn.InventorHelpers
         {
             string fileExtension = null;
 
-            Inventor._Document invDocument = document;
-            switch (invDocument.DocumentType)
+            switch (document.DocumentType)
             {
                 case Inventor.DocumentTypeEnum.kAssemblyDocumentObject:
                     fileExtension = ".iam";

@@ -32,9 +32,9 @@ namespace dataStandard.InvAddIn.InventorHelpers
             try
             {
                 exception = null;
-                // Boxing to object first lets the cast compile for any T. A type mismatch throws,
+                // The indexer returns object, so the cast compiles for any T. A type mismatch throws,
                 // which is caught below.
-                return (T) (object) map[index];
+                return (T) map[index];
             }
             catch (Exception e)
             {

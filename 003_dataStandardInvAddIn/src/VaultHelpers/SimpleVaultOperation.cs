@@ -19,7 +19,7 @@ namespace dataStandard.InvAddIn.VaultHelpers
             {
                 var connection = (Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections.Connection)vaultSecurityInfo.Connection;
                 // The folder is discarded; only the server round trip matters.
-                var dchRoot = connection.WebServiceManager.DocumentService.GetFolderRoot();
+                var rootFolder = connection.WebServiceManager.DocumentService.GetFolderRoot();
             }
             catch (Exception exception)
             {

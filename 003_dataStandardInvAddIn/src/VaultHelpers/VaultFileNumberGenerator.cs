@@ -58,13 +58,13 @@ namespace dataStandard.InvAddIn.VaultHelpers
         {
             // The library is expected beside the host executable, not beside this add-in.
             string path = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
-            string curdir = Path.GetDirectoryName(path);
+            string hostDirectory = Path.GetDirectoryName(path);
             string dllFile = string.Empty;
             // If there is no directory, the empty name makes LoadFrom throw. That exception is
             // logged and null is returned.
-            if (curdir != null)
+            if (hostDirectory != null)
             {
-                dllFile = Path.Combine(curdir, "Connectivity.Common.SharedLibCSharp.dll");
+                dllFile = Path.Combine(hostDirectory, "Connectivity.Common.SharedLibCSharp.dll");
             }
             return dllFile;
         }

@@ -19,9 +19,9 @@ namespace dataStandard.InvAddIn.VaultHelpers
 
         internal VaultGlobalPreferences()
         {
-            string dllFile = @"Autodesk.DataManagement.Client.Framework.Forms";
+            string assemblyName = @"Autodesk.DataManagement.Client.Framework.Forms";
             // The assembly is found by simple name, without a path or extension.
-            Assembly assembly = AssemblyResolver.GetLoadedAssembly(dllFile);
+            Assembly assembly = AssemblyResolver.GetLoadedAssembly(assemblyName);
             if (assembly != null)
             {
                 // The name must match exactly. First throws if no type is named Library, and that
