@@ -91,16 +91,16 @@ namespace CreateObject
             {
                 if (_xDocument.Root != null)
                 {
-                    XElement foundElements = _xDocument.Root.Descendants("DynamicPropertiesCategory")
+                    XElement foundElement = _xDocument.Root.Descendants("DynamicPropertiesCategory")
                         .FirstOrDefault(x => ((string) x.Attribute("Category")).Equals(_categoryName, StringComparison.InvariantCultureIgnoreCase) && ((string)x.Attribute("Type")).Equals(_enitityType, StringComparison.InvariantCultureIgnoreCase));
 
-                    if (foundElements != null)
+                    if (foundElement != null)
                     {
                         // Element order in the file is the display order.
-                        _list.AddRange(foundElements.Elements("DynamicProperty").Select(x => (string) x));
+                        _list.AddRange(foundElement.Elements("DynamicProperty").Select(x => (string) x));
 
                         _hiddenList.AddRange(
-                                foundElements.Elements("DynamicProperty")
+                                foundElement.Elements("DynamicProperty")
                                     .Where(dp => (bool?) dp.Attributes("Hidden").FirstOrDefault() == true)
                                     .Select(a => (string) a));
                     }

@@ -112,10 +112,10 @@ namespace CreateObject.WPF
             // "Part.ipt" gives ".ipt", dot included; a name with no extension gives an empty
             // string.
             var extension = Path.GetExtension(_selectedTemplate.Name);
-            var pName = Prop["_FileExt"];
-            if (pName == null)
+            var extensionProperty = Prop["_FileExt"];
+            if (extensionProperty == null)
                 return;
-            pName.Value = extension;
+            extensionProperty.Value = extension;
         }
     }
 }

@@ -30,8 +30,7 @@ namespace CreateObject.WPF
             {
                 // The path is resolved from the current Name on every access, so Name must be set
                 // first and a new Name changes which file Xaml reads.
-                string vdsCommonConfigurationPath = _vdsConfigurationPath.GetConfigurationFile(_name);
-                return Path.Combine(vdsCommonConfigurationPath);
+                return _vdsConfigurationPath.GetConfigurationFile(_name);
             }
         }
 

@@ -206,15 +206,15 @@ namespace CreateObject.WPF
             {
                 // The category observer is added first and only when a property named "_Category"
                 // exists.
-                var dp = _properties.FirstOrDefault(a => a.Name.Equals("_Category"));
-                if (dp != null)
-                    _observerList.Add(new PropertyObserver<IProperty>(dp).RegisterHandler(a => a.Value,
+                var categoryProperty = _properties.FirstOrDefault(a => a.Name.Equals("_Category"));
+                if (categoryProperty != null)
+                    _observerList.Add(new PropertyObserver<IProperty>(categoryProperty).RegisterHandler(a => a.Value,
                         CategoryHandler));
                 // Every property, the category one too, raises IsValid when its Value changes. The
                 // observers are held in _observerList for the lifetime of this instance.
-                foreach (var propertyObserver in _properties)
-                    _observerList.Add(new PropertyObserver<IProperty>(propertyObserver).RegisterHandler(
-                        propertyChangedEventArg => propertyChangedEventArg.Value, PropertyValidChanged));
+                foreach (var property in _properties)
+                    _observerList.Add(new PropertyObserver<IProperty>(property).RegisterHandler(
+                        p => p.Value, PropertyValidChanged));
             }
             catch (Exception e)
             {

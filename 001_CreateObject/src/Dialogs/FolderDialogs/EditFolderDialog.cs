@@ -9,7 +9,7 @@ namespace CreateObject.Dialogs.FolderDialogs
 {
     public class EditFolderDialog : FolderDialog
     {
-        public EditFolderDialog(long? parentFolder, long folderId) : base(parentFolder, folderId)
+        public EditFolderDialog(long? parentFolderId, long folderId) : base(parentFolderId, folderId)
         {
         }
 

@@ -13,9 +13,9 @@ namespace CreateObject.Dialogs.FolderDialogs
         private readonly long? _parentFolderId;
         protected Folder _currentFolder;
 
-        protected FolderDialog(long? parentFolder, long folderId)
+        protected FolderDialog(long? parentFolderId, long folderId)
         {
-            _parentFolderId = parentFolder;
+            _parentFolderId = parentFolderId;
             _currentFolder = VaultServices.Instance.GetFolderById(folderId);
         }
 

@@ -9,8 +9,8 @@ namespace CreateObject.Dialogs.ObjectDialogs
 {
     public class CreateCustomObjectDialog : CustomObjectDialog
     {
-        public CreateCustomObjectDialog(long customEntityId)
-            : base(customEntityId)
+        public CreateCustomObjectDialog(long customEntityDefinitionId)
+            : base(customEntityDefinitionId)
         {
         }
 
@@ -23,8 +23,6 @@ namespace CreateObject.Dialogs.ObjectDialogs
 
         internal override bool DoPostDialogActions()
         {
-            var vm = (WPF.CreateCustomObjectViewModel)ViewModel;
-
             // AddCustomEntity must run first. It replaces CurrentEntity with the newly created
             // entity, which AddProperties then writes to.
             if (!AddCustomEntity()) return false;
@@ -57,8 +55,7 @@ namespace CreateObject.Dialogs.ObjectDialogs
 
         internal string GetNewCustomObjectNameFromVm(WPF.CreateCustomObjectViewModel vm)
         {
-            var filename = vm.PsVal["GetNewCustomObjectName"]?.ToString();
-            return filename;
+            return vm.PsVal["GetNewCustomObjectName"]?.ToString();
         }
 
         internal override bool InitializeProperties()

@@ -39,11 +39,11 @@ namespace CreateObject.Dialogs.ObjectDialogs
          
             var nonSystemProperties = PropDefInfos.Where(a => a.PropDef.IsSys == false && a.PropDef.IsAct);
 
-            var currentAndNewPropInstances = VaultServices.Instance.GetAllCustomEntityProperties(CurrentEntity.Id);
+            var currentPropInsts = VaultServices.Instance.GetAllCustomEntityProperties(CurrentEntity.Id);
             // Union keeps the first of any pair that PropInstComparer treats as equal. Server
             // values therefore win over defaults, and defaults only fill definitions the entity
             // has no match for.
-            AllPropInsts = currentAndNewPropInstances.Union(nonSystemProperties.Select(a => new PropInst
+            AllPropInsts = currentPropInsts.Union(nonSystemProperties.Select(a => new PropInst
             {
                 EntityId = -1L,
                 PropDefId = a.PropDef.Id,
