@@ -43,8 +43,8 @@ namespace dataStandard.UI
 
 			if (dirName.StartsWith("%installdir%", StringComparison.InvariantCulture))
 			{
-				var ii = new FileInfo(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", ""));
-				result = dirName.Replace("%installdir%", ii.DirectoryName);
+				var assemblyFile = new FileInfo(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", ""));
+				result = dirName.Replace("%installdir%", assemblyFile.DirectoryName);
 				log.DebugFormat("dataStandards.UI.ExtensionHelpers.SubstitutedPathName, dirName: {0}", result);
 			}
 			else if (dirName.StartsWith("%CommonAppDataFolder%", StringComparison.InvariantCulture))

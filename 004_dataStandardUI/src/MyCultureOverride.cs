@@ -41,7 +41,7 @@ namespace dataStandard.UI
             {
                 throw new ArgumentNullException("useAction");
             }
-            var override1 = new MyCultureOverride();
+            var cultureOverride = new MyCultureOverride();
             // finally restores the cultures even if the action throws. Only the current thread is
             // affected.
             try
@@ -50,7 +50,7 @@ namespace dataStandard.UI
             }
             finally
             {
-                override1.Restore();
+                cultureOverride.Restore();
             }
         }
     }

@@ -110,9 +110,9 @@ namespace dataStandard.UI
             };
             System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration( configFile, ConfigurationUserLevel.None );
             ConfigurationSectionGroup appSettings = config.GetSectionGroup( "applicationSettings" );
-            var myService = ( ClientSettingsSection )appSettings.Sections.Get( "dataStandard.UI.Properties.Settings" );
+            var clientSettingsSection = ( ClientSettingsSection )appSettings.Sections.Get( "dataStandard.UI.Properties.Settings" );
             // Returns the raw inner text of the value element, with no type conversion.
-            return myService.Settings.Get( sName ).Value.ValueXml.InnerText;
+            return clientSettingsSection.Settings.Get( sName ).Value.ValueXml.InnerText;
         }
 
         public string AutoCadCfgFile

@@ -215,7 +215,7 @@ namespace dataStandard.UI
             {
                 PropDefId = propDef.Id,
                 PropTyp = PropertySearchType.SingleProperty,
-                SrchOper = 3,
+                SrchOper = (int) PropertySearchOperator.Equals,
                 SrchRule = SearchRuleType.Must,
                 SrchTxt = fileName
             };

@@ -12,10 +12,9 @@ namespace dataStandard.UI
                 throw new ArgumentException( "file does not exist " + fileName, "fileName" );
             }
 
-            string xamltButtonString = file.ReadAllText( fileName );
+            string xamlString = file.ReadAllText( fileName );
             // Throws InvalidCastException if the parsed root object is not a TXamlType.
-            var    theType           = ( TXamlType )xamlReader.Parse( xamltButtonString );
-            return theType;
+            return ( TXamlType )xamlReader.Parse( xamlString );
         }
     }
 }

@@ -148,17 +148,17 @@ namespace Common
             log.DebugFormat("dataStandard.ExtensionHelpers.SubstitutedPathName, dirName: {0}", dirName);
             if (dirName.StartsWith(@"%installdir%", StringComparison.InvariantCulture))
             {
-                var mTaxonomyDll = new FileInfo(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///",""));
-                directoryName = dirName.Replace("%installdir%", mTaxonomyDll.DirectoryName);
+                var assemblyFile = new FileInfo(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///",""));
+                directoryName = dirName.Replace("%installdir%", assemblyFile.DirectoryName);
             }
             else if (dirName.StartsWith(@"%CommonAppDataFolder%", StringComparison.InvariantCulture))
             {
                 // CommonApplicationData "C:\ProgramData"
 			
-                var drive = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+                var commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
                 // Replace acts on every occurrence of the token, e.g.
                 // "%CommonAppDataFolder%\Autodesk" becomes that folder plus "\Autodesk".
-                directoryName = dirName.Replace("%CommonAppDataFolder%", drive);
+                directoryName = dirName.Replace("%CommonAppDataFolder%", commonAppData);
                 log.DebugFormat("dataStandard.ExtensionHelpers.SubstitutedPathName, dirName (after): {0}", directoryName);
             }
             return directoryName;

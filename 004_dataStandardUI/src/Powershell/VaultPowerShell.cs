@@ -203,10 +203,10 @@ namespace dataStandard.UI.Powershell
         private void InitModules()
         {
             // Valid scripts from all directories are merged into one module list.
-            IEnumerable<string> fiPath = _vdsConfigManager.GetPowershellAddinDirectories();
+            IEnumerable<string> addinDirectories = _vdsConfigManager.GetPowershellAddinDirectories();
             var validScripts = new List<string>();
 
-            foreach (var scriptdir in fiPath)
+            foreach (var scriptdir in addinDirectories)
             {
                 validScripts.AddRange(ParseScriptFiles(scriptdir));
                 log.Info("Parsed script files");

@@ -94,8 +94,8 @@ namespace Common.Powershell
 
         private void LoadGlobalModules()
         {
-            var pathHelpers = ServiceLocator.Instance.Get<IVdsConfigurationPath>();
-            var modulePaths = pathHelpers.GetPowershellAddinDirectories();
+            var configurationPath = ServiceLocator.Instance.Get<IVdsConfigurationPath>();
+            var modulePaths = configurationPath.GetPowershellAddinDirectories();
             foreach (var modulePath in modulePaths)
             {
                 if (Directory.Exists(modulePath))

@@ -79,11 +79,11 @@ namespace Common.Vault
         File UndoCheckoutFile(long fileMasterId, out ByteArray fileContents);
         File TryUndoCheckoutFile(long fileMasterId, out ByteArray fileContents, out Exception ex);
 
-        IEnumerable<CustEnt> GetCustomEntitiesByIds(IEnumerable<long> custEntDefIds);
-        IEnumerable<CustEnt> TryGetCustomEntitiesByIds(IEnumerable<long> custEntDefIds, out Exception ex);
+        IEnumerable<CustEnt> GetCustomEntitiesByIds(IEnumerable<long> custEntIds);
+        IEnumerable<CustEnt> TryGetCustomEntitiesByIds(IEnumerable<long> custEntIds, out Exception ex);
 
-        CustEnt GetCustomEntityById(long custEntDefId);
-        CustEnt TryGetCustomEntityById(long custEntDefId, out Exception ex);
+        CustEnt GetCustomEntityById(long custEntId);
+        CustEnt TryGetCustomEntityById(long custEntId, out Exception ex);
 
         Cat GetCategoryById(long catId);
         Cat TryGetCategoryById(long catId, out Exception ex);
@@ -143,8 +143,8 @@ namespace Common.Vault
         /// <summary>
         /// Takes the folder id as well as the file id.
         /// </summary>
-        File TryRenameFile(long folderId, long fileId, string newName, out Exception ex);
-        File RenameFile(long folderId, long fileId, string newName);
+        File TryRenameFile(long folderId, long fileMasterId, string newName, out Exception ex);
+        File RenameFile(long folderId, long fileMasterId, string newName);
 
         FileAssocArray GetFileAssociations(long fileId);
         FileAssocArray TryGetFileAssociations(long fileId, out Exception ex);

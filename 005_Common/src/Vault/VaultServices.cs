@@ -104,9 +104,9 @@ namespace Common.Vault
             
             var documentService = GetDocumentService();
 
-            var file = paths.ToArray();
+            var pathArray = paths.ToArray();
 
-            return documentService.FindLatestFilesByPaths(file);
+            return documentService.FindLatestFilesByPaths(pathArray);
         }
         
         public IEnumerable<Autodesk.Connectivity.WebServices.File> TryFindLatestFilesByPaths(IEnumerable<string> paths, out Exception ex)
@@ -120,9 +120,9 @@ namespace Common.Vault
         {
             var documentService = GetDocumentService();
 
-            var folders = paths.ToArray();
+            var folderPaths = paths.ToArray();
 
-            return documentService.FindFoldersByPaths(folders);
+            return documentService.FindFoldersByPaths(folderPaths);
         }
 
         public IEnumerable<Folder> TryFindFoldersByPaths(IEnumerable<string> paths, out Exception ex)
@@ -256,28 +256,28 @@ namespace Common.Vault
             }
         }
 
-        public IEnumerable<CustEnt> GetCustomEntitiesByIds(IEnumerable<long> custEntDefIds)
+        public IEnumerable<CustEnt> GetCustomEntitiesByIds(IEnumerable<long> custEntIds)
         {
             var customEntityService = GetCustomEntityService();
-            return customEntityService.GetCustomEntitiesByIds(custEntDefIds.ToArray());
+            return customEntityService.GetCustomEntitiesByIds(custEntIds.ToArray());
         }
 
-        public IEnumerable<CustEnt> TryGetCustomEntitiesByIds(IEnumerable<long> custEntDefIds, out Exception ex)
+        public IEnumerable<CustEnt> TryGetCustomEntitiesByIds(IEnumerable<long> custEntIds, out Exception ex)
         {
-            var f = Util.ConvertFunc<IEnumerable<long>, IEnumerable<CustEnt>>(GetCustomEntitiesByIds, custEntDefIds);
+            var f = Util.ConvertFunc<IEnumerable<long>, IEnumerable<CustEnt>>(GetCustomEntitiesByIds, custEntIds);
 
             return f.TryReturnException(out ex);
         }
 
-        public CustEnt GetCustomEntityById(long custEntDefId)
+        public CustEnt GetCustomEntityById(long custEntId)
         {
-            var customEntity = GetCustomEntitiesByIds(new[] { custEntDefId });
+            var customEntity = GetCustomEntitiesByIds(new[] { custEntId });
             return customEntity.FirstOrDefault();
         }
 
-        public CustEnt TryGetCustomEntityById(long custEntDefId, out Exception ex)
+        public CustEnt TryGetCustomEntityById(long custEntId, out Exception ex)
         {
-            var f = Util.ConvertFunc<long, CustEnt>(GetCustomEntityById, custEntDefId);
+            var f = Util.ConvertFunc<long, CustEnt>(GetCustomEntityById, custEntId);
 
             return f.TryReturnException(out ex);
         }
@@ -410,18 +410,18 @@ namespace Common.Vault
             return documentService.UpdateFolderName(folderId, newName);
         }
 
-        public File TryRenameFile(long folderId, long fileId, string newName, out Exception ex)
+        public File TryRenameFile(long folderId, long fileMasterId, string newName, out Exception ex)
         {
-            var f = new Func<File>(() => RenameFile(folderId, fileId, newName));
+            var f = new Func<File>(() => RenameFile(folderId, fileMasterId, newName));
 
             return f.TryReturnException(out ex);
         }
 
-        public File RenameFile(long folderId, long fileId, string newName)
+        public File RenameFile(long folderId, long fileMasterId, string newName)
         {
             var documentService = GetDocumentService();
 
-            var cldFiles = documentService.GetLatestFilesByMasterIds(new [] { fileId });
+            var cldFiles = documentService.GetLatestFilesByMasterIds(new [] { fileMasterId });
 
             var cldFile = cldFiles[0];
 
@@ -436,12 +436,12 @@ namespace Common.Vault
 
             var result = VaultConnection.FileManager.AcquireFiles(settings);
 
-            var iFA = result.FileResults.FirstOrDefault(a => a.NewFileIteration != null);
+            var acquisitionResult = result.FileResults.FirstOrDefault(a => a.NewFileIteration != null);
 
             FileIteration newFileCo = null;
 
-            if (iFA != null)
-                newFileCo = iFA.NewFileIteration;
+            if (acquisitionResult != null)
+                newFileCo = acquisitionResult.NewFileIteration;
 
             var fileAssocParamArray = currFileAssociation.FileAssocs != null
                                     ? currFileAssociation.FileAssocs.Select(a => new FileAssocParam
@@ -487,12 +487,12 @@ namespace Common.Vault
             settings.CheckoutComment = strComment;
 
             var result = VaultConnection.FileManager.AcquireFiles(settings);
-            var iFA = result.FileResults.FirstOrDefault(a => a.NewFileIteration != null);
+            var acquisitionResult = result.FileResults.FirstOrDefault(a => a.NewFileIteration != null);
 
             FileIteration newFileCo = null;
 
-            if (iFA != null)
-                newFileCo = iFA.NewFileIteration;
+            if (acquisitionResult != null)
+                newFileCo = acquisitionResult.NewFileIteration;
 
             return (File)newFileCo;
         }
@@ -696,9 +696,9 @@ namespace Common.Vault
         {
             var f = new Func<IEnumerable<Folder>>(() => GetFoldersByParentId(parentFolderId, recurse));
 
-            var myFiles = f.TryReturnException(out ex);
+            var folders = f.TryReturnException(out ex);
 
-            return myFiles;
+            return folders;
         }
 
         public IEnumerable<Folder> GetFoldersByParentId(long parentFolderId, bool recurse)
@@ -711,9 +711,9 @@ namespace Common.Vault
         {
             var f = new Func<IEnumerable<PropDef>>(GetAllFilePropertyDefinitions);
 
-            var myFiles = f.TryReturnException(out ex);
+            var propDefs = f.TryReturnException(out ex);
 
-            return myFiles;
+            return propDefs;
         }
 
         public IEnumerable<PropDef> GetAllFilePropertyDefinitions()
@@ -725,9 +725,9 @@ namespace Common.Vault
         {
             var f = new Func<IEnumerable<PropDef>>(() => GetAllPropertyDefinitions(classId));
 
-            var myFiles = f.TryReturnException(out ex);
+            var propDefs = f.TryReturnException(out ex);
 
-            return myFiles;
+            return propDefs;
         }
 
         public IEnumerable<PropDef> GetAllPropertyDefinitions(string classId)
@@ -812,9 +812,9 @@ namespace Common.Vault
         {
             var f = new Func<IEnumerable<File>>(() => UpdateFilesProperties(filesPropertyValues));
 
-            var myFilesPropInst = f.TryReturnException(out ex);
+            var files = f.TryReturnException(out ex);
 
-            return myFilesPropInst;
+            return files;
         }
 
         public File[] UpdateFileCategories(long[] masterIds, long[] categoryIds, string comment)

@@ -101,8 +101,7 @@ namespace Common.Wpf
                         // without calling the error reporter.
                         if (value.Equals("ActivateOKButton", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            var refreshStatus = default(T);
-                            return refreshStatus;
+                            return default(T);
                         }
                         _errorReporter.ReportError(rex, value);
                     }
