@@ -50,9 +50,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
             // Loads the editable engineering BOM of the root revision as of now. The controls
             // later show revisions from this data manager.
             BOMLinkAndRevisions bOMLinkAndRevisions = m_itemDataMgr.GetAllBOMLinksAndRevisionsByDate(ir, DateTime.Now, BOMLinkAndRevisions.BOMType.Engineering, BOMLinkAndRevisions.BOMViewEditOptions.AllowEdit, true, true);
-            var m_itemRevisionList = bOMLinkAndRevisions.GetItemRevisions();
+            var itemRevisions = bOMLinkAndRevisions.GetItemRevisions();
 
-            foreach (var item in m_itemRevisionList)
+            foreach (var item in itemRevisions)
             {
                 // Revisions already listed on the change order are pre-marked Add, unless a change
                 // order controls them.
@@ -115,9 +115,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
         /// </summary>
         public List<ItemRevision> GetAddedItemRevisions()
         {
-            var irs = m_itemRevBomControl.GetFullItemRevisionList() ?? Enumerable.Empty<ItemRevision>();
-            var irBom = m_itemRevWhereUsedControl.GetFullItemRevisionList() ?? Enumerable.Empty<ItemRevision>();
-            return irs.Union(irBom).Where(ir => ir.AddToCO == ItemRevision.AddToCOTypes.Add).ToList();
+            var bomRevisions = m_itemRevBomControl.GetFullItemRevisionList() ?? Enumerable.Empty<ItemRevision>();
+            var whereUsedRevisions = m_itemRevWhereUsedControl.GetFullItemRevisionList() ?? Enumerable.Empty<ItemRevision>();
+            return bomRevisions.Union(whereUsedRevisions).Where(ir => ir.AddToCO == ItemRevision.AddToCOTypes.Add).ToList();
         }
 
         void m_okButtonClick(object sender, System.EventArgs e)

@@ -34,8 +34,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
             // The displayed files and their pinned versions are both built from the message's
             // attached file ids.
             msgFilesControl.AssociatedFileIdList = msg.AttachFileIds;
-            Dictionary<string, Dictionary<File, bool>> fileIds = GeneralUtils.GetPinnedFilesByFileIds(msg.AttachFileIds);
-            msgFilesControl.SetFiles(fileIds);
+            Dictionary<string, Dictionary<File, bool>> filesAndPins = GeneralUtils.GetPinnedFilesByFileIds(msg.AttachFileIds);
+            msgFilesControl.SetFiles(filesAndPins);
             msgFilesControl.ObjectNumber = Resource.IDS_COMMENT;
             msgFilesControl.SetExecuteDefaultCmdOnDblClk(false);
             // Starts empty and is filled only when OK is pressed.

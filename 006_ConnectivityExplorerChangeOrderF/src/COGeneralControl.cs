@@ -394,23 +394,23 @@ namespace Connectivity.Explorer.ChangeOrderFW
             // Splits the width into three equal columns. 10 * X_PADDING (80) is reserved for
             // margins and the two 2 * X_PADDING gaps between columns. A width of 600 gives (600 -
             // 80) / 3 = 173.
-            int left = (this.Width - 10 * X_PADDING) / 3;
+            int columnWidth = (this.Width - 10 * X_PADDING) / 3;
 
-            m_lblNumber.Width = left;
-            m_txtNumber.Width = left;
-            m_schemesBtn.Left = m_txtNumber.Left + left + 2 * X_PADDING;
+            m_lblNumber.Width = columnWidth;
+            m_txtNumber.Width = columnWidth;
+            m_schemesBtn.Left = m_txtNumber.Left + columnWidth + 2 * X_PADDING;
 
-            m_lblDueDate.Width = left;
-            m_lblSubBy.Width = left;
+            m_lblDueDate.Width = columnWidth;
+            m_lblSubBy.Width = columnWidth;
             m_lblSubBy.Left = m_lblDueDate.Right + 2 * X_PADDING;
-            m_lblSubDate.Width = left;
+            m_lblSubDate.Width = columnWidth;
             m_lblSubDate.Left = m_lblSubBy.Right + 2 * X_PADDING;
 
-            m_txtDueDate.Width = left;
-            m_dateTimePicker.Width = left;
-            m_txtSubmitBy.Width = left;
+            m_txtDueDate.Width = columnWidth;
+            m_dateTimePicker.Width = columnWidth;
+            m_txtSubmitBy.Width = columnWidth;
             m_txtSubmitBy.Left = m_lblSubBy.Left;
-            m_txtSubmitDate.Width = left;
+            m_txtSubmitDate.Width = columnWidth;
             m_txtSubmitDate.Left = m_lblSubDate.Left;
 
             // State occupies the third column, aligned with the submit date.

@@ -447,11 +447,11 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     {
                         // Markup mode opens the files tab, and add-comment mode opens the comments
                         // tab.
-                        m_tabControl.SelectedIndex = 3;
+                        m_tabControl.SelectedIndex = (int)COTabIndex.FilesTab;
                     }
                     else if (ComponentMode.ADD_COMMENT_MODE == m_mode)
                     {
-                        m_tabControl.SelectedIndex = 2;
+                        m_tabControl.SelectedIndex = (int)COTabIndex.CommentsTab;
                     }
                 }
             }
@@ -738,13 +738,13 @@ namespace Connectivity.Explorer.ChangeOrderFW
                   List<FileVersionAndPin> fvAndPins)
         {
             FilesOfCOMgr mgr = FilesOfCOMgr.Instance;
-            Dictionary<long, List<FileAssociateOfCO>> aList = new Dictionary<long, List<FileAssociateOfCO>>();
+            Dictionary<long, List<FileAssociateOfCO>> mergedFiles = new Dictionary<long, List<FileAssociateOfCO>>();
 
             // The manager's result replaces the field. The detach handler and the attach handler
             // later test master ids against it.
             m_fileListOfAllItems = mgr.GetAllFilesOfAllItem(itemList);
             if (m_fileListOfAllItems.Count > 0)
-                aList = new Dictionary<long, List<FileAssociateOfCO>>(m_fileListOfAllItems);
+                mergedFiles = new Dictionary<long, List<FileAssociateOfCO>>(m_fileListOfAllItems);
 
             m_fileListOfAllAssociatedFiles = new Dictionary<long, List<FileAssociateOfCO>>();
             if (fileVersionList != null && fileVersionList.Count > 0)
@@ -775,21 +775,21 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 //merge
                 foreach (long masterId in m_fileListOfAllAssociatedFiles.Keys)
                 {
-                    if (!aList.ContainsKey(masterId))
+                    if (!mergedFiles.ContainsKey(masterId))
                     {
-                        aList[masterId] = m_fileListOfAllAssociatedFiles[masterId];
+                        mergedFiles[masterId] = m_fileListOfAllAssociatedFiles[masterId];
                     }
                     else
                     {
-                        aList[masterId].AddRange(m_fileListOfAllAssociatedFiles[masterId]);
+                        mergedFiles[masterId].AddRange(m_fileListOfAllAssociatedFiles[masterId]);
                     }
                 }
             }
 
             // Manually attached files are merged only when items or associated files produced
-            // entries. When aList is empty, GetAllShowedFileAndPins shows m_pinnedFileList as it
+            // entries. When mergedFiles is empty, GetAllShowedFileAndPins shows m_pinnedFileList as it
             // is, and m_fileCloaked keeps its previous value.
-            if (aList.Count > 0)
+            if (mergedFiles.Count > 0)
             {
                 m_fileCloaked = false;
                 foreach (FileVersionAndPin fvpin in fvAndPins)
@@ -798,18 +798,18 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     if (!isCloaked) // only add visible files
                     {
                         FileAssociateOfCO fileOfCo = new FileAssociateOfCO(fvpin.File, fvpin.File.VersionNumber, null, false, isCloaked);
-                        if (!aList.ContainsKey(fvpin.File.MasterId))
+                        if (!mergedFiles.ContainsKey(fvpin.File.MasterId))
                         {
-                            List<FileAssociateOfCO> items = new List<FileAssociateOfCO>();
-                            items.Add(fileOfCo);
-                            aList.Add(fvpin.File.MasterId, items);
+                            List<FileAssociateOfCO> fileEntries = new List<FileAssociateOfCO>();
+                            fileEntries.Add(fileOfCo);
+                            mergedFiles.Add(fvpin.File.MasterId, fileEntries);
                         }
                         else
                         {
-                            List<FileAssociateOfCO> items = aList[fvpin.File.MasterId];
-                            if (items != null)
+                            List<FileAssociateOfCO> fileEntries = mergedFiles[fvpin.File.MasterId];
+                            if (fileEntries != null)
                             {
-                                items.Insert(items.Count, fileOfCo);
+                                fileEntries.Insert(fileEntries.Count, fileOfCo);
                             }
                         }
                     }
@@ -819,15 +819,15 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         // that came from items or associated files, so no version of that master
                         // is shown. The flag drives the warning bar on the files tab.
                         m_fileCloaked = true;
-                        if (aList.ContainsKey(fvpin.File.MasterId))
+                        if (mergedFiles.ContainsKey(fvpin.File.MasterId))
                         {
-                            aList.Remove(fvpin.File.MasterId);
+                            mergedFiles.Remove(fvpin.File.MasterId);
                         }
                     }
                 }
             }
 
-            return aList;
+            return mergedFiles;
         }
 
         /// <summary>
@@ -842,15 +842,15 @@ namespace Connectivity.Explorer.ChangeOrderFW
             // AttachedFileVersionIds must not be null. ToArray throws on it before the length
             // check.
             long[] attachedFileIdList = attachedFileIds.ToArray();
-            List<FileVersion> fileIdsFromVersions = new List<FileVersion>();
+            List<FileVersion> attachedFileVersions = new List<FileVersion>();
             if (attachedFileIdList != null && attachedFileIdList.Length != 0)
             {
-                fileIdsFromVersions = DocServices.Instance.GetFileVersionsByIDs(ConnectionManager.Instance.Connection,
+                attachedFileVersions = DocServices.Instance.GetFileVersionsByIDs(ConnectionManager.Instance.Connection,
                     attachedFileIdList);
             }
-            for (int i = 0; i < fileIdsFromVersions.Count; i++)
+            for (int i = 0; i < attachedFileVersions.Count; i++)
             {
-                FileVersion file = fileIdsFromVersions[i];
+                FileVersion file = attachedFileVersions[i];
                 FileVersionAndPin fVPin = new FileVersionAndPin(file, false);
                 fvAndPin.Add(fVPin);
 
@@ -1047,7 +1047,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         private void LoadAllRoutingTabData()
         {
             // This tab has already loaded, no need to load again.
-            if (m_bIsTabInitialized[4])
+            if (m_bIsTabInitialized[(int)COTabIndex.RoutingTab])
             {
                 return;
             }
@@ -1204,16 +1204,16 @@ namespace Connectivity.Explorer.ChangeOrderFW
         //handle the selected tab changed key
         void m_tabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int iTag = m_tabControl.SelectedIndex;
+            int selectedIndex = m_tabControl.SelectedIndex;
 
             // Only preview mode remembers the last tab. The other modes choose their own tab in
             // Mode.
             if (m_mode == ComponentMode.PREVIEW_MODE)
             {
-                AppPreferences.Set(CO_PREVIEW, ACTIVE_TAB, iTag);
+                AppPreferences.Set(CO_PREVIEW, ACTIVE_TAB, selectedIndex);
             }
             
-            PopulateVisibleTab(iTag);
+            PopulateVisibleTab(selectedIndex);
         }
 
         /// <summary>
@@ -1228,7 +1228,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             m_associatedItems = new List<ItemRevision>(itemRevList);
             m_associatedFiles = new List<FileVersion>(fileVersionList);
             // reset file tab, so model will refresh on next population.
-            m_bIsTabInitialized[3] = false;
+            m_bIsTabInitialized[(int)COTabIndex.FilesTab] = false;
             FilesControl.FileAndViewControl.SetInitialed(false);
 
             // A visible files tab is refreshed at once. Otherwise the cleared flag makes it reload

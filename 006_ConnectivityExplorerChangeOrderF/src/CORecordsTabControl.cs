@@ -367,10 +367,10 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
             foreach (ICOAssociatedRecord record in m_associatedCORecords)
             {
-               COAssociatedRecordFile itemRecord = record as COAssociatedRecordFile;
-               if (itemRecord != null)
+               COAssociatedRecordFile fileRecord = record as COAssociatedRecordFile;
+               if (fileRecord != null)
                {
-                  fileVersionList.Add(itemRecord.CurrentFileVersion);
+                  fileVersionList.Add(fileRecord.CurrentFileVersion);
                }
             }
 
@@ -469,10 +469,10 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
             if (m_coAssociatedRecordsSelectionSet.OverrideSelection != null)
             {
-               COAssociatedRecordFile item = m_coAssociatedRecordsSelectionSet.OverrideSelection as COAssociatedRecordFile;
-               if (item != null)
+               COAssociatedRecordFile fileRecord = m_coAssociatedRecordsSelectionSet.OverrideSelection as COAssociatedRecordFile;
+               if (fileRecord != null)
                {
-                  fileVersions.Add(item.CurrentFileVersion);
+                  fileVersions.Add(fileRecord.CurrentFileVersion);
                }
             }
             else
@@ -940,8 +940,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
                bool rowFound = false;
                foreach (ICOAssociatedRecord record in m_associatedCORecords)
                {
-                  COAssociatedRecordFile itemRecord = record as COAssociatedRecordFile;
-                  if ((itemRecord != null) && (itemRecord.CurrentFileVersion.MasterId == rev.MasterId))
+                  COAssociatedRecordFile fileRecord = record as COAssociatedRecordFile;
+                  if ((fileRecord != null) && (fileRecord.CurrentFileVersion.MasterId == rev.MasterId))
                   {
                      rowFound = true;
                      break;

@@ -267,7 +267,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 }
                 for (int i = 0; i < this.routingMemberGridView.RowCount; i++)
                 {
-                    if ((RoutingDataForGrid)m_routingList[i] == m_focusRow)
+                    if (m_routingList[i] == m_focusRow)
                     {
                         this.routingMemberGridView.FocusedRowHandle = i;
                         break;
@@ -393,7 +393,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         private void GetRoutingMembersById(List<RoutingMember> routingMembers, List<RoutingRoleDef> routingRoles)
         {
             // offset the dirty flag
-            bool routingChanged = true;
+            bool noMemberRows = true;
             List<RoutingDataForGrid> listForGrid = new List<RoutingDataForGrid>();
 
 
@@ -420,12 +420,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     }
                     RoutingDataForGrid rdalg = new RoutingDataForGrid(routingMember.UserName, routingMember.UserId, rolesDataList);
                     listForGrid.Add(rdalg);
-                    routingChanged = false;
+                    noMemberRows = false;
                 }
             }
             // The data source is replaced only when at least one row was built. With no such
             // member, the grid keeps the rows it showed before.
-            if (routingChanged == false)
+            if (noMemberRows == false)
             {
                 this.routingMemberGridControl.DataSource = listForGrid;
                 this.ConfigureGrid(routingMemberGridView);
@@ -525,7 +525,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         public void GetChangeOrderMembersById(List<RoutingMember> changeOrderMembers, List<RoutingRoleDef> routingRoles)
         {
             // offset the dirty flag
-            bool routingChanged = true;
+            bool noMemberRows = true;
             List<RoutingDataForGrid> listForGrid = new List<RoutingDataForGrid>();
 
 
@@ -551,11 +551,11 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     }
                     RoutingDataForGrid rdalg = new RoutingDataForGrid(routingMember.UserName, routingMember.UserId, rolesDataList);
                     listForGrid.Add(rdalg);
-                    routingChanged = false;
+                    noMemberRows = false;
                 }
             }
             // When no member has roles, the previous rows stay in the grid.
-            if (routingChanged == false)
+            if (noMemberRows == false)
             {
                 this.routingMemberGridControl.DataSource = listForGrid;
                 this.ConfigureGrid(routingMemberGridView);
@@ -589,14 +589,14 @@ namespace Connectivity.Explorer.ChangeOrderFW
             // and another of users to REMOVE roles to.
             List<RoutingRoleMap> addUserGroupsToAdd = new List<RoutingRoleMap>();
             List<RoutingRoleMap> removeUserRolesToDelete = new List<RoutingRoleMap>();
-            bool userNotFound;
+            bool userFound;
             // Each current member is matched by UserId against the edited list. Roles only in the
             // current list go to the remove list, and roles only in the edited list go to the add
             // list. For example, current user 7 with roles {1,2} and edited user 7 with roles
             // {2,3} gives remove {1} and add {3}.
             foreach (RoutingMember firstForCompare in currentList )
             {
-                userNotFound = false;
+                userFound = false;
                 List<long> triagedUserRolesToAdd = new List<long>();
                 List<long> triagedUserRolesToRemove = new List<long>();
                 foreach (RoutingMember secondForCompare in newDataList)
@@ -604,7 +604,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     
                     if (secondForCompare.UserId  == firstForCompare.UserId)
                     {
-                        userNotFound = true;
+                        userFound = true;
                         if (firstForCompare.RoleIds != null)
                         {
                             foreach (long first in firstForCompare.RoleIds)
@@ -655,7 +655,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 }
                 // A current member with no match in the edited list loses every role it had. For
                 // example, user 9 with {4,5} yields a remove entry of {4,5} and no add entry.
-                if (userNotFound == false)
+                if (userFound == false)
                 {
                     if (firstForCompare.RoleIds != null)
                     {

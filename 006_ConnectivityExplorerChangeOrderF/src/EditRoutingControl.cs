@@ -439,13 +439,13 @@ namespace Connectivity.Explorer.ChangeOrderFW
         {
             if (m_routingMembers != null)
             {
-                bool noRoleChanges = false;
+                bool takeSnapshot = false;
 
                 // The snapshot is taken only on the first call after construction or Clear, which
                 // empties m_orgRoleMap.
                 if (m_orgRoleMap.Count == 0)
                 {
-                    noRoleChanges = true;
+                    takeSnapshot = true;
                 }
 
                 // Configure Change Order Participants gridview, create RoutingDataFor Grid out of RoutingMembers
@@ -483,7 +483,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     m_originalMemberIds.Add(member.UserId);
 
                     // Keep track of original role map to keep track of differences
-                    if (noRoleChanges)
+                    if (takeSnapshot)
                     {
                         // The role list is copied so this snapshot keeps the original roles after
                         // the row's own RoleData is cleared on remove or replaced on add.

@@ -150,19 +150,19 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     m_currentFileVersion = fileVersion;
                     List<ItemRevision> itemRevs = new List<ItemRevision>();
 
-                    List<ItemRevision> tempItemRevs = ItemServices.Instance.GetItemRevisionsByFileId(
+                    List<ItemRevision> fileLinkedItemRevs = ItemServices.Instance.GetItemRevisionsByFileId(
                         ConnectionManager.Instance.Connection, fileVersion.VersionId);
 
-                    foreach (ItemRevision itemRev in tempItemRevs)
+                    foreach (ItemRevision itemRev in fileLinkedItemRevs)
                     {
                         m_masterIdToItemRevs[itemRev.MasterId] = itemRev;
                         itemRevs.Add(itemRev);
                     }
 
-                    List<ItemRevision> tempItemRevs2 = ItemServices.Instance.GetItemRevisionsByAttachmentId(
+                    List<ItemRevision> attachmentItemRevs = ItemServices.Instance.GetItemRevisionsByAttachmentId(
                         ConnectionManager.Instance.Connection, fileVersion.VersionId);
 
-                    foreach (ItemRevision itemRev in tempItemRevs2)
+                    foreach (ItemRevision itemRev in attachmentItemRevs)
                     {
                         if (!m_masterIdToItemRevs.ContainsKey(itemRev.MasterId))
                         {
@@ -180,8 +180,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     items = new List<ItemRevisionExplorerObject>();
                 }
 
-                PropertyProvider m_provider = ExplorerApp.PropertyManager.GetProviderCache(typeof(ItemRevisionExplorerObject));
-                m_gridDriver.SetContext(m_provider, null, true);
+                PropertyProvider provider = ExplorerApp.PropertyManager.GetProviderCache(typeof(ItemRevisionExplorerObject));
+                m_gridDriver.SetContext(provider, null, true);
                 m_gridDriver.AddObjects(items);
                 m_gridDriver.Apply();
             }
@@ -397,10 +397,10 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         }
                         else
                         {
-                            List<ItemRevision> itemRevs2 = ItemServices.Instance.GetItemRevisionsByAttachmentId(
+                            List<ItemRevision> attachmentItemRevs = ItemServices.Instance.GetItemRevisionsByAttachmentId(
                                 ConnectionManager.Instance.Connection, fileVersion.VersionId);
 
-                            if (itemRevs2 != null && itemRevs2.Count > 0)
+                            if (attachmentItemRevs != null && attachmentItemRevs.Count > 0)
                             {
                                 m_visible = true;
                             }

@@ -68,17 +68,17 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     }
 
                     // Get the CO related to this file
-                    List<Services.ChangeOrder.ChangeOrderFile> changeOrderItems = Services.ChangeOrder.COServices.Instance.GetChangeOrderFilesByFileMasterId(
+                    List<Services.ChangeOrder.ChangeOrderFile> changeOrderFiles = Services.ChangeOrder.COServices.Instance.GetChangeOrderFilesByFileMasterId(
                         ConnectionManager.Instance.Connection, file.MasterId);
 
                     List<Services.ChangeOrder.ChangeOrder> changeOrders = new List<Connectivity.Services.ChangeOrder.ChangeOrder>();
-                    foreach (Services.ChangeOrder.ChangeOrderFile coItem in changeOrderItems)
+                    foreach (Services.ChangeOrder.ChangeOrderFile coFile in changeOrderFiles)
                     {
                         // Cancelled and Closed orders are skipped so navigation only reaches a
                         // change order that is still open.
-                        if (coItem.ChangeOrder.StateName != "Cancelled" && coItem.ChangeOrder.StateName != "Closed")
+                        if (coFile.ChangeOrder.StateName != "Cancelled" && coFile.ChangeOrder.StateName != "Closed")
                         {
-                            changeOrders.Add(coItem.ChangeOrder);
+                            changeOrders.Add(coFile.ChangeOrder);
                         }
                     }
 

@@ -384,11 +384,11 @@ namespace Connectivity.Explorer.ChangeOrderFW
             if (availableRolesGridView.RowCount > 0)
             {
                 m_enableAdd = true;
-                string userName = availableRolesGridView.GetRowCellValue(availableRolesGridView.FocusedRowHandle, availableRolesGridView.Columns["RoleName"]).ToString();
+                string roleName = availableRolesGridView.GetRowCellValue(availableRolesGridView.FocusedRowHandle, availableRolesGridView.Columns["RoleName"]).ToString();
 
                 foreach (RoutingRoleDataForGrid roleData in m_allRolesLocal)
                 {
-                    if (userName != roleData.RoleName)
+                    if (roleName != roleData.RoleName)
                         continue;
                     else
                     {
@@ -396,7 +396,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
                         foreach (RoutingRoleDataForGrid member in m_memberRolesLocal)
                         {
-                            if (userName == member.RoleName)
+                            if (roleName == member.RoleName)
                             {
                                 m_enableAdd = false;
                                 break;
@@ -421,12 +421,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
             if (selectedRolesGridView.RowCount > 1)
             {
                 m_enableDelete = true;
-                string userName = selectedRolesGridView.GetRowCellValue(selectedRolesGridView.FocusedRowHandle, selectedRolesGridView.Columns["RoleName"]).ToString();
+                string roleName = selectedRolesGridView.GetRowCellValue(selectedRolesGridView.FocusedRowHandle, selectedRolesGridView.Columns["RoleName"]).ToString();
 
                 foreach (RoutingRoleDataForGrid roleData in m_memberRolesLocal)
                 {
                     // There is no break, so with duplicate names the last match decides.
-                    if (userName == roleData.RoleName)
+                    if (roleName == roleData.RoleName)
                         m_enableDelete = roleData.Removable;
                 }
 

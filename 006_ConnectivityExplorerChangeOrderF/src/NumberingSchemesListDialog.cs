@@ -180,12 +180,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
         /// True only when the text converts to Int64 and is zero or more. Example: "1640" is true,
         /// "-5" and "abc" are false.
         /// </summary>
-        private bool IsValidNumber(string exMessage)
+        private bool IsValidNumber(string errorCode)
         {
             long iToInt64Value = -1;
             try
             {
-                iToInt64Value = System.Convert.ToInt64(exMessage);
+                iToInt64Value = System.Convert.ToInt64(errorCode);
             }
             catch
             {

@@ -129,7 +129,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
         private void handleChecboxChange(Action<Connection, RestrictLifecycleChange> updateServerAction, 
             CheckBox controlLifecycleCheckbox, CheckBox allowAdminOverrideCheckbox, CheckBox sender)
         {
-            bool allowAdminOverride = false;
+            bool overrideAutoChecked = false;
 
             try
             {
@@ -141,7 +141,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
                     {
                         // Turning control on also turns override on. This records whether this
                         // call did so, so the catch block can undo it.
-                        allowAdminOverride = !allowAdminOverrideCheckbox.Checked;
+                        overrideAutoChecked = !allowAdminOverrideCheckbox.Checked;
                         m_bIgnoreCheck = true;
                         allowAdminOverrideCheckbox.Checked = true;
                         m_bIgnoreCheck = false;
@@ -187,7 +187,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
                 m_bIgnoreCheck = true;
                 // Guarded so the revert sends nothing to the server.
                 sender.Checked = !sender.Checked;
-                if (allowAdminOverride)
+                if (overrideAutoChecked)
                 {
                     allowAdminOverrideCheckbox.Checked = !allowAdminOverrideCheckbox.Checked;
                 }

@@ -116,7 +116,7 @@ namespace Connectivity.Explorer.ChangeOrderFW.Admin
 
 				// The navigation tree is refreshed whenever the dialog created a folder, even if
 				// it was then cancelled.
-				if (((SelectFolderDialog)dlg).NewFolderCreated)
+				if (dlg.NewFolderCreated)
 				{
 					if (ExplorerApp.Application.ExplorerForm.NavigationControl != null)
 					{
