@@ -140,8 +140,6 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 m_wf = m_changeOrder.Workflow;
 
 
-                List<long> eagerCOAttachIds = new List<long>(m_changeOrder.AttachedFileVersionIds);
-
                 // Patch to clear the ECO attachment side bar thumbnails
                 // Ideally this property provider should have been refreshed by the core platform.
                 Connectivity.Explorer.Framework.PropertyProvider coPropProvider = Connectivity.Explorer.Framework.ExplorerApp.PropertyManager.GetProviderCache(typeof(ChangeOrderExplorerObject));
@@ -595,8 +593,6 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     {
                         m_changeOrder = GetCODataMgr().GetChangeOrderById(m_changeOrder.Id, true);
                     }
-
-                    List<long> egCOAttachIds = new List<long>(m_changeOrder.AttachedFileVersionIds);
 
                     // Patch to clear the ECO attachment side bar thumbnails
                     // Ideally this property provider should have been refreshed by the core platform.
