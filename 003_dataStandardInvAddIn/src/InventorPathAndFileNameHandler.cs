@@ -120,6 +120,9 @@ namespace dataStandard.InvAddIn
                         _sFileName += _sExtension;
                 }
 
+                // The folder of the active project file, from which vault paths are counted.
+                _sVaultRoot = System.IO.Path.GetDirectoryName(_activeDesignProject.FullFileName);
+
             }
             catch (Exception err)
             {

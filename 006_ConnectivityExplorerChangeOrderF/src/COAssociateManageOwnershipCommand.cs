@@ -298,8 +298,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
         }
 
         /// <summary>
-        /// Collects native and attachment files of each selected item, skipping cloaked ones. Every
-        /// ID must belong to an item revision, because a file entry casts to null and then fails.
+        /// Collects native and attachment files of each selected item, skipping cloaked ones.
+        /// Selected files have no paired files of their own and are passed over.
         /// </summary>
         private Dictionary<long, Connectivity.Services.Document.File> GetPairedFiles(List<long> selectedEntities)
         {
@@ -308,6 +308,10 @@ namespace Connectivity.Explorer.ChangeOrderFW
             foreach (long entity in selectedEntities)
             {
                 Connectivity.Services.Item.ItemRevision itemRev = m_coAssociationMap[entity] as Connectivity.Services.Item.ItemRevision;
+                if (itemRev == null)
+                {
+                    continue;
+                }
                 List<FileAssociation> fileAssociations = itemRev.GetFileAssociations(ConnectionManager.Instance.Connection, FileAssociation.AssociationType.Native);
                 fileAssociations.AddRange(itemRev.GetFileAssociations(ConnectionManager.Instance.Connection, FileAssociation.AssociationType.Attachment));
                 foreach (FileAssociation fileAssociation in fileAssociations)

@@ -419,11 +419,11 @@ public class CommentActionDialog : ExplorerDialog
                 return;
             }
 
-            // Setting DialogResult on a modal dialog closes it, so invalid e-mail data ends the
-            // dialog as Cancel instead of keeping it open.
+            // Invalid e-mail data keeps the dialog open with its marks shown, so the comment can
+            // be corrected and is not lost.
             if (!m_emailTabControl.IsTabDataValid())
             {
-                this.DialogResult = DialogResult.Cancel;
+                this.DialogResult = DialogResult.None;
                 return;
             }
 

@@ -151,11 +151,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
 		public void Reload() 
 		{
 			// Without a connection, change-order support or access, the full list is emptied and
-			// Reloaded is raised at once on the caller's thread, and no worker starts. The lite
-			// list and m_changeOrdersLoaded keep their values.
+			// Reloaded is raised at once on the caller's thread, and no worker starts. The next
+			// load is a full one again, so the list fills once the connection is back.
 			if(!ConnectionManager.Instance.Connection.IsConnected || !ItemCOUIEnablementCache.Instance.COEnabled || !ItemCOUIEnablementCache.Instance.UserHasChangeOrderAccess)
 			{
 				m_changeOrderList = new Dictionary<long, ChangeOrder>();
+				m_changeOrdersLoaded = false;
 				if (Reloaded != null)
 					Reloaded(this, null);
 
@@ -187,17 +188,23 @@ namespace Connectivity.Explorer.ChangeOrderFW
 		// @mdecl WorkListManager_20                                  04.05.2010
 		void m_workerThread_LoadWorkList(object sender, DoWorkEventArgs e)
 		{
-			// Runs on a pool thread. Any exception empties the full list and leaves
-			// m_changeOrdersLoaded unchanged.
+			// Runs on a pool thread. Any exception empties the full list, and the next load is a
+			// full one again. A load cancelled at sign-out stops before it writes its lists.
+			BackgroundWorker worker = (BackgroundWorker)sender;
 			try
 			{
 				// Save the existing work list so new change orders can be be determined and displayed in the toast
 				Dictionary<long, ChangeOrderLite> oldChangeOrdersLite = new Dictionary<long, ChangeOrderLite>(m_changeOrdersLiteList);
 			
 				// Load the lite versions of the change orders to determine if any new change orders are present or if any existing change orders have been modified.
+				Dictionary<long, ChangeOrderLite> changeOrdersLite = m_dataMgr.GetChangeOrderLiteWorklist();
+				if (worker.CancellationPending)
+				{
+					return;
+				}
 				m_changeOrdersLiteList.Clear();
 				// oldChangeOrdersLite is a separate copy, so the Clear above does not empty it.
-				m_changeOrdersLiteList = m_dataMgr.GetChangeOrderLiteWorklist();
+				m_changeOrdersLiteList = changeOrdersLite;
 
 				// If the change orders have been already loaded check the last mod dates on the change orders for updates
 				if (m_changeOrdersLoaded)
@@ -221,12 +228,16 @@ namespace Connectivity.Explorer.ChangeOrderFW
 					}
 				}
 
-				// From here on, passes are incremental until sign-out resets this flag.
-				m_changeOrdersLoaded = true;
+				// From here on, passes are incremental until sign-out or a failure resets this flag.
+				m_changeOrdersLoaded = !worker.CancellationPending;
 			}
 			catch
 			{
-				m_changeOrderList = new Dictionary<long, ChangeOrder>();
+				if (!worker.CancellationPending)
+				{
+					m_changeOrderList = new Dictionary<long, ChangeOrder>();
+					m_changeOrdersLoaded = false;
+				}
 			}
 		}
 
@@ -234,9 +245,13 @@ namespace Connectivity.Explorer.ChangeOrderFW
 		// @mdecl WorkListManager_21                                  04.05.2010
 		void m_workerThread_LoadWorkListCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			// Cleared so that the next Reload can start a new worker. Reloaded is raised even
-			// after a failed load, because DoWork swallows its exceptions.
-			m_workerThread = null;
+			// Cleared so that the next Reload can start a new worker, unless sign-out already
+			// dropped this one and sign-in started another. Reloaded is raised even after a
+			// failed load, because DoWork swallows its exceptions.
+			if (m_workerThread == sender)
+			{
+				m_workerThread = null;
+			}
 			if (Reloaded != null)
 				Reloaded(this, null);
 		}

@@ -45,11 +45,14 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             Assert.Equal("Released", JobHost.Store.GetLatestFile(file.MasterId).LfCycStateName);
         }
 
-        [Fact]
-        public void ManageOwnership_GivesTheSelectedItemsAndFilesToAnotherWorkgroup()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ManageOwnership_GivesTheSelectedItemsAndFilesToAnotherWorkgroup(bool pairItemsAndFiles)
         {
-            File file = JobHost.NewFile("Owned.ipt");
-            var item = JobHost.NewItem("OWN-1");
+            string name = pairItemsAndFiles ? "Paired" : "Owned";
+            File file = JobHost.NewFile(name + ".ipt");
+            var item = JobHost.NewItem(name + "-1");
             ChangeOrder co = JobHost.NewChangeOrder("Records ownership job", c =>
             {
                 c.FileVersionIds.Add(file.Id);
@@ -60,10 +63,11 @@ namespace Connectivity.Explorer.ChangeOrderFW.Tests
             Wkgrp elsewhere = JobHost.Store.Workgroups.Single(w => w.Name == "Elsewhere");
             bool pairingOffered = false;
 
-            Assert.True(JobHost.Run("CO.AssociateManageOwnership", JobHost.SelectRecords(co, "Owned.ipt", "OWN-1"), f =>
+            Assert.True(JobHost.Run("CO.AssociateManageOwnership", JobHost.SelectRecords(co, name + ".ipt", name + "-1"), f =>
             {
                 ManageOwnershipForm form = (ManageOwnershipForm)f;
                 pairingOffered = JobHost.Field<CheckBox>(form, "m_pairItemsAndFiles").Visible;
+                form.PairItemsAndFiles = pairItemsAndFiles;
                 form.AssignedWorkgroup = elsewhere;
                 form.DialogResult = DialogResult.OK;
             }));

@@ -1,7 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Connectivity.Application.VaultBase;
+using dataStandard.ACadAddIn.AutoCadProperties;
 using dataStandard.ACadAddIn.EventHandlers;
+using dataStandard.ACadAddIn.PathHandler;
 using dataStandard.ACadAddIn.TitleBlock;
 using dataStandard.Interfaces.Interfaces;
 using dataStandard.UI.Localization;
@@ -88,6 +94,27 @@ namespace dataStandard.ACadAddIn.Tests
             Assert.True(shown.Handler.CopyMode);
             Assert.Equal("Original.dwg", shown.Handler.OriginalFileName);
             Assert.Equal(Path.Combine(Host.Folder, "P-2", "Copy.dwg"), shown.Handler.FullFileName.Replace('\\', '/'));
+        }
+
+        [Fact]
+        public void PathTemplateTakesTheVaultRootFromTheWorkingFolder()
+        {
+            var root = Path.Combine(Host.Folder, "Vault");
+            VaultExplorerAppBase.Instance.CurrentWorkingFolder.Map("$", root);
+            VaultExplorerAppBase.Instance.SignIn(new Connection("server-" + Guid.NewGuid(), "Vault", 7, "tester"));
+            try
+            {
+                var settings = new XmlDocument();
+                settings.LoadXml(@"<Configuration><PathDefinition>{VaultRoot}\Plans</PathDefinition></Configuration>");
+                var handler = new AutoCadPathAndFileNameHandler(Host.Open("Rooted.dwg", Host.Drawing("Plan")),
+                    new AutoCadPropertyDefinitionInformation(settings), null, null, false, false);
+
+                Assert.Equal(root + @"\Plans", handler.Path);
+            }
+            finally
+            {
+                VaultExplorerAppBase.Instance.SignOut();
+            }
         }
 
         [Fact]

@@ -31,6 +31,10 @@ namespace dataStandard.InvAddIn.Tests
                 Assert.Equal("/Designs", handler.WorkSpacePath);
                 Assert.Equal("$", handler.VaultVirtualPath);
             }
+            using (var documents = new TestDocuments(TestDocuments.Settings.Replace("{Workspace}/{Prop[Folder].Value}", "{VaultRoot}/Library")))
+            {
+                Assert.Equal(IOPath.Combine(documents.Root, "Library"), Handler(documents, documents.NewPart(), "", false).Path);
+            }
         }
 
         [Fact]

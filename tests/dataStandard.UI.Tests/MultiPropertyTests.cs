@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using dataStandard.UI.ViewModel;
 using Xunit;
@@ -28,6 +29,12 @@ namespace dataStandard.UI.Tests
             Assert.True(multi.IsValid);
             multi.Save();
             Assert.Equal(new[] { 1, 1 }, new[] { first.Saved, second.Saved });
+
+            // A document whose save fails does not keep the others from being saved, and the
+            // caller learns of the failure.
+            first.SaveError = new UnauthorizedAccessException("read-only");
+            Assert.Throws<InvalidOperationException>(() => multi.Save());
+            Assert.Equal(2, second.Saved);
         }
     }
 }

@@ -91,6 +91,11 @@ namespace dataStandard.UI.Tests
         public string Error => string.Empty;
         public string this[string columnName] => string.Empty;
         public void AddPropDefInfoMapping(long catId, PropDefInfo propDefInfo) => PropDefInfos[catId] = propDefInfo;
-        public void Save() => Saved++;
+        public Exception SaveError { get; set; }
+        public void Save()
+        {
+            if (SaveError != null) throw SaveError;
+            Saved++;
+        }
     }
 }

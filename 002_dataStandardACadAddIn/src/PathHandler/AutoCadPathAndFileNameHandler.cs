@@ -69,9 +69,10 @@ namespace dataStandard.ACadAddIn.PathHandler
                 try
                 {
                     EDMSecurityProxy sec = new EDMSecurityProxy();
-                    _sWorkspace = sec.CurrentWorkingFolder;
+                    // The working folder is the local folder of the vault root "$".
+                    _sWorkspace = _sVaultRoot = sec.CurrentWorkingFolder;
                     // Falls back to the user's Documents folder when the proxy reports no folder
-                    // or throws.
+                    // or throws; the vault root then stays empty.
                     if (string.IsNullOrEmpty(_sWorkspace))
                         _sWorkspace = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 }

@@ -186,7 +186,7 @@ namespace dataStandard.InvAddIn.EventHandlers
             // Only properties with a non-empty value are sent to the vault; ToDictionary throws if
             // two entries share a PropDef.
             var properties = mainViewModel.CollectionViewFilteredProperties
-                .Where(v => !string.IsNullOrEmpty(v.Value.ToString()))
+                .Where(v => !string.IsNullOrEmpty(v.Value?.ToString()))
                 .Select(a => new {a.PropDef, a.Value})
                 .ToDictionary(a => a.PropDef, a => a.Value);
 

@@ -19,8 +19,6 @@ namespace dataStandard.UI.View
         public MessageBoxCheck(string title, string msgTxt, string btn1Txt = "Yes", string btn2Txt = "No", string chkBoxTxt = "Don't show message again")
         {
             InitializeComponent();
-            // The XAML binds to this window's own properties.
-            DataContext = this;
             Title = title;
             MsgTxt = msgTxt;
             Btn1Txt = btn1Txt;
@@ -28,6 +26,9 @@ namespace dataStandard.UI.View
             ChkBoxTxt = chkBoxTxt;
             _btn1Command = new RelayCommand(Btn1Execute);
             _btn2Command = new RelayCommand(Btn2Execute);
+            // The XAML binds to this window's own properties, which raise no change notice: set
+            // last, so the bindings read the texts and commands already in place.
+            DataContext = this;
         }
 
         public MessageBoxResult MsgBoxResult => _msgBoxResult;

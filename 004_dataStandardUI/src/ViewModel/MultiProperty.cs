@@ -68,19 +68,23 @@ namespace dataStandard.UI.ViewModel
 
         public void Save()
         {
-            try
+            Exception failure = null;
+            // A throwing save is logged and the later documents are still saved; the first
+            // failure is then passed on to the caller.
+            foreach (var property in _properties)
             {
-                // A throwing save ends the loop, so later documents stay unsaved. The error is
-                // only logged.
-                foreach (var property in _properties)
+                try
                 {
                     property.Save();
                 }
+                catch (Exception e)
+                {
+                    log.Error("error while saving properties", e);
+                    failure = failure ?? e;
+                }
             }
-            catch (Exception e)
-            {
-                log.Error("error while saving properties", e);
-            }
+            if (failure != null)
+                throw new InvalidOperationException("error while saving properties", failure);
         }
 
         // Currently 'MultiProperties' are used for occurrences with varying property values which do not support editing values
